@@ -1,0 +1,35 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RainAction : MonoBehaviour 
+{
+	float Speed = 1;
+	Transform thisTransform;
+	
+	void Start ()
+	{
+		enabled = false;
+		thisTransform =transform;
+	}
+	
+	public void Init (float speed, Vector3 rainpos, Vector3 camerapos) 
+	{
+		thisTransform =transform;
+		thisTransform.position = rainpos;
+		Speed = speed;
+		thisTransform.position = new Vector3(thisTransform.position.x + camerapos.x, thisTransform.position.y, thisTransform.position.z);
+		thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, thisTransform.position.z + camerapos.z);	
+		enabled = true;
+	}
+	
+	void Update ()
+	{
+		if (thisTransform.position.y > -5)
+			thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y - Speed * Time.deltaTime, thisTransform.position.z);
+		else
+		{
+			enabled = false;
+			thisTransform.position = new Vector3(thisTransform.position.x, thisTransform.position.y, -100);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang;
+
+[System.Serializable]
+public class WeaponLvInfo
+{
+	public int id;
+	public int lv;
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class S_TIPS
+{
+    public int id;
+    public string text;
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class UILabelTextShow : MonoBehaviour
+{
+    public UILabel label;
+    public float delayTime = 0.2f;
+    public float limitTime;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
+    public bool supportPage;
+    public List<string> pageText = new List<string>();
+    public int page;
+    public string showText;
+    private float mStartTime;
+    private int offest;
+
+    public virtual void Awake()
+    {
+        if (label == null)
+        {
+            label = (UILabel)gameObject.GetComponent(typeof(UILabel));
+        }
+        label.text = string.Empty;
+    }
+
+    public virtual void Main()
+    {
+    }
+
+    public virtual void Play()
+    {
+        mStartTime = Time.time;
+        if (page >= pageText.Count)
+        {
+            return;
+        }
+        showText = pageText[page];
+        page = page + 1;
+        if (limitTime > 0)
+        {
+            delayTime = limitTime / showText.Length;
+        }
+        offest = 0;
+        label.text = string.Empty;
+        enabled = true;
+    }
+
+    public virtual void GoEnd()
+    {
+        label.text = showText;
+        offest = showText.Length;
+    }
+
+    public virtual bool IsPageEnd()
+    {
+        return offest >= showText.Length;
+    }
+
+    public virtual void SetText(string text)
+    {
+        pageText.Clear();
+        page = 0;
+        if (supportPage)
+        {
+            int num = label.maxLineCount;
+            label.maxLineCount = 0;
+            label.text = text;
+            string processedText = label.processedText;
+            char[] separator = new char[1];
+            char ch1 = '\n';
+            separator[0] = ch1;
+            string[] strArray = processedText.Split(separator);
+            label.maxLineCount = num;
+            string str3 = string.Empty;
+            int num2 = 0;
+            for (int i = 0; i < strArray.Length; i++)
+            {
+                str3 = RuntimeServices.op_Addition(str3, strArray[i]);
+                str3 = RuntimeServices.op_Addition(str3, "\n");
+                num2++;
+                if (num2 >= num)
+                {
+                    num2 = 0;
+                    pageText.Add(str3);
+                    str3 = string.Empty;
+                }
+            }
+            if (str3.Length > 0)
+            {
+                pageText.Add(str3);
+            }
+        }
+        else
+        {
+            pageText.Add(text);
+        }
+    }
+}

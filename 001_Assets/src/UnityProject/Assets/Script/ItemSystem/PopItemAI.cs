@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PopItemAI : MonoBehaviour
+{
+	public PopItemAI() {}
+}

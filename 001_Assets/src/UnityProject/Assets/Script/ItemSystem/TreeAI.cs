@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TreeAI : MonoBehaviour
+{
+	public TreeAI(){}
+
+	
+}
