@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityScript.Lang;
+using Array = System.Array;
 
 public delegate void AlertCallback(int clickButton);
 
@@ -78,7 +79,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		base.OnDestroy();
 	}
 
-	public override int GetID()
+	public virtual int GetID()
 	{
 		if (uID == 0)
 		{
@@ -87,7 +88,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		return uID;
 	}
 
-	public override void OnClick1(GameObject go)
+	public virtual void OnClick1(GameObject go)
 	{
 		clickButton = 0;
 		if (isCloseWhenFinish)
@@ -110,13 +111,13 @@ public class PopPanelAlertMessage : BasePopPanel
 		}
 	}
 
-	public override void OnClick2(GameObject go)
+	public virtual void OnClick2(GameObject go)
 	{
 		clickButton = 1;
 		OnClose(null);
 	}
 
-	public override void SetBtnSub(UILabel label, string defaultText, string assignText)
+	public virtual void SetBtnSub(UILabel label, string defaultText, string assignText)
 	{
 		if (assignText != null && assignText.Length != 0)
 		{
@@ -128,7 +129,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		}
 	}
 
-	public override void SetBase(string strSub, string strContent, GameObject goCall, string strCallFunction)
+	public virtual void SetBase(string strSub, string strContent, GameObject goCall, string strCallFunction)
 	{
 		labelSub.text = strSub;
 		labelContent.text = strContent;
@@ -137,7 +138,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		gameObject.SetActive(true);
 	}
 
-	public override void SetConfirm(string strSub, string strContent, string strBtn, AlertCallback callback)
+	public virtual void SetConfirm(string strSub, string strContent, string strBtn, AlertCallback callback)
 	{
 		SetBase(strSub, strContent, null, string.Empty);
 		listCall.Add(callback);
@@ -148,7 +149,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		goBtnPurchase.SetActive(false);
 	}
 
-	public override void SetConfirm(string strSub, string strContent, GameObject goCall, string strCallFunction, string strBtn)
+	public virtual void SetConfirm(string strSub, string strContent, GameObject goCall, string strCallFunction, string strBtn)
 	{
 		SetBase(strSub, strContent, goCall, strCallFunction);
 		labelBtnClose.text = strBtn;
@@ -158,13 +159,13 @@ public class PopPanelAlertMessage : BasePopPanel
 		goBtnPurchase.SetActive(false);
 	}
 
-	public override void SetYesNo(string strSub, string strContent, string[] strBtn, AlertCallback callback)
+	public virtual void SetYesNo(string strSub, string strContent, string[] strBtn, AlertCallback callback)
 	{
 		SetYesNo(strSub, strContent, null, string.Empty, strBtn);
 		listCall.Add(callback);
 	}
 
-	public override void SetYesNo(string strSub, string strContent, GameObject goCall, string strCallFunction, string[] strBtn)
+	public virtual void SetYesNo(string strSub, string strContent, GameObject goCall, string strCallFunction, string[] strBtn)
 	{
 		SetBase(strSub, strContent, goCall, strCallFunction);
 		if (strBtn != null)
@@ -192,7 +193,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		goBtnPurchase.SetActive(false);
 	}
 
-	public override void SetPurchase(string str_title, string str_content, string[] str_btn, string str_price, string str_discount_price, int currency, bool enough, AlertCallback callback)
+	public virtual void SetPurchase(string str_title, string str_content, string[] str_btn, string str_price, string str_discount_price, int currency, bool enough, AlertCallback callback)
 	{
 		listCall.Remove(callback);
 		listCall.Add(callback);
@@ -237,7 +238,7 @@ public class PopPanelAlertMessage : BasePopPanel
 		isCloseWhenFinish = enough;
 	}
 
-	public override void SetPurchase(string strSub, string strContent, GameObject goCall, string strCallFunction, string[] strBtn, string strBtnPrice, int currency, bool isEnough)
+	public virtual void SetPurchase(string strSub, string strContent, GameObject goCall, string strCallFunction, string[] strBtn, string strBtnPrice, int currency, bool isEnough)
 	{
 		SetBase(strSub, strContent, goCall, strCallFunction);
 		labelBtnPurchasePrice.text = strBtnPrice;

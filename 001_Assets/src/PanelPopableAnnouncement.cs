@@ -38,7 +38,7 @@ public class PopPanelAnnouncement : BasePopPanel
 		UpdateText();
 	}
 
-	public override void UpdateText()
+	public virtual void UpdateText()
 	{
 		labelContent.text = CacheData.announcement;
 	}

@@ -57,7 +57,7 @@ public class PopPanelDailyReward : BasePopPanel
 		}
 	}
 
-	public override void UpdateUI()
+	public virtual void UpdateUI()
 	{
 		if (list.Count > 0)
 		{

@@ -100,7 +100,7 @@ public class PopPanelFriend : BasePopPanel
 		biSend.EnableButton(CacheData.CanSendStrength());
         biRequire.EnableButton(CacheData.CanAskStrength());
 	}
-	public override void Start()
+	public virtual void Start()
 	{
 		OnClickList(gameObject);
 	}
@@ -114,7 +114,7 @@ public class PopPanelFriend : BasePopPanel
 		sprite_tagnew_req = null;
 		sprite_tagnew_mail = null;
 	}
-	public override void RemoveCacheEvent()
+	public virtual void RemoveCacheEvent()
 	{
 		if(go_new[0].activeSelf==false && go_new[1].activeSelf==false)
 		{
@@ -125,7 +125,7 @@ public class PopPanelFriend : BasePopPanel
 			}
 		}
 	}
-	public override void OnChangeTagList(bool state)
+	public virtual void OnChangeTagList(bool state)
 	{
 		labelFriendCount.enabled = state;
 		
@@ -147,7 +147,7 @@ public class PopPanelFriend : BasePopPanel
 			}
 		}
 	}
-	public override void OnChangeTagReq(bool state)
+	public virtual void OnChangeTagReq(bool state)
 	{
 		if(state == true)
 		{
@@ -166,7 +166,7 @@ public class PopPanelFriend : BasePopPanel
 		if(!SplitMsgJson()) { draggablePanel.ResetPosition(); }
 		sprite_tagbase_req.spriteName = (state == false ? "TagButton0" : "TagButton1");
 	}
-	public override void OnChangeTagMail(bool state)
+	public virtual void OnChangeTagMail(bool state)
 	{
 		if(state == true)
 		{
@@ -184,11 +184,11 @@ public class PopPanelFriend : BasePopPanel
 		if(!SplitMsgJson()) { draggablePanel.ResetPosition(); }
 		sprite_tagbase_mail.spriteName = (state == false ? "TagButton0" : "TagButton1");
 	}
-	public override void OnClickAddFriend(GameObject go)
+	public virtual void OnClickAddFriend(GameObject go)
 	{
 		PopPanelAddFriend.Active();
 	}
-	public override void OnClickRequire(GameObject go)
+	public virtual void OnClickRequire(GameObject go)
 	{
 		if (ComponentFriendInfo.table.Count == 0) return;
 		
@@ -215,7 +215,7 @@ public class PopPanelFriend : BasePopPanel
 		
 		ManagerWaitReceive.Show(transWait,"Camera","WaitReceive",WaitReceiveLayerOption.assign);
 	}
-	public override void OnReceiveAskStrength(string data)
+	public virtual void OnReceiveAskStrength(string data)
 	{
 		ManagerWaitReceive.Hide("Camera");
 		
@@ -231,7 +231,7 @@ public class PopPanelFriend : BasePopPanel
 			PopPanelAlertMessage.ActiveConfirm(string.Empty,MyTips.GetTip(3042),MyTips.GetTip(10001),null);
 		}
 	}
-	public override void OnClickSend(GameObject go)
+	public virtual void OnClickSend(GameObject go)
 	{
 		if(ComponentFriendInfo.table.Count==0)return;
 
@@ -256,7 +256,7 @@ public class PopPanelFriend : BasePopPanel
 		FSTool.EnableButton(biSend,null,false);
 		ManagerWaitReceive.Show(transWait,"Camera","WaitReceive",WaitReceiveLayerOption.assign);
 	}
-	public override void OnReceiveSendStrength(string data)
+	public virtual void OnReceiveSendStrength(string data)
 	{
 		ManagerWaitReceive.Hide("Camera");
 		
@@ -272,7 +272,7 @@ public class PopPanelFriend : BasePopPanel
 			PopPanelAlertMessage.ActiveConfirm(string.Empty,MyTips.GetTip(3041),MyTips.GetTip(10001),null);
 		}
 	}
-	public override void OnClickList(GameObject go)
+	public virtual void OnClickList(GameObject go)
 	{
 		if (FriendInfo.list.Count == 0)
 		{
@@ -288,7 +288,7 @@ public class PopPanelFriend : BasePopPanel
 		
 		CacheData.resetFriendList = false;
 	}
-	public override void ResetFriendInfo()
+	public virtual void ResetFriendInfo()
 	{
 		Transform _transTable = tableList.transform;
 		Transform _transFriend;
@@ -314,7 +314,7 @@ public class PopPanelFriend : BasePopPanel
 		}
 		UpdateFriendCount();
 	}
-	public override bool SplitMsgJson()
+	public virtual bool SplitMsgJson()
 	{
 
 		if (ReceiveData.messageList.isReceived == true)
@@ -411,7 +411,7 @@ public class PopPanelFriend : BasePopPanel
 
 		}
 	}
-	public override void OnMessageDestroy(int msgID , int msgType, int count)
+	public virtual void OnMessageDestroy(int msgID , int msgType, int count)
 	{
 		msgDeleteID.Add(msgID);
 		
@@ -419,7 +419,7 @@ public class PopPanelFriend : BasePopPanel
 		else if (msgType == 1) tableReq.repositionNow = true;
 		else tableMail.repositionNow = true;
 	}
-	public override void UpdateFriendCount()
+	public virtual void UpdateFriendCount()
 	{
 		if(ComponentFriendInfo.table.Count>0)
 		{
@@ -440,7 +440,7 @@ public class PopPanelFriend : BasePopPanel
 		
 		labelFriendCount.text = ComponentFriendInfo.table.Count + "/" + maxFriend;
 	}
-	public override bool CanInviteFriend()
+	public virtual bool CanInviteFriend()
 	{
 		return (ComponentFriendInfo.table.Count<maxFriend);
 	}

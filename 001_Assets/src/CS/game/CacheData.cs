@@ -51,6 +51,8 @@ public class CacheData : MonoBehaviour
 	public static string dailyAwardGetTime = string.Empty;
 	[System.NonSerialized]
 	public static bool isAdvanceStage = false;
+	[System.NonSerialized]
+	public static bool isMission = false;
 
 	public static bool NeedCheckDailyAward()
 	{
@@ -174,7 +176,7 @@ public class CacheData : MonoBehaviour
 
 		System.DateTime now = System.DateTime.UtcNow.AddHours(8);
 		System.DateTime st = System.Convert.ToDateTime(costStrengthTime);
-		return UnityBuiltins.parseInt((now - st).TotalSeconds);
+		return UnityBuiltins.parseInt((float)(now - st).TotalSeconds);
 	}
 
 	[System.NonSerialized]

@@ -17,7 +17,7 @@ public class CalculateCountDown : MonoBehaviour
 	private float mTiming;
 	private float mStartTiming;
 	private System.DateTime mStartDT;
-	private List<System.Action<CalculateCountDown>> listEvent = new List<System.Action<CalculateCountDown>>();
+	private List<CompilerGenerated.ag> listEvent = new List<CompilerGenerated.ag>();
 	private List<System.Action<float>> listTimingEvent = new List<System.Action<float>>();
 	private bool destroy_when_finished;
 
@@ -129,14 +129,14 @@ public class CalculateCountDown : MonoBehaviour
 			Destroy(this.gameObject);
 	}
 
-	public virtual void AddEvent(System.Action<CalculateCountDown> callback)
+	public virtual void AddEvent(CompilerGenerated.ag callback)
 	{
 		if (listEvent.Contains(callback))
 			Debug.LogWarning("* CalculateCountDown AddEvent Warning - same callback add");
 		listEvent.Add(callback);
 	}
 
-	public virtual void DelEvent(System.Action<CalculateCountDown> callback)
+	public virtual void DelEvent(CompilerGenerated.ag callback)
 	{
 		listEvent.Remove(callback);
 	}
@@ -186,7 +186,7 @@ public class CalculateCountDown : MonoBehaviour
 		return Get(name, false, false, false, null, string.Empty);
 	}
 
-	public static CalculateCountDown Get(string name, bool useRealTime, bool isLoop, bool dontDestroy, GameObject noticeTarget, string noticeFunctionName)
+	public static CalculateCountDown Get(string name, bool useRealTime, bool isLoop = false, bool dontDestroy = false, GameObject noticeTarget = null, string noticeFunctionName = "")
 	{
 		CalculateCountDown ccd = (table[name] as CalculateCountDown);
 		if (ccd == null)

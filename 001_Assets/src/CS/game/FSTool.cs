@@ -47,7 +47,7 @@ public class FSTool : MonoBehaviour
 		sprite.spriteName = spriteName;
 	}
 
-	public static void EnableButton(UIButtonFunctionalIntegrate button, UIButtonColor buttonColor, bool enable)
+	public static void EnableButton(UIButtonFunctionalIntegrate button, UIButtonColor buttonColor = null, bool enable = false)
 	{
 		if (enable == button.GetColliderState())
 			return;

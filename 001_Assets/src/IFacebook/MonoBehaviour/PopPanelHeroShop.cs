@@ -149,7 +149,7 @@ public class PopPanelHeroShop : BasePopPanel
 		FSActivity.DelEvent(FSActivity.DISCOUNT_ROLE, OnActivityFinished);
 	}
 
-	public override void Update()
+	public virtual void Update()
 	{
 		if (isFirstUpdate)
 		{
@@ -158,7 +158,7 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override ComponentCharacterInfoMini CreateComponentMini()
+	public virtual ComponentCharacterInfoMini CreateComponentMini()
 	{
 		GameObject gameObject = GameAssetLoad.LoadUI("ComponentCharacterMini", false);
 		ComponentCharacterInfoMini componentCharacterInfoMini = (ComponentCharacterInfoMini)gameObject.GetComponent(typeof(ComponentCharacterInfoMini));
@@ -169,7 +169,7 @@ public class PopPanelHeroShop : BasePopPanel
 		return componentCharacterInfoMini;
 	}
 
-	public override void ShowMiniCharacter()
+	public virtual void ShowMiniCharacter()
 	{
 		for (int num = 0; num < TableCharacter.list.Count; num++)
 		{
@@ -219,20 +219,20 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void OnWeaponOpen(GameObject go)
+	public virtual void OnWeaponOpen(GameObject go)
 	{
 		PopPanelUniqueWeapon.Active();
 		PopPanelUniqueWeapon.self.UpdateUI(mTableCharacter, isPurchased);
 	}
 
-	public override void OnSkillOpen(GameObject go)
+	public virtual void OnSkillOpen(GameObject go)
 	{
 		PopPanelSkill.Active();
 		PopPanelSkill.self.UpdateUI(mTableCharacter.id, true);
 		PopPanelSkill.self.bmPurchase.SetVisible(false);
 	}
 
-	public override void OnTraitOpen1(GameObject go)
+	public virtual void OnTraitOpen1(GameObject go)
 	{
 		if (!RuntimeServices.EqualityOperator(uniqueTrait, null))
 		{
@@ -240,7 +240,7 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void OnTraitOpen2(GameObject go)
+	public virtual void OnTraitOpen2(GameObject go)
 	{
 		if (!RuntimeServices.EqualityOperator(uniqueTrait, null))
 		{
@@ -248,17 +248,17 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void OnClickShield(GameObject go)
+	public virtual void OnClickShield(GameObject go)
 	{
 		PopPanelShieldShop.Active(ComponentCharacterInfoMini.current.characterID);
 		PopPanelShieldShop.self.spriteLock = spriteShieldLock;
 	}
 
-	public override void OnEarlyPurchase(GameObject go)
+	public virtual void OnEarlyPurchase(GameObject go)
 	{
 	}
 
-	public override void OnPurchase(GameObject go)
+	public virtual void OnPurchase(GameObject go)
 	{
 		if (MemberProfile.CanPurchaseCharacter(mTableCharacter.purchaseType == 2, price))
 		{
@@ -286,7 +286,7 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void OnEquip(GameObject go)
+	public virtual void OnEquip(GameObject go)
 	{
 		Hashtable table = ComponentCharacterInfoMini.table;
 		((ComponentCharacterInfoMini)table[MyCharacterInfo.current.id]).UnLoad();
@@ -301,13 +301,13 @@ public class PopPanelHeroShop : BasePopPanel
 		OnClose((GameObject)null);
 	}
 
-	public override void OnClickBack(GameObject go)
+	public virtual void OnClickBack(GameObject go)
 	{
 		PopPanelPrepare.Active();
 		OnClose((GameObject)null);
 	}
 
-	public override void OnMore(GameObject go)
+	public virtual void OnMore(GameObject go)
 	{
 		switchGO[indexSwitch].SetActive(false);
 		int num = indexSwitch + 1;
@@ -320,7 +320,7 @@ public class PopPanelHeroShop : BasePopPanel
 		labelSwitch.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, indexSwitch + 1), " / "), switchGO.Length);
 	}
 
-	public override IEnumerator LoadHeroTexture(int id)
+	public virtual IEnumerator LoadHeroTexture(int id)
 	{
 		textureHero.mainTexture = null;
 		textureHero.mainTexture = (Texture)GameAssetLoad.LoadTexture(RuntimeServices.op_Addition("bigrole", id));
@@ -328,7 +328,7 @@ public class PopPanelHeroShop : BasePopPanel
 		Resources.UnloadUnusedAssets();
 	}
 
-	public override void UpdateHero(ComponentCharacterInfoMini com)
+	public virtual void UpdateHero(ComponentCharacterInfoMini com)
 	{
 		mTableCharacter = TableCharacter.GetData(com.characterID);
 		MyCharacterInfo data = MyCharacterInfo.GetData(com.characterID);
@@ -368,7 +368,7 @@ public class PopPanelHeroShop : BasePopPanel
 		UpdateSelectEffect(com.cachedTransform.position);
 	}
 
-	public override void UpdateUI(int state, int skillLv, int discount)
+	public virtual void UpdateUI(int state, int skillLv, int discount)
 	{
 		if (state == 1)
 		{
@@ -420,7 +420,7 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void UpdateSelectEffect(Vector3 pos)
+	public virtual void UpdateSelectEffect(Vector3 pos)
 	{
 		transSelect.position = pos;
 		Vector3 localPosition = transSelect.localPosition;
@@ -433,13 +433,13 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void SetColor(Color color)
+	public virtual void SetColor(Color color)
 	{
 		color.a = ((UIWidget)textureHero).color.a;
 		((UIWidget)textureHero).color = color;
 	}
 
-	public override void SetState(int state)
+	public virtual void SetState(int state)
 	{
 		goBtnPurchaseSelect.SetActive(true);
 		switch (state)
@@ -476,7 +476,7 @@ public class PopPanelHeroShop : BasePopPanel
 		}
 	}
 
-	public override void PurchaseFinish()
+	public virtual void PurchaseFinish()
 	{
 		MemberProfile.PurchaseCharacter(mTableCharacter.purchaseType == 2, mTableCharacter.id, price);
 		UpdateHero(ComponentCharacterInfoMini.current);
@@ -488,7 +488,7 @@ public class PopPanelHeroShop : BasePopPanel
 		GameSaveLoad.SaveOwnWeapon();
 	}
 
-	public override void OnActivityFinished(CalculateCountDown ccd)
+	public virtual void OnActivityFinished(CalculateCountDown ccd)
 	{
 		ComponentCharacterInfoMini.ReCheckDiscount();
 		UpdateHero(ComponentCharacterInfoMini.current);

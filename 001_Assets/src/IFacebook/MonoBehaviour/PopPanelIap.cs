@@ -91,7 +91,7 @@ public class PopPanelIap : BasePopPanel
 		FSActivity.DelEvent(FSActivity.BONUS_IAP_MONEY_NORMAL, OnActivityFinished);
 	}
 
-	public override void UpdateUI(int type)
+	public virtual void UpdateUI(int type)
 	{
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableCom);
 		while (enumerator.MoveNext())
@@ -108,7 +108,7 @@ public class PopPanelIap : BasePopPanel
 		uiTable.repositionNow = true;
 	}
 
-	public override ComIap CreateCom(Transform parent, TableIapInfo info)
+	public virtual ComIap CreateCom(Transform parent, TableIapInfo info)
 	{
 		ComIap val = (ComIap)GameAssetLoad.LoadUI("ComIap", false).GetComponent(typeof(ComIap));
 		Transform transform = ((Component)val).transform;
@@ -122,7 +122,7 @@ public class PopPanelIap : BasePopPanel
 		return val;
 	}
 
-	public override void UpdateInfo()
+	public virtual void UpdateInfo()
 	{
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableCom);
 		while (enumerator.MoveNext())
@@ -137,7 +137,7 @@ public class PopPanelIap : BasePopPanel
 		}
 	}
 
-	public override void OnActivityFinished(CalculateCountDown ccd)
+	public virtual void OnActivityFinished(CalculateCountDown ccd)
 	{
 		UpdateInfo();
 	}

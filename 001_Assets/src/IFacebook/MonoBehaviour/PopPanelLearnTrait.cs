@@ -54,7 +54,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		return componentInChildren;
 	}
 
-	public override void UpdateUI(int slot, int lv, int trait)
+	public virtual void UpdateUI(int slot, int lv, int trait)
 	{
 		TableTraitOpen data = TableTraitOpen.GetData(MemberProfile.useCharacter);
 		int commonTraitSlot = data.GetCommonTraitSlot(slot);
@@ -101,7 +101,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		}
 	}
 
-	public override void UpdateAll(int trait, int lv)
+	public virtual void UpdateAll(int trait, int lv)
 	{
 		List<int> notLearn = PlayerTrait.GetNotLearn(MemberProfile.useCharacter);
 		int num = notLearn.Count - listCom.Count;
@@ -141,7 +141,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		uiTable.repositionNow = true;
 	}
 
-	public override int UpdateLearnTrait(int trait, int lv)
+	public virtual int UpdateLearnTrait(int trait, int lv)
 	{
 		int result;
 		if (trait <= 0)
@@ -157,14 +157,14 @@ public class PopPanelLearnTrait : BasePopPanel
 		return result;
 	}
 
-	public override void LearnTrait(int trait)
+	public virtual void LearnTrait(int trait)
 	{
 		OnClose((GameObject)null);
 		NotificationServer(trait);
 		PopPanelPrepare.self.LearnTraitFinished(trait, mPreTraitInfo.index, mPreTraitInfo.lv);
 	}
 
-	public override void NotificationServer(int trait)
+	public virtual void NotificationServer(int trait)
 	{
 		if (MyGameSetting.isOnline)
 		{
@@ -179,7 +179,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		}
 	}
 
-	public override void OnReceive(string data)
+	public virtual void OnReceive(string data)
 	{
 		JsonData jsonData = JsonMapper.ToObject<JsonData>(data);
 		if (jsonData["result"].ToString() == "1")
@@ -187,7 +187,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		}
 	}
 
-	public override void Reset()
+	public virtual void Reset()
 	{
 		mPreCharacter = -1;
 	}

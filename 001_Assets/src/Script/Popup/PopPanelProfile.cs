@@ -81,7 +81,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		spriteVIP = null;
 	}
 	
-	public override void SetVIP (VIP vip) {
+	public virtual void SetVIP (VIP vip) {
 		bool isVIP = vip.IsVIP();
 		sprite_btn_base.color = isVIP ? color_btn_vip : color_btn_novip;
 		
@@ -98,7 +98,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		bfiBtn.ReSetOrgColor();
 	}
 	
-	public override void UpdateFriendProfile (FriendInfo info) {
+	public virtual void UpdateFriendProfile (FriendInfo info) {
 		SetCommonVisible(true);
 		bfiBtn.SetVisible(true);
 		labelInviteCodeTitle.text = MyTips.GetTip(3008);
@@ -119,7 +119,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		otherID = info.sID;
 	}
 	
-	public override void OnClickDelete (GameObject go) {
+	public virtual void OnClickDelete (GameObject go) {
 		Debug.Log("Friend delete");
 		FriendInfo fi = FriendInfo.list[otherID] as FriendInfo;
 		if (fi != null) {
@@ -128,7 +128,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		}
 	}
 	
-	public override void OnClickAlertBtn (int btn) {
+	public virtual void OnClickAlertBtn (int btn) {
 		if (btn == 0) {
 			ComponentFriendInfo.Delete(otherID);
 			UIFriendStage.self.enabled = true;
@@ -137,7 +137,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		}
 	}
 	
-	public override void UpdateMemberProfile () {
+	public virtual void UpdateMemberProfile () {
 		SetCommonVisible(true);
 		SetVIP(VIP.GetLocal());
 		if (MemberProfile.needBind) {
@@ -158,12 +158,12 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		bmBtn.functionName = "OnClickBind";
 	}
 	
-	public override void OnClickBind (GameObject go) {
+	public virtual void OnClickBind (GameObject go) {
 		Debug.Log("OnClickBind");
 		DaldarioPlugin.Login(MyGameSetting.daldario_game_id, MyGameSetting.daldario_lang_index, true, OnFinishedBind);
 	}
 	
-	public override void OnFinishedBind (string member, string type) {
+	public virtual void OnFinishedBind (string member, string type) {
 		MemberProfile.needBind = type.Equals("PLAY");
 		if (!MemberProfile.needBind) {
 			bfiBtn.SetVisible(false);
@@ -172,7 +172,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		}
 	}
 	
-	public override void SetCommonVisible (bool visible) {
+	public virtual void SetCommonVisible (bool visible) {
 		labelMemberLv.enabled = visible;
 		labelProgress.enabled = visible;
 		labelBossKill.enabled = visible;
@@ -181,10 +181,10 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		labelNotice.enabled = visible;
 	}
 	
-	public override void OnClickInvite (GameObject go) {
+	public virtual void OnClickInvite (GameObject go) {
 	}
 	
-	public override void OnReceiveInviteFriend (string data) {
+	public virtual void OnReceiveInviteFriend (string data) {
 		Debug.Log("*OnReceiveInviteFriend : " + data);
 		JsonData jd = JsonMapper.ToObject<JsonData>(data);
 		
@@ -197,7 +197,7 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		bfiBtn.EnableButton(true);
 	}
 	
-	public override void UpdateTopMember (RankData rd) {
+	public virtual void UpdateTopMember (RankData rd) {
 		SetCommonVisible(true);
 		labelInviteCodeTitle.text = MyTips.GetTip(3008);
 		labelBtn.text = MyTips.GetTip(3005);
@@ -218,11 +218,11 @@ public class PopPanelProfile : BasePopPanel {			// profile, friend
 		otherID = rd.sID;
 	}
 	
-	public override void OnClickInviteFromTop (GameObject go) {
+	public virtual void OnClickInviteFromTop (GameObject go) {
 		InviteFriend();
 	}
 	
-	public override void InviteFriend () {
+	public virtual void InviteFriend () {
 		if (!FriendInfo.CanInviteFriend()) {
 			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(3044), MyTips.GetTip(10001) );
 			return;

@@ -123,7 +123,7 @@ public class PopPanelPropShop : BasePopPanel {
 		FSActivity.DelEvent( FSActivity.DISCOUNT_PROPS, OnActivityFinished );
 	}
 		
-	public override void Update () {
+	public virtual void Update () {
 		if (needUpdate) {
 			needUpdate = false;
 			TraitInfo ti = PlayerTrait.GetTrait(MemberProfile.useCharacter, TraitType.common, 7012);
@@ -133,7 +133,7 @@ public class PopPanelPropShop : BasePopPanel {
 		}
 	}
 
-	public override void OnEquip (GameObject go) {
+	public virtual void OnEquip (GameObject go) {
 		if (lastCom.spriteEquip.enabled) {
 			MemberProfile.EquipItem(lastCom.tc.id, false);
 			lastCom.spriteEquip.enabled = false;
@@ -168,14 +168,14 @@ public class PopPanelPropShop : BasePopPanel {
 		}
 	}
 	
-	public override void OnPurchase1 (GameObject go) { Purchase(0); }
-	public override void OnPurchase2 (GameObject go) { Purchase(1); }
-	public override void OnClickBack (GameObject go) {
+	public virtual void OnPurchase1 (GameObject go) { Purchase(0); }
+	public virtual void OnPurchase2 (GameObject go) { Purchase(1); }
+	public virtual void OnClickBack (GameObject go) {
 		PopPanelPrepare.Active();
 		OnClose(null);
 	}
 	
-	public override void Purchase (int purchaseType) {
+	public virtual void Purchase (int purchaseType) {
 		bool isSuccess = false;
 		TableCommodity tc = lastCom.tc;
 		int pType = tc.purchaseType[purchaseType];
@@ -207,7 +207,7 @@ public class PopPanelPropShop : BasePopPanel {
 	}
 
 	
-	public override void UpdateProps (ComProps com) {
+	public virtual void UpdateProps (ComProps com) {
 		TransferItem tItem = MemberProfile.item[com.tc.id] as TransferItem;
 		lastCom = com;
 
@@ -258,7 +258,7 @@ public class PopPanelPropShop : BasePopPanel {
 		CheckDiscount(com);
 	}
 
-	public override void CheckDiscount (ComProps com) {
+	public virtual void CheckDiscount (ComProps com) {
 		real_price = (int[])com.tc.price.Clone();
 		for (int i = 0; i < real_price.Length; i++){
 			if( com.discount[i] < 100 ){
@@ -274,7 +274,7 @@ public class PopPanelPropShop : BasePopPanel {
 		}
 	}
 	
-	public override void OnActivityFinished(CalculateCountDown ccd){
+	public virtual void OnActivityFinished(CalculateCountDown ccd){
 		ComProps.ReCheckAllDiscount();
 		CheckDiscount(lastCom);
 	}

@@ -58,6 +58,22 @@ public class SaveLoad : MonoBehaviour
 		return save;
 	}
 
+	public static int DeCode(string svalue)
+	{
+		int rnd = int.Parse(svalue.Substring(0, 1));
+		int start = 2;
+		bool negative = svalue.Length > start && svalue[start] == '-';
+		if (negative)
+			start++;
+
+		int ivalue = 0;
+		for (int i = svalue.Length - 1; i >= start; i--)
+		{
+			ivalue = ivalue * 10 + Get_StringCode_Value(String_Code[rnd], svalue[i]);
+		}
+		return negative ? -ivalue : ivalue;
+	}
+
 	public static void DeleteSave(int index)
 	{
 		string Tag = GetTag(index,SaveHeadTag);

@@ -4,6 +4,7 @@
 public enum MyTimeState
 {
     Run = 0,	// 跑 
+    NoEnd = Run,
     End = 1,		// 結束
     NoStart = 2,	// 沒開始
     NoLoop = 3,	// 不循環

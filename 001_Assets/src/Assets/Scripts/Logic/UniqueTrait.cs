@@ -3,47 +3,47 @@ using System;
 public static class UniqueTrait
 {
 	[System.NonSerialized]
-	public static int IncreasePickUp = 7020;
+	public const int IncreasePickUp = 7020;
 	[System.NonSerialized]
-	public static int OneHeartPowerful = 7021;
+	public const int OneHeartPowerful = 7021;
 	[System.NonSerialized]
-	public static int RunAvoid = 7022;
+	public const int RunAvoid = 7022;
 	[System.NonSerialized]
-	public static int HSRecoverStrength = 7023;
+	public const int HSRecoverStrength = 7023;
 	[System.NonSerialized]
-	public static int RangeDamage = 7024;
+	public const int RangeDamage = 7024;
 	[System.NonSerialized]
-	public static int SummonSprite = 7025;
+	public const int SummonSprite = 7025;
 	[System.NonSerialized]
-	public static int IncreaseDetectRange = 7026;
+	public const int IncreaseDetectRange = 7026;
 	[System.NonSerialized]
-	public static int SummonSkull = 7027;
+	public const int SummonSkull = 7027;
 	[System.NonSerialized]
-	public static int CopyBullet = 7028;
+	public const int CopyBullet = 7028;
 	[System.NonSerialized]
-	public static int FinishSkillCD = 7029;
+	public const int FinishSkillCD = 7029;
 	[System.NonSerialized]
-	public static int AvoidChange = 7030;
+	public const int AvoidChange = 7030;
 	[System.NonSerialized]
-	public static int SkyPumpkin = 7031;
+	public const int SkyPumpkin = 7031;
 	[System.NonSerialized]
-	public static int IncreaseInvincibleTime = 7032;
+	public const int IncreaseInvincibleTime = 7032;
 	[System.NonSerialized]
-	public static int InvincibleCritical = 7033;
+	public const int InvincibleCritical = 7033;
 	[System.NonSerialized]
-	public static int ReduceConfusedTime = 7034;
+	public const int ReduceConfusedTime = 7034;
 	[System.NonSerialized]
-	public static int SummonAncient = 7035;
+	public const int SummonAncient = 7035;
 	[System.NonSerialized]
-	public static int BunnyBomb = 7036;
+	public const int BunnyBomb = 7036;
 	[System.NonSerialized]
-	public static int IncreaseGold = 7037;
+	public const int IncreaseGold = 7037;
 	[System.NonSerialized]
-	public static int IncreaseCriticalRate = 7038;
+	public const int IncreaseCriticalRate = 7038;
 	[System.NonSerialized]
-	public static int ThrowLandMine = 7039;
+	public const int ThrowLandMine = 7039;
 	[System.NonSerialized]
-	public static int AvoidDamage = 7040;
+	public const int AvoidDamage = 7040;
 	[System.NonSerialized]
-	public static int SlowMotion = 7041;
+	public const int SlowMotion = 7041;
 }

@@ -343,25 +343,25 @@ public class ManagerReceive : MonoBehaviour
 		ManagerWaitReceive.Hide("Camera");
 		if (data == "network")
 		{
-			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10003), MyTips.GetTip(10001), new CompilerGenerated.ButtonCallback(ManagerReceive.OnConfirmRestartGame));
+			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10003), MyTips.GetTip(10001), new AlertCallback(ManagerReceive.OnConfirmRestartGame));
 			return;
 		}
 		if (data == "restart")
 		{
-			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(7033), MyTips.GetTip(10001), new CompilerGenerated.ButtonCallback(ManagerReceive.OnConfirmRestartGame));
+			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(7033), MyTips.GetTip(10001), new AlertCallback(ManagerReceive.OnConfirmRestartGame));
 			return;
 		}
 		if (data == "maintenance")
 		{
-			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10006), MyTips.GetTip(10001), new CompilerGenerated.ButtonCallback(ManagerReceive.OnConfirmRestartGame));
+			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10006), MyTips.GetTip(10001), new AlertCallback(ManagerReceive.OnConfirmRestartGame));
 			return;
 		}
-		PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), RuntimeServices.op_Addition(RuntimeServices.op_Addition(MyTips.GetTip(7029), "\n"), data), MyTips.GetTip(10001), new CompilerGenerated.ButtonCallback(ManagerReceive.OnConfirmRestartGame));
+		PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), RuntimeServices.op_Addition(RuntimeServices.op_Addition(MyTips.GetTip(7029), "\n"), data), MyTips.GetTip(10001), new AlertCallback(ManagerReceive.OnConfirmRestartGame));
 	}
 
 	public static void ConnectError(string data)
 	{
-		PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10003), MyTips.GetTip(10001), new CompilerGenerated.ButtonCallback(ManagerReceive.OnClickRetry));
+		PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(10003), MyTips.GetTip(10001), new AlertCallback(ManagerReceive.OnClickRetry));
 	}
 
 	public static void OnClickRetry(int button)

@@ -175,7 +175,7 @@ public class ComponentStageInfo : MonoBehaviour
                 {
                     if (markSprs[j].type == UISprite.Type.Filled)
                     {
-                        markSprs[j].fillAmount = MemberProfile.exp / float.Parse(recinfo.masterExp);
+                        markSprs[j].fillAmount = MemberProfile.exp / (float)recinfo.masterExp;
                         break;
                     }                    
                 }

@@ -919,7 +919,7 @@ public class GameSaveLoad : MonoBehaviour {
 				CL_WEAPONLV data = new CL_WEAPONLV();
 				CL_SEEDUPINFO seed = CL_SEEDUPINFO.GetData(item.id);
 				data.id = item.id;
-				data.lv = CL_SEEDUPINFO.GetLv(item.id, SHOPITEMINFO.GetData(EM_ITEMCATEGORY.seed, item.id).price * item.count);
+				data.lv = CL_SEEDUPINFO.GetLv(item.id, (int)(SHOPITEMINFO.GetData(EM_ITEMCATEGORY.seed, item.id).price * item.count));
 				
 				//移除已轉換之種子存貨
 				item.count = -1;

@@ -30,12 +30,12 @@ public class GamePause : GameBase
 	private int remainCD 					= 0;
 	private float mOrgTimeScale 			= 1f;
 	
-	public override void AttachInit()
+	public virtual void AttachInit()
 	{
 		return;
 	}
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		tweenScaleCD.onFinished = OnFinishTween;
 		labelPause.text = MyTips.GetTip(6006);
@@ -56,7 +56,7 @@ public class GamePause : GameBase
 		bmHome.functionName = "OnHome";
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		mOrgTimeScale = Time.timeScale;
 		Time.timeScale = 0;
@@ -88,13 +88,13 @@ public class GamePause : GameBase
 		}
 	}
 
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		for(int i = 0; i < spriteMat.Length; ++i)
 			spriteMat[i] = null;
 	}
 	
-	public override void OnResume(GameObject go)
+	public virtual void OnResume(GameObject go)
 	{
 		labelCD.text = string.Empty + remainCD;
 		tweenScaleCD.Reset();
@@ -104,7 +104,7 @@ public class GamePause : GameBase
 		group.SetActive(false);
 	}
 	
-	public override void OnHome(GameObject go)
+	public virtual void OnHome(GameObject go)
 	{
 		Time.timeScale = 1;
 		if(!MyGameSetting.isOnline)
@@ -116,7 +116,7 @@ public class GamePause : GameBase
 		}
 	}
 
-	public override void OnClickSwitch(GameObject go)
+	public virtual void OnClickSwitch(GameObject go)
 	{
 		if(goPageMaterial.activeSelf)
 		{
@@ -132,7 +132,7 @@ public class GamePause : GameBase
 		}
 	}
 
-	public override void OnReceive(string data)
+	public virtual void OnReceive(string data)
 	{
 		LitJson.JsonData json = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
 		if(json["result"].ToString() == "1")
@@ -142,7 +142,7 @@ public class GamePause : GameBase
 		}
 	}
 	
-	public override void OnFinishTween(UITweener tw)
+	public virtual void OnFinishTween(UITweener tw)
 	{
 		if(--remainCD > 0)
 		{

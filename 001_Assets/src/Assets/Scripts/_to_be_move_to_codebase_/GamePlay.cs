@@ -60,13 +60,13 @@ public class GamePlay : GameBase
 	
 	
 	//================ Public Func 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		self = this;
 		SetButtonOpen();
 	}
 
-	public override void Start()
+	public virtual void Start()
 	{
 		gameTime.Set_Block(NewManagerStage.self.setting.time);
 		labelTime.text = string.Empty + NewManagerStage.self.setting.time;
@@ -87,7 +87,7 @@ public class GamePlay : GameBase
 		buttonPause.SetVisible(false);
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		if(pass || !start) return;
 		//--- Timer ---
@@ -100,7 +100,7 @@ public class GamePlay : GameBase
 		if(remainTime == 0) NewManagerStage.self.OnGameOver(0);
 	}
 
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		spriteRushFill1 		= null;
 		spriteRushFill2 		= null;
@@ -111,31 +111,31 @@ public class GamePlay : GameBase
 		self 					= null;
 	}
 	
-	public override void OnDisable()
+	public virtual void OnDisable()
 	{
 		if(playerAI) playerAI.enabled = false;
 	}
 
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		if(playerAI) playerAI.enabled = true;
 	}
 	
-	public override void OnApplicationPause( bool pause )
+	public virtual void OnApplicationPause( bool pause )
 	{
 		if( !pause && start ) NewManagerStage.self.OnGamePause(null);
 	}
 
-	public override void SetButtonOpen()
+	public virtual void SetButtonOpen()
 	{
 	}
 	
-	public override void DelTimeStamp()
+	public virtual void DelTimeStamp()
 	{	//!< 刪除最後一個時間錯 
 		if(timeStamp.Count > 0) timeStamp.RemoveAt(timeStamp.Count - 1);
 	}
 	
-	public override void SetTimeStamp(int type)
+	public virtual void SetTimeStamp(int type)
 	{	//!< type = 0 : 設定時間戳  type = 1 : 紀錄時間長度
 		if(type == 0)
 			timeStamp.Add(DateTime.UtcNow.Ticks);
@@ -143,7 +143,7 @@ public class GamePlay : GameBase
 			timeStamp[timeStamp.Count-1] = DateTime.UtcNow.Ticks - timeStamp[timeStamp.Count-1];
 	}
 	
-	public override void SetSlowTime(bool isStart)
+	public virtual void SetSlowTime(bool isStart)
 	{
 		if(isStart) // slow motion start
 		{
@@ -160,11 +160,11 @@ public class GamePlay : GameBase
 		}
 	}
 	
-	public override void PlayButtonTween(int index, bool forward)
+	public virtual void PlayButtonTween(int index, bool forward)
 	{
 	}
 	
-	public override void GameStart()
+	public virtual void GameStart()
 	{
 		start = true;
 		gameTime.Start();
@@ -194,7 +194,7 @@ public class GamePlay : GameBase
 		SetTimeStamp(0);
 	}
 	
-	public override void ProgressInit(bool isKing, int amount)//--- King Progress ---
+	public virtual void ProgressInit(bool isKing, int amount)//--- King Progress ---
 	{
 		orgProgress = amount;
 		_isKing = isKing;
@@ -215,7 +215,7 @@ public class GamePlay : GameBase
 		}
 	}
 	
-	public override void SetProgress(int amount)
+	public virtual void SetProgress(int amount)
 	{
 		if(orgProgress <= 0) return;
 		if(_isKing)
@@ -230,7 +230,7 @@ public class GamePlay : GameBase
 		}
 	}
 	
-	public override void TraitNotification()
+	public virtual void TraitNotification()
 	{
 		List<NotificationInfo> list = new List<NotificationInfo>();
 		playerAI.GetTraitNotification(list);
@@ -243,7 +243,7 @@ public class GamePlay : GameBase
 		}
 	}
 	
-	public override void GamePass()
+	public virtual void GamePass()
 	{
 		pass = true;
 		start = false;
@@ -261,54 +261,54 @@ public class GamePlay : GameBase
 		SetTimeStamp(0);
 	}
 
-    public override void GameEnd()
+    public virtual void GameEnd()
     {
         if (playerAI != null ) playerAI.ActiveEffectRush(false);
     }	
 	
-	public override void SetHpFill(float fillAmount)
+	public virtual void SetHpFill(float fillAmount)
 	{
 		enemyHpShow.Show(fillAmount);
 	}
 	
-	public override void AddStone(int count)
+	public virtual void AddStone(int count)
 	{
 		cacheStone+= count;
 		labelStone.text = cacheStone.ToString();
 	}
 	
-	public override int GetStone()
+	public virtual int GetStone()
 	{
 		return cacheStone;
 	}
 	
-	public override void AddGold(int count)
+	public virtual void AddGold(int count)
 	{
 		cacheGold+= count;
 		labelGold.text = cacheGold.ToString();
 	}
 	
-	public override int GetGold()
+	public virtual int GetGold()
 	{
 		return cacheGold;
 	}
 	
-	public override void AddGem(int count)
+	public virtual void AddGem(int count)
 	{
 		cacheGem += count;
 	}
 	
-	public override int GetGem()
+	public virtual int GetGem()
 	{
 		return cacheGem;
 	}
 	
-	public override int GetRemainHp()
+	public virtual int GetRemainHp()
 	{
 		return PlayerAI.self.baseAI.info_now.list_areainfo[0].hp;
 	}
 
-	public override float GetRemainTime()
+	public virtual float GetRemainTime()
 	{
 		Debug.Log("timeStamp Count = " + timeStamp.Count);
 		Debug.Log("timeStamp[0] = " + timeStamp[0]);
@@ -320,7 +320,7 @@ public class GamePlay : GameBase
 		return remainTime;
 	}
 	
-	public override void AddMaterial(int id, int count)
+	public virtual void AddMaterial(int id, int count)
 	{
 		if(cacheMaterial.ContainsKey(id))
 			cacheMaterial[id] = cacheMaterial[id] + count;
@@ -328,13 +328,13 @@ public class GamePlay : GameBase
 			cacheMaterial.Add(id, count);
 	}
 	
-	public override Dictionary<int, int> GetMaterial()//For GamePause
+	public virtual Dictionary<int, int> GetMaterial()//For GamePause
 	{
 		return cacheMaterial;
 	}
 	
 	//!< Editor 使用 : 使用 Arrange Button 的時候會被調用
-	public override void EditorSet()
+	public virtual void EditorSet()
 	{
 		//---- 指定元件 ----
 		Transform go = null;

@@ -59,7 +59,7 @@ public class GameAssetLoad : MonoBehaviour
             hashDepend[(xeChild.GetAttribute("name"))] = depends;
         }
     }
-	public static GameObject LoadUI(string name, bool checkDevice)
+	public static GameObject LoadUI(string name, bool checkDevice = false)
 	{
 		return LoadUI(name, checkDevice, true);
 	}

@@ -81,6 +81,11 @@ public partial class WrapFeedText : MonoBehaviour
 		guiText.text = guiText.text.Substring(0,guiText.text.Length - word.Length);
 		guiText.text += "\n" + word;
 	}
+	private void Feed(string word)
+	{
+		PageText.Add(guiText.text.Substring(0,guiText.text.Length - word.Length));
+		guiText.text = word.TrimStart(" "[0]);
+	}
 	private void WrappingText(string text)
 	{
 		string[] textString = text.Split(" "[0]);

@@ -58,7 +58,7 @@ public class PopPanelSkill : BasePopPanel
 		base.OnClose(go);
 	}
 	
-	public override void UpdateUI( int character, bool force )
+	public virtual void UpdateUI( int character, bool force )
 	{
 		if ( force || preCharacter != character )
 		{
@@ -81,7 +81,7 @@ public class PopPanelSkill : BasePopPanel
 		}
 	}
 	
-	public override void UpdateInfo()
+	public virtual void UpdateInfo()
 	{
 		if (characterInfo == null || characterInfo.state != 2 )
 		{
@@ -119,11 +119,11 @@ public class PopPanelSkill : BasePopPanel
 		}
 	}
 
-	public override void UpdatePrice()
+	public virtual void UpdatePrice()
 	{
 	}
 	
-	public override void OnClickPurchase( GameObject go )
+	public virtual void OnClickPurchase( GameObject go )
 	{
 		// 보유 재화(보석)가 충분하다면
 		if ( price <= MemberProfile.gold )

@@ -139,7 +139,7 @@ public class PopPanelStage : BasePopPanel
 		FSActivity.DelEvent(FSActivity.DISCOUNT_MASTER_STG, OnActivityFinished);
 	}
 
-	public override void CheckServerDataUpdate()
+	public virtual void CheckServerDataUpdate()
 	{
 		if (MemberProfile.strength < CacheData.cost_stg)
 		{
@@ -155,7 +155,7 @@ public class PopPanelStage : BasePopPanel
 		}
 	}
 
-	public override void OnClickStart( GameObject go )
+	public virtual void OnClickStart( GameObject go )
 	{
 		// 플레이에 필요한 기력을 보유하지 못했다면 경고창 출력
 		if( MemberProfile.strength < CacheData.cost_stg )
@@ -193,20 +193,20 @@ public class PopPanelStage : BasePopPanel
 		}
 	}
 
-	public override void OnClickStgAlert(int btn)
+	public virtual void OnClickStgAlert(int btn)
 	{
 		if( btn == 0 ) PopPanelStrengthShop.Active();
 	}
 	
 	// 준비 버튼 눌렀을 때
-	public override void OnClickPrepare( GameObject go )
+	public virtual void OnClickPrepare( GameObject go )
 	{
 		// 대금 지불 방식 팝업 호출
 		PopPanelPrepare.Active();
 	}
 	
 	// 마스터 버튼 눌렀을 때
-	public override void OnClickMaster( GameObject go )
+	public virtual void OnClickMaster( GameObject go )
 	{
 		UITweener tweener = spriteBtnMasterOn.GetComponent(typeof(UITweener)) as UITweener;
 		
@@ -254,7 +254,7 @@ public class PopPanelStage : BasePopPanel
 	}
 	
 	// 순위 표시
-	public override void OnStateChangeWT(bool state)
+	public virtual void OnStateChangeWT(bool state)
 	{
 		uiTop.gameObject.SetActive(state);
 		
@@ -268,7 +268,7 @@ public class PopPanelStage : BasePopPanel
 	}
 	
 	// 친구 순위 표시
-	public override void OnStateChangeFT(bool state)
+	public virtual void OnStateChangeFT(bool state)
 	{
 		uiTop.gameObject.SetActive(state);
 		
@@ -282,13 +282,13 @@ public class PopPanelStage : BasePopPanel
 	}
 	
 	// 스테이지 정보 표시
-	public override void OnStateChangeStageInfo(bool state)
+	public virtual void OnStateChangeStageInfo(bool state)
 	{
 		goStageInfo.SetActive(state);
 		labelTop.text = string.Empty;
 	}
 	
-	public override void UpdateStage(int id)
+	public virtual void UpdateStage(int id)
 	{
 		TableStageSetting tableStageSetting = TableStageSetting.GetData(id);
 		TableStageDescription tableStageDescription = TableStageDescription.GetData(id);
@@ -365,7 +365,7 @@ public class PopPanelStage : BasePopPanel
 			}
 			else if(showMaster)
 			{
-				spriteMasterProgress.fillAmount = float.Parse(MemberProfile.exp) / tableStageSetting.masterExp;
+				spriteMasterProgress.fillAmount = (float)MemberProfile.exp / tableStageSetting.masterExp;
 				labelMasterProgress.text = FSTool.GetLabelPercentage(spriteMasterProgress.fillAmount);
 			}
 		}
@@ -456,13 +456,13 @@ public class PopPanelStage : BasePopPanel
 		labelBtnStg.text = CacheData.cost_stg.ToString();
 	}
 	
-	public override void OnTweenFinishedForMasterLock(UITweener tween)
+	public virtual void OnTweenFinishedForMasterLock(UITweener tween)
 	{
 		spriteMasterLock.enabled = false;
 		colliderBtnMaster.enabled = true;
 	}
 
-	public override void CheckActivity()
+	public virtual void CheckActivity()
 	{
 		ComponentStageInfo csInfo = ComponentStageInfo.current;
 		
@@ -508,7 +508,7 @@ public class PopPanelStage : BasePopPanel
 		}
 	}
 	
-	public override void OnActivityFinished( CalculateCountDown ccd )
+	public virtual void OnActivityFinished( CalculateCountDown ccd )
 	{
 		CheckActivity();
 	}

@@ -27,7 +27,7 @@ public class PopPanelStrengthShop : BasePopPanel
 		base.OnEnable();
 	}
 	
-	public override void OnSRCheck()
+	public virtual void OnSRCheck()
 	{
 		if(MemberProfile.strength == MemberProfile.strengthMax)
 			bmPurchase.EnableButton(false);
@@ -47,7 +47,7 @@ public class PopPanelStrengthShop : BasePopPanel
 		base.OnClose(go);
 	}
 	
-	public override void OnClickPurchase( GameObject go )
+	public virtual void OnClickPurchase( GameObject go )
 	{
 		// 보유 재화(보석)가 충분하다면
 		if( MemberProfile.PurchaseWithGem( GameConst.gemForStgRestore ) )

@@ -46,7 +46,7 @@ public class PopPanelPurchaseTraitSlot : BasePopPanel
 		FSActivity.DelEvent(FSActivity.DISCOUNT_TRAIT_SLOT, OnActivityFinished);
 	}
 	
-	public override void UpdateUI(int slot)
+	public virtual void UpdateUI(int slot)
 	{
 		_slot = slot;
 		
@@ -81,7 +81,7 @@ public class PopPanelPurchaseTraitSlot : BasePopPanel
 		}
 	}
 	
-	public override void NotificationPurchaseFinished()
+	public virtual void NotificationPurchaseFinished()
 	{
 		PopPanelPrepare.self.PurchaseTraitSlotFinished(ttp.index, purchaseLv);
 		
@@ -91,17 +91,17 @@ public class PopPanelPurchaseTraitSlot : BasePopPanel
 		OnClose(null);
 	}
 	
-	public override void OnClickPurchase1(GameObject go)
+	public virtual void OnClickPurchase1(GameObject go)
 	{
 		PurchaseGrid(0);
 	}
 	
-	public override void OnClickPurchase2(GameObject go)
+	public virtual void OnClickPurchase2(GameObject go)
 	{
 		PurchaseGrid(1);
 	}
 	
-	public override void PurchaseGrid(int lv)
+	public virtual void PurchaseGrid(int lv)
 	{
 		purchaseLv = lv;
 		
@@ -129,7 +129,7 @@ public class PopPanelPurchaseTraitSlot : BasePopPanel
 		}
 	}
 	
-	public override void NotificationServer()
+	public virtual void NotificationServer()
 	{
 		Hashtable pack 		= new Hashtable();
 		Hashtable packItem 	= new Hashtable();
@@ -146,14 +146,14 @@ public class PopPanelPurchaseTraitSlot : BasePopPanel
 		NotificationPurchaseFinished();
 	}
 	
-	public override void OnReceiveGridPurchase(string data)
+	public virtual void OnReceiveGridPurchase(string data)
 	{
 		LitJson.JsonData jdata = LitJson.JsonMapper.ToObject(data);
 		string result = jdata["result"].ToString();
 		
 	}
 	
-	public override void OnActivityFinished(CalculateCountDown ccd)
+	public virtual void OnActivityFinished(CalculateCountDown ccd)
 	{
 		UpdateUI(_slot);
 	}

@@ -44,7 +44,7 @@ public class PopPanelRedeem : BasePopPanel
 		inputRedeem.text = "";
 	}
 	
-	public override void OnClickSend(GameObject go)
+	public virtual void OnClickSend(GameObject go)
 	{
 		Hashtable pack 		= new Hashtable();
 		Hashtable packItem 	= new Hashtable();
@@ -59,7 +59,7 @@ public class PopPanelRedeem : BasePopPanel
 		ManagerWaitReceive.Show(transform, "Camera", "WaitReceive", WaitReceiveLayerOption.assign);
 	}
 	
-	public override void OnReceiveRedeem(string result)
+	public virtual void OnReceiveRedeem(string result)
 	{
 		LitJson.JsonData json = LitJson.JsonMapper.ToObject(result);
 		
@@ -89,7 +89,7 @@ public class PopPanelRedeem : BasePopPanel
 		}
 	}
 	
-	public override void OnReceiveEventUpdate(string result)
+	public virtual void OnReceiveEventUpdate(string result)
 	{
 		ManagerWaitReceive.Hide("Camera");
 		

@@ -82,7 +82,7 @@ public class PopPanelRevival : BasePopPanel
 		FSActivity.DelEvent(FSActivity.DISCOUNT_REVIVE, OnActivityFinished);
 	}
 	
-	public override void CheckDiscount ()
+	public virtual void CheckDiscount ()
 	{
 		int discount = FSActivity.FetchDiscountForRevive();
 		real_price = GameConst.gemForRevive;
@@ -107,7 +107,7 @@ public class PopPanelRevival : BasePopPanel
 		}
 	}
 	
-	public override void OnClickPurchase(GameObject go)
+	public virtual void OnClickPurchase(GameObject go)
 	{
 		if ( MemberProfile.PurchaseWithGem(real_price) )
 		{
@@ -122,7 +122,7 @@ public class PopPanelRevival : BasePopPanel
 		}
 	}
 	
-	public override void OnActivityFinished (CalculateCountDown ccd)
+	public virtual void OnActivityFinished (CalculateCountDown ccd)
 	{
 		CheckDiscount();
 	}

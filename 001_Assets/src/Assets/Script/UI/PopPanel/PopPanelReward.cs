@@ -50,7 +50,7 @@ public class PopPanelReward : BasePopPanel
 		SetAward();
 	}
 	
-	public override void SetAward()
+	public virtual void SetAward()
 	{
 		if ( ReceiveData.rewardList.isReceived ) {
 		
@@ -73,7 +73,7 @@ public class PopPanelReward : BasePopPanel
 		
 	}
 	
-	public override void SplitJsonReward()
+	public virtual void SplitJsonReward()
 	{
 		if( json["result"].ToString() == "1" )
 		{
@@ -132,7 +132,7 @@ public class PopPanelReward : BasePopPanel
 		json = null;
 	}
 
-	public override void OnComDestroy(int uID, int count)
+	public virtual void OnComDestroy(int uID, int count)
 	{
 		// send server
 		Hashtable data = new Hashtable();
@@ -155,7 +155,7 @@ public class PopPanelReward : BasePopPanel
 		deleteID.Add(uID);
 	}
 	
-	public override void OnReceiveGetReward(string data)
+	public virtual void OnReceiveGetReward(string data)
 	{
 		
 	}
@@ -168,7 +168,7 @@ public class PopPanelReward : BasePopPanel
 	}
 
 
-	public override void OnClickDaily(GameObject go)
+	public virtual void OnClickDaily(GameObject go)
 	{
 		PopPanelDailyReward.Active();
 		PopPanelDailyReward.self.closeNoticeTarget = null;
@@ -176,7 +176,7 @@ public class PopPanelReward : BasePopPanel
 		
 	}
 	
-	public override void OnClickRedeem(GameObject go)
+	public virtual void OnClickRedeem(GameObject go)
 	{
 		PopPanelRedeem.Active();
 	}

@@ -28,21 +28,21 @@ public class PopPanelSelectFirstHero : BasePopPanel
 		labelJenny.text = TableCharacterDescription.GetData (6030001).characterName;
 	}
 
-	public override void OnClickJenny(GameObject go)
+	public virtual void OnClickJenny(GameObject go)
 	{
 		tmpSelect = 6030001;
 		
 		PopPanelAlertMessage.ActiveYesNo(1000, "", MyTips.GetTip( 33 ), gameObject, "OnClickAlertBtn", new string[]{ MyTips.GetTip( 10001 ), MyTips.GetTip( 3025 ) });
 	}
 
-	public override void OnClickSam(GameObject go)
+	public virtual void OnClickSam(GameObject go)
 	{
 		tmpSelect = 6040001;
 		
 		PopPanelAlertMessage.ActiveYesNo(1000, "", MyTips.GetTip( 34 ), gameObject, "OnClickAlertBtn", new string[]{ MyTips.GetTip( 10001 ), MyTips.GetTip( 3025 ) });
 	}
 	
-	public override void OnClickAlertBtn (int button)
+	public virtual void OnClickAlertBtn (int button)
 	{
 		
 		switch (button)

@@ -66,7 +66,7 @@ public class PopPanelShieldShop : BasePopPanel {
 		FSActivity.DelEvent(FSActivity.DISCOUNT_SHIELD, OnActivityFinished);
 	}
 	
-	public override void OnClickPurchase(GameObject go) {
+	public virtual void OnClickPurchase(GameObject go) {
 		if ( MemberProfile.PurchaseWithGem(real_price) )
 		{
 			SoundPlay.PlayOnce(0, "purchase");
@@ -92,7 +92,7 @@ public class PopPanelShieldShop : BasePopPanel {
 		}
 	}
 	
-	public override void UpdateUI(int id) {
+	public virtual void UpdateUI(int id) {
 		info = MyCharacterInfo.GetData( id );
 		goBtnPurchase.SetActive( (info != null && !info.purchasedShield) );
 		
@@ -100,7 +100,7 @@ public class PopPanelShieldShop : BasePopPanel {
 			go_discount.SetActive(goBtnPurchase.activeSelf);
 	}
 	
-	public override void UpdatePrice ()
+	public virtual void UpdatePrice ()
 	{
 		int discount = FSActivity.FetchDiscountForShield();
 		real_price = GameConst.priceForShield;
@@ -123,7 +123,7 @@ public class PopPanelShieldShop : BasePopPanel {
 		}
 	}
 	
-	public override void OnActivityFinished (CalculateCountDown ccd)
+	public virtual void OnActivityFinished (CalculateCountDown ccd)
 	{
 		UpdatePrice();
 	}

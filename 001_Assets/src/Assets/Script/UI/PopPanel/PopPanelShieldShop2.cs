@@ -60,7 +60,7 @@ public class PopPanelShieldShop2 : BasePopPanel {
 		FSActivity.DelEvent(FSActivity.DISCOUNT_SHIELD, OnActivityFinished);
 	}
 	
-	public override void OnClickPurchase(GameObject go) {
+	public virtual void OnClickPurchase(GameObject go) {
 
 		if ( MemberProfile.PurchaseWithGem(real_price) )
 		{
@@ -81,7 +81,7 @@ public class PopPanelShieldShop2 : BasePopPanel {
 		}
 	}
 
-	public override void UpdatePrice ()
+	public virtual void UpdatePrice ()
 	{
 		int discount = FSActivity.FetchDiscountForShield();
 		real_price = GameConst.priceForShield;
@@ -103,7 +103,7 @@ public class PopPanelShieldShop2 : BasePopPanel {
 		}
 	}
 	
-	public override void CheckVisible ()
+	public virtual void CheckVisible ()
 	{
 		info = MyCharacterInfo.GetData( MemberProfile.useCharacter );
 		if ( info != null && info.purchasedShield ) {
@@ -116,7 +116,7 @@ public class PopPanelShieldShop2 : BasePopPanel {
 		}
 	}
 	
-	public override void OnActivityFinished (CalculateCountDown ccd)
+	public virtual void OnActivityFinished (CalculateCountDown ccd)
 	{
 		UpdatePrice();
 	}

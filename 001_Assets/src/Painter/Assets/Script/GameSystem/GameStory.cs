@@ -12,12 +12,12 @@ public class GameStory : GameBase
 	
 	public bool isStart = true;
 	
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		spriteCheck = null;
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		spriteCheck.enabled = !GameOption.showStory;
 		labelSkip.text = MyTips.GetTip(15);
@@ -28,7 +28,7 @@ public class GameStory : GameBase
 		uiTable.repositionNow = true;
 	}
 	
-	public override void OnTap(GameObject go)
+	public virtual void OnTap(GameObject go)
 	{
 		if (!textShow.enabled)
 			StartCoroutine(OnFinish(null));
@@ -41,13 +41,13 @@ public class GameStory : GameBase
 		}
 	}
 	
-	public override void OnSwitchStory(GameObject go)
+	public virtual void OnSwitchStory(GameObject go)
 	{
 		spriteCheck.enabled = !spriteCheck.enabled;
 		GameOption.showStory = !spriteCheck.enabled;
 	}
 	
-	public override IEnumerator OnFinish(GameObject go)
+	public virtual IEnumerator OnFinish(GameObject go)
 	{
 		NewManagerStage.self.OnStoryEnd(isStart ? 0 : 1, go != null);
 		Destroy(gameObject);

@@ -5,7 +5,7 @@ using Boo.Lang.Runtime;
 [Serializable]
 public class ColdText
 {
-    public static string Combine(string text, int[] value_in)
+    public static string Combine(string text, params int[] value_in)
     {
         float[] numArray = new float[value_in.Length];
         for (int i = 0; i < value_in.Length; i++)
@@ -15,7 +15,7 @@ public class ColdText
         return Combine(text, numArray);
     }
 
-    public static string Combine(string text, float[] value_in)
+    public static string Combine(string text, params float[] value_in)
     {
         char[] separator = new char[1];
         char ch1 = '&';
@@ -39,7 +39,7 @@ public class ColdText
         return str2;
     }
 
-    public static string Combine(string text, string[] value_in)
+    public static string Combine(string text, params string[] value_in)
     {
         char[] separator = new char[1];
         char ch1 = '&';

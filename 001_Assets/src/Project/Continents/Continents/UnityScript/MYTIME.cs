@@ -103,7 +103,7 @@ public class MYTIME
         return MyTimeState.NoEnd;
     }
 
-    public virtual MyTimeState CheckEnd(bool reSet)
+    public virtual MyTimeState CheckEnd(bool reSet = false)
     {
         return CheckEnd(reSet, Time.time);
     }

@@ -130,7 +130,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	IEnumerator	LoadHeroTexture (int id)
+	public	virtual	IEnumerator	LoadHeroTexture (int id)
 	{
 		textureHero.mainTexture	= null;
 		textureHero.mainTexture	= GameAssetLoad.LoadTexture("bigrole"+id);
@@ -141,7 +141,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	UpdateHero ()
+	public	virtual	void	UpdateHero ()
 	{
 		int	useCharacter		= MemberProfile.useCharacter;
 		TableCharacter	data_tcs	= TableCharacter.GetData(useCharacter);
@@ -182,7 +182,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	UpdateWeapon (MyCharacterInfo info)
+	public	virtual	void	UpdateWeapon (MyCharacterInfo info)
 	{
 		for (int i=0; i<info.equipWeapon.Length; i++)
 		{
@@ -204,7 +204,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	UpdateTrait ()
+	public	virtual	void	UpdateTrait ()
 	{
 		TableTraitOpen	table			= TableTraitOpen.GetData( MemberProfile.useCharacter );
 		int				openCount		= table.GetOpenCount( MyCharacterInfo.current.lv[0] + 1 );
@@ -259,7 +259,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	UpdateItem ()
+	public	virtual	void	UpdateItem ()
 	{
 		TransferItem	itemManual	= null;
 		int				autoCount	= 0;
@@ -311,7 +311,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickWeaponA (GameObject go)
+	public	virtual	void	OnClickWeaponA (GameObject go)
 	{
 		PopPanelWeaponShop.slot	= 0;
 		PopPanelWeaponShop.Active();
@@ -321,7 +321,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickWeaponB (GameObject go)
+	public	virtual	void	OnClickWeaponB (GameObject go)
 	{
 		PopPanelWeaponShop.slot	= 1;
 		PopPanelWeaponShop.Active();
@@ -331,7 +331,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickSkill (GameObject go)
+	public	virtual	void	OnClickSkill (GameObject go)
 	{
 		PopPanelSkill.Active();
 		PopPanelSkill.self.UpdateUI(MemberProfile.useCharacter, skillCheckForce);
@@ -341,7 +341,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickManualItem (GameObject go)
+	public	virtual	void	OnClickManualItem (GameObject go)
 	{
 		PopPanelPropShop.showGroup	= 0;
 		PopPanelPropShop.Active();
@@ -351,7 +351,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickAutoItem (GameObject go)
+	public	virtual	void	OnClickAutoItem (GameObject go)
 	{
 		PopPanelPropShop.showGroup	= 1;
 		PopPanelPropShop.Active();
@@ -361,7 +361,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickHero (GameObject go)
+	public	virtual	void	OnClickHero (GameObject go)
 	{
 		PopPanelHeroShop.Active();
 		
@@ -370,7 +370,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickBack (GameObject go)
+	public	virtual	void	OnClickBack (GameObject go)
 	{
 		// if the mission has no challenges left, give back the remaining gems
 		if (MyGameSetting.isOnline && TableStageSetting.IsMission())
@@ -386,7 +386,7 @@ public class PopPanelPrepare : BasePopPanel
 		}
 	}
 
-	public	override	void	OnClickStart (GameObject go)
+	public	virtual	void	OnClickStart (GameObject go)
 	{
 		ManagerLoading.nextScene	= "Scene_Stage";
 		
@@ -404,7 +404,7 @@ public class PopPanelPrepare : BasePopPanel
 		}
 	}
 
-	public override void SendTaskChallenge ()
+	public virtual void SendTaskChallenge ()
 	{
 		Hashtable post	= new Hashtable();
 		Hashtable data	= new Hashtable();
@@ -424,7 +424,7 @@ public class PopPanelPrepare : BasePopPanel
 		ServerCommunicate.CreateCommunicate("TaskTroops", ServerCommunicate.URL.TroopsList, post2, new ServerCommunicate.OnReceive[1]{OnReceiveMissionTroop});
 	}
 
-	public override void OnReceiveTaskChallenge (string data)
+	public virtual void OnReceiveTaskChallenge (string data)
 	{
 		LitJson.JsonData	jsonObject	= LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
 
@@ -449,7 +449,7 @@ public class PopPanelPrepare : BasePopPanel
 		}
 	}
 
-	public override void SendStageChallenge ()
+	public virtual void SendStageChallenge ()
 	{
 		Hashtable	post	= new Hashtable();
 		Hashtable	data	= new Hashtable();
@@ -477,7 +477,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickReset (GameObject go)
+	public	virtual	void	OnClickReset (GameObject go)
 	{
 		bfiResetTrait.EnableButton( false );
 
@@ -496,7 +496,7 @@ public class PopPanelPrepare : BasePopPanel
 																 OnResetTraitAlertMessage );
 	}
 
-	public	override	void	OnResetTraitAlertMessage (int button)
+	public	virtual	void	OnResetTraitAlertMessage (int button)
 	{
 		Debug.Log("OnResetTraitAlertMessage");
 		switch ( button )
@@ -527,14 +527,14 @@ public class PopPanelPrepare : BasePopPanel
 		}
 	}
 
-	public override void OnCloseAlertPanel (int button)
+	public virtual void OnCloseAlertPanel (int button)
 	{
 		bfiResetTrait.EnableButton( true );
 	}
 	//=========================================
 	//
 	//=========================================
-	public	override	void	PurchaseTraitSlotFinished (int slot, int lv)
+	public	virtual	void	PurchaseTraitSlotFinished (int slot, int lv)
 	{
 		PopPanelLearnTrait.Active();
 		PopPanelLearnTrait.self.UpdateUI(slot, lv, 0);
@@ -564,7 +564,7 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	LearnTraitFinished (int trait, int slot, int lv)
+	public	virtual	void	LearnTraitFinished (int trait, int slot, int lv)
 	{
 		TableTraitOpen	table	= TableTraitOpen.GetData( MemberProfile.useCharacter );
 		int	i	= table.GetCommonTraitSlot( slot );
@@ -576,14 +576,14 @@ public class PopPanelPrepare : BasePopPanel
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnClickShield (GameObject go)
+	public	virtual	void	OnClickShield (GameObject go)
 	{
 		PopPanelShieldShop.Active( MemberProfile.useCharacter );
 	}
 	//=========================================
 	//
 	//=========================================
-	public	override	void	UpdateDiscount ()
+	public	virtual	void	UpdateDiscount ()
 	{
 		sprite_sale[0].enabled	= FSActivity.HaveDiscountForCraftWpn () || FSActivity.HaveDiscountForUpgradeWpn ();
 		sprite_sale[1].enabled	= sprite_sale[0].enabled;
@@ -593,14 +593,14 @@ public class PopPanelPrepare : BasePopPanel
 								|| FSActivity.FetchDiscountForResetTrait() < 100;
 	}
 
-	public override void OnActivityFinished (CalculateCountDown ccd)
+	public virtual void OnActivityFinished (CalculateCountDown ccd)
 	{
 		UpdateDiscount();
 	}
 	//=========================================
 	//
 	//=========================================
-	public	override	void	OnActivityTraitResetFinished (CalculateCountDown ccd)
+	public	virtual	void	OnActivityTraitResetFinished (CalculateCountDown ccd)
 	{
 		if ( panel_trait_reset != null && panel_trait_reset.gameObject.activeSelf )
 		{

@@ -31,7 +31,7 @@ public class DummyKanban : MonoBehaviour
 		baseAI.Init(6020002, (int)0);
 		baseAI.AnimationInit();
 		
-		baseAI.myanimation.Set_EndCall( 0, new AniStateEnd(onAnimationEnd) );
+		baseAI.myanimation.Set_EndCall( 0, new AnimationInfo_EndCall(onAnimationEnd) );
 		baseAI.myanimation.Play( 0, "start" );
 	}
 

@@ -58,7 +58,7 @@ public class PopPanelMasterLvUp : BasePopPanel
         labelNews[3].text = MemberProfile.strengthMax.ToString();
     }
 
-    public override void Start()
+    public virtual void Start()
     {
         if (CacheData.musicLobby != null)
             CacheData.musicLobby.Pause();
@@ -86,13 +86,13 @@ public class PopPanelMasterLvUp : BasePopPanel
         }
     }
 
-    public override void OnSoundFinished()
+    public virtual void OnSoundFinished()
     {
         if (CacheData.musicLobby != null)
             CacheData.musicLobby.Play();
     }
 
-    public override void OnTweenFinished(UITweener tween)
+    public virtual void OnTweenFinished(UITweener tween)
     {
         particle.Play(); 
     }

@@ -34,7 +34,7 @@ public class PopPanelMessage : BasePopPanel
         SplitJson();
     }
 
-    public override void SplitJson()
+    public virtual void SplitJson()
     {
         if(ReceiveData.messageList.isReceived)
         {
@@ -93,7 +93,7 @@ public class PopPanelMessage : BasePopPanel
         json = null;
     }
 
-    public override void OnMessageDestroy(int messID, int count)
+    public virtual void OnMessageDestroy(int messID, int count)
     {
         deleteID.Add(messID);
         

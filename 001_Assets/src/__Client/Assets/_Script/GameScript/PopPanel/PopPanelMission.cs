@@ -102,7 +102,7 @@ public class PopPanelMission : BasePopPanel
         MissionData.resetNow = true;
     }
 
-    public override void Start()
+    public virtual void Start()
     {
         // language
         labelRewardSub.text = MyTips.GetTip(2006);
@@ -114,7 +114,7 @@ public class PopPanelMission : BasePopPanel
         
     }
 
-    public override void OnMore(GameObject go)
+    public virtual void OnMore(GameObject go)
     {
         goPage[nowPage].SetActive(false);
         
@@ -127,7 +127,7 @@ public class PopPanelMission : BasePopPanel
         labelPage.text = (nowPage + 1) + " / " + goPage.Length;
     }
 
-    public override void OnChallenge(GameObject go)
+    public virtual void OnChallenge(GameObject go)
     {
         if (nowMD.limitLv > MemberProfile.lv + 1)
         {
@@ -155,7 +155,7 @@ public class PopPanelMission : BasePopPanel
         }
     }
 
-    public override void OnAskChallenge(int button)
+    public virtual void OnAskChallenge(int button)
     {
         switch(button)
         {
@@ -180,7 +180,7 @@ public class PopPanelMission : BasePopPanel
     }
 
     // [TaskChallenge - TaskTroops]
-    public override void SendTaskChallenge()
+    public virtual void SendTaskChallenge()
     {
         ManagerWaitReceive.Show(transform, "Camera", "WaitReceive", WaitReceiveLayerOption.assign);
 
@@ -216,7 +216,7 @@ public class PopPanelMission : BasePopPanel
     }
 
     // OnReceiveChallenge
-    public override void OnReceiveTaskChallenge(string data)
+    public virtual void OnReceiveTaskChallenge(string data)
     {
         LitJson.JsonData json = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
 
@@ -228,7 +228,7 @@ public class PopPanelMission : BasePopPanel
     }
 
     // OnReceiveMissionTroop
-    public override void OnReceiveMissionTroop(string data)
+    public virtual void OnReceiveMissionTroop(string data)
     {
         ManagerWaitReceive.Hide("Camera");
         ReceiveData.jsonMissionTroop = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
@@ -243,7 +243,7 @@ public class PopPanelMission : BasePopPanel
     }
         
     // spawn missionData - click
-    public override void UpdateMissionData(MissionData md)
+    public virtual void UpdateMissionData(MissionData md)
     {   // reset - if md is null
         if(md == null)
         {   
@@ -313,7 +313,7 @@ public class PopPanelMission : BasePopPanel
         }
     }
 
-    public override void UpdateMissionTime(TimeSpan ts)
+    public virtual void UpdateMissionTime(TimeSpan ts)
     {
         labelRemainTime.text = ColdText.Combine(
                         MyTips.GetTip(2002), 
@@ -321,7 +321,7 @@ public class PopPanelMission : BasePopPanel
                     );
     }
 
-    public override void CloseMission(MissionData md, bool repos)
+    public virtual void CloseMission(MissionData md, bool repos)
     {
         MissionData.listMissionData.Remove(md);
 

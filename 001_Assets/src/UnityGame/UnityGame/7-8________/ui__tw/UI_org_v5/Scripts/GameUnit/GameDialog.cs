@@ -39,7 +39,7 @@ public class GameDialog : GameBase
 	
 	private UITweener tweenBaseNow; 	//讓開場前半時下方會等對話框出現再顯示
 
-	public override void Awake ()
+	public virtual void Awake ()
 	{
 		for(int i = 0; i < 2; i++)
 		{
@@ -59,7 +59,7 @@ public class GameDialog : GameBase
 		labelBtnSkip.text = MyTips.GetTip(15);
 		
 	}
-	public override void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		for(int i = 0; i < 2; i++)
 		{
@@ -69,7 +69,7 @@ public class GameDialog : GameBase
 			spriteBaseNow[i] = null;
 		}
 	}
-	public override void OnTap (GameObject go)
+	public virtual void OnTap (GameObject go)
 	{
 		int showIdx = bUp == true ? 0 : 1;
 		
@@ -92,7 +92,7 @@ public class GameDialog : GameBase
 		}
 	}
 	
-	public override bool NewDialog ()
+	public virtual bool NewDialog ()
 	{
 		if(indexDialog >= info.Count)
 			return false;
@@ -184,7 +184,7 @@ public class GameDialog : GameBase
 		return true;
 	}
 	
-	public override void OnDialogEnd ()
+	public virtual void OnDialogEnd ()
 	{
 		if(NewDialog() == false)
 		{
@@ -212,12 +212,12 @@ public class GameDialog : GameBase
 		}
 	}
 	
-	public override void OnShowNext ()
+	public virtual void OnShowNext ()
 	{
 		labelTap[bUp == true ? 0 : 1].enabled = true;
 	}
 	
-	public override void OnTweenBaseFinish (UITweener tw)
+	public virtual void OnTweenBaseFinish (UITweener tw)
 	{		
 		int theIndex = bUp == true ? 0 : 1;
 
@@ -229,7 +229,7 @@ public class GameDialog : GameBase
 		labelName[theIndex].text = lastDialog.name;
 	}
 
-	public override void OnClickSkip (GameObject go)
+	public virtual void OnClickSkip (GameObject go)
 	{
 		indexDialog = info.Count;
 		OnDialogEnd();

@@ -10,7 +10,7 @@ public class GameFail : GameBase
 	
 	public MYTIME delay = new MYTIME();	//一開始無法按，避免誤觸
 	
-	public override void Awake ()
+	public virtual void Awake ()
 	{
 		delay.Set_Block(3.0f);
 		delay.Start();
@@ -22,12 +22,12 @@ public class GameFail : GameBase
 		CacheData.show_shieldshop = true;
 	}
 	
-	public override void Start ()
+	public virtual void Start ()
 	{
 		ToServer(ManagerReceive.OnReceiveNone);
 	}
 	
-	public override void Update ()
+	public virtual void Update ()
 	{
 		MyTimeState state = delay.CheckEnd(false);
 		if(state == MyTimeState.Run)
@@ -44,12 +44,12 @@ public class GameFail : GameBase
 		}
 	}
 	
-	public override void OnTweenEnd (UITweener tw)
+	public virtual void OnTweenEnd (UITweener tw)
 	{
 		labelContinue.enabled = true;
 	}
 	
-	public override void SetDieType (bool isTimeUp)
+	public virtual void SetDieType (bool isTimeUp)
 	{
 		labelDie.text = isTimeUp == false ? MyTips.GetTip(7003) : MyTips.GetTip(7004);
 	}

@@ -28,7 +28,7 @@ public class GameInfo : GameBase
 	
 	private bool forward = true;	//前往
 	
-	public override void Awake ()
+	public virtual void Awake ()
 	{
 		labelWeapon[0].text = MyTips.GetTip(5016);
 		labelWeapon[1].text = MyTips.GetTip(5015);
@@ -44,12 +44,12 @@ public class GameInfo : GameBase
 		
 	}
 	
-	public override void Start ()
+	public virtual void Start ()
 	{
 
 	}
 	
-	public override void OnDestroy ()
+	public virtual void OnDestroy ()
 	{
 		for(int i = 0; i < spriteWeapon.Length; i++)
 			spriteWeapon[i] = null;
@@ -59,7 +59,7 @@ public class GameInfo : GameBase
 		spriteSkill = null;
 	}
 	
-	public override void OnRightClick (GameObject go)
+	public virtual void OnRightClick (GameObject go)
 	{		
 		groupRight.SetActive(false);
 		if(groupLeft.activeSelf == false)
@@ -72,7 +72,7 @@ public class GameInfo : GameBase
 		}
 	}
 	
-	public override void OnLeftClick (GameObject go)
+	public virtual void OnLeftClick (GameObject go)
 	{		
 		groupLeft.SetActive(false);
 		if(groupRight.activeSelf == false)
@@ -86,7 +86,7 @@ public class GameInfo : GameBase
 		}
 	}
 	
-	public override void OnTweenFinished (UITweener twFinish)
+	public virtual void OnTweenFinished (UITweener twFinish)
 	{
 		if(++count >= countMax)
 		{
@@ -104,7 +104,7 @@ public class GameInfo : GameBase
 		GamePlay.self.PlayButtonTween(indexTw, forward);
 	}
 
-	public override void EditorSet()
+	public virtual void EditorSet()
 	{	
 		foreach(Transform t in transform)
 		{

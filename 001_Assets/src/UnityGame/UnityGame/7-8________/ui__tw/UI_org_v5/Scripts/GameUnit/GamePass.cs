@@ -15,13 +15,13 @@ public class GamePass : GameBase
 	
 	private float startTime;
 
-	public override void Start ()
+	public virtual void Start ()
 	{
 		startTime = Time.time;
 		labelSuccess.text = MyTips.GetTip(7001);
 	}
 	
-	public override void Update ()
+	public virtual void Update ()
 	{
 		if(Time.time - startTime >= delayTime)
 		{
@@ -39,7 +39,7 @@ public class GamePass : GameBase
 		}
 	}
 	
-	public override void OnTweenEnd (UITweener tw)
+	public virtual void OnTweenEnd (UITweener tw)
 	{
 		switch(type)
 		{
