@@ -156,11 +156,11 @@ public class UICheckbox : MonoBehaviour
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 	bool state;
-	bool started;
+	bool begun;
 
 	void Start()
 	{
-		if (!started) { started = true; state = !startsChecked; Set(startsChecked); }
+		if (!begun) { begun = true; state = !startsChecked; Set(startsChecked); }
 	}
 	void OnClick()
 	{
@@ -168,11 +168,11 @@ public class UICheckbox : MonoBehaviour
 	}
 	public bool isChecked
 	{
-		get { return started ? state : startsChecked; }
+		get { return begun ? state : startsChecked; }
 		set
 		{
-			if (!started) { startsChecked = value; return; }
-			if (radioButtonRoot == null || value || optionCanBeNone || !started) Set(value);
+			if (!begun) { startsChecked = value; return; }
+			if (radioButtonRoot == null || value || optionCanBeNone) Set(value);
 		}
 	}
 	void Set(bool value)

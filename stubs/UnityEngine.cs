@@ -601,6 +601,7 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Exp(float power) { return (float)Math.Exp(power); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
@@ -848,7 +849,7 @@ namespace UnityEngine
 
 		public string text { get { return data == null ? string.Empty : Encoding.UTF8.GetString(data); } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
-		public AssetBundle assetBundle { get { return data == null ? null : new AssetBundle(url.Substring(url.LastIndexOf('/') + 1)); } }
+		public AssetBundle assetBundle { get { return data == null || error != null ? null : new AssetBundle(url.Substring(url.LastIndexOf('/') + 1), data); } }
 		public void Dispose() { }
 	}
 
@@ -914,16 +915,36 @@ namespace UnityEngine
 		public int[] triangles = new int[0];
 		public int vertexCount { get { return vertices.Length; } }
 	}
+	// A bundle's bytes are UTF-8 text, one asset a line: "name", or "name=text" for a text asset holding
+	// that text (a bundle inside a pack). Its assets load as blank placeholders named after the asset.
 	public class AssetBundle : Object
 	{
-		internal AssetBundle(string name) { this.name = name; }
-		public Object mainAsset { get { return Load(name); } }
+		readonly List<KeyValuePair<string, string>> assets = new List<KeyValuePair<string, string>>();
+
+		internal AssetBundle(string name, byte[] bytes)
+		{
+			this.name = name;
+			foreach (string line in Encoding.UTF8.GetString(bytes).Split('\n'))
+			{
+				string l = line.Trim('\r');
+				if (l.Length == 0) continue;
+				int eq = l.IndexOf('=');
+				assets.Add(eq < 0 ? new KeyValuePair<string, string>(l, string.Empty) : new KeyValuePair<string, string>(l.Substring(0, eq), l.Substring(eq + 1)));
+			}
+		}
+		public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return new AssetBundle(string.Empty, binary); }
+
+		public Object mainAsset { get { return assets.Count == 0 ? null : Load(assets[0].Key); } }
+		public bool Contains(string name) { return assets.Any(a => a.Key == name); }
 		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
 		{
+			if (destroyed || !Contains(name)) return null;
+			if (type == typeof(TextAsset)) return new TextAsset(Encoding.UTF8.GetBytes(assets.First(a => a.Key == name).Value)) { name = name };
 			return type == typeof(Object) || type == typeof(GameObject) ? Engine.Prefab(name) : Engine.Blank(type, name);
 		}
-		public Object[] LoadAll() { return new Object[] { mainAsset }; }
+		public Object[] LoadAll() { return LoadAll(typeof(TextAsset)); }
+		public Object[] LoadAll(Type type) { return assets.Select(a => Load(a.Key, type)).Where(o => o != null).ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 
@@ -967,6 +988,7 @@ namespace UnityEngine
 		}
 	}
 	public class AudioListener : Behaviour { public static float volume = 1f; }
+	public class Light : Behaviour { public float intensity = 1f, range = 10f; public Color color = Color.white; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -1113,6 +1135,15 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s; if (states.TryGetValue(name, out s)) { s.playing = false; s.time = 0f; } }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 
+		// As Unity does, a receiver whose function takes an AnimationEvent gets the event itself.
+		bool TakesEvent(string functionName)
+		{
+			foreach (Component c in owner.components)
+				foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (m.Name == functionName && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(AnimationEvent)) return true;
+			return false;
+		}
+
 		void Update()
 		{
 			foreach (AnimationState s in states.Values.ToArray())
@@ -1122,7 +1153,7 @@ namespace UnityEngine
 				s.time += Time.deltaTime * s.speed;
 				foreach (AnimationEvent e in s.clipRef.events.ToArray())
 					if (e.time >= before && e.time < s.time)
-						owner.SendMessage(e.functionName, (object)e.stringParameter != null && e.stringParameter.Length > 0 ? e.stringParameter
+						owner.SendMessage(e.functionName, TakesEvent(e.functionName) ? e : (object)e.stringParameter != null && e.stringParameter.Length > 0 ? e.stringParameter
 							: e.objectReferenceParameter != null ? e.objectReferenceParameter : (object)e.intParameter, SendMessageOptions.DontRequireReceiver);
 				if (s.time < s.length) continue;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clipRef.wrapMode != WrapMode.Default ? s.clipRef.wrapMode : wrapMode;
@@ -1157,8 +1188,10 @@ namespace UnityEngine
 	{
 		public const float step = 0.02f;
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		// prefab name → its objects: "path:Class,Class" lines, "" path = the root, a leading "!" = inactive.
+		// prefab name (or "prefix*") → its objects: "path:Class,Class" lines, "" path = the root, a leading "!" = inactive.
 		public static readonly Dictionary<string, string[]> prefabs = new Dictionary<string, string[]>();
+		// what the editor baked into a prefab (fields its editor scripts set), run on the template once it is made
+		public static readonly Dictionary<string, Action<GameObject>> prefabSetup = new Dictionary<string, Action<GameObject>>();
 		// game classes that a placeholder's unset public fields of that type get as a blank child
 		public static readonly HashSet<string> blankFieldClasses = new HashSet<string>();
 		public static readonly List<string> resourceRoots = new List<string> { Path.Combine(AppContext.BaseDirectory, "Resources") };
@@ -1439,6 +1472,7 @@ namespace UnityEngine
 			internal readonly Coroutine handle = new Coroutine();
 			object waitFor;
 			float until;
+			int frame;
 
 			internal void Step(bool first)
 			{
@@ -1457,6 +1491,7 @@ namespace UnityEngine
 					IEnumerator nested = y as IEnumerator;
 					if (nested != null) { stack.Push(nested); continue; }
 					waitFor = y;
+					frame = Engine.frame;
 					WaitForSeconds w = y as WaitForSeconds;
 					if (w != null) until = Time.now + w.seconds;
 					return;
@@ -1471,7 +1506,7 @@ namespace UnityEngine
 				if (waitFor is WWW) return ((WWW)waitFor).isDone;
 				if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
 				if (waitFor is AsyncOperation) return ((AsyncOperation)waitFor).isDone;
-				return true;
+				return Engine.frame > frame;
 			}
 		}
 
@@ -1549,11 +1584,12 @@ namespace UnityEngine
 					if (typeof(Object).IsAssignableFrom(f.FieldType)) yield return f;
 		}
 
+		// A component class by its name (an engine class by its name alone too, e.g. "Animation").
 		public static Type FindType(string className)
 		{
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type t = a.GetType(className, false);
+				Type t = a.GetType(className, false) ?? a.GetType("UnityEngine." + className, false);
 				if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
 			}
 			return null;
@@ -1565,7 +1601,11 @@ namespace UnityEngine
 		{
 			GameObject root = new GameObject(name, true);
 			string[] spec;
-			if (!prefabs.TryGetValue(name, out spec)) spec = FindType(name) != null ? new[] { ":" + name } : new string[0];
+			if (!prefabs.TryGetValue(name, out spec))
+			{
+				string key = prefabs.Keys.Where(k => k.EndsWith("*") && name.StartsWith(k.TrimEnd('*'))).OrderBy(k => -k.Length).FirstOrDefault();
+				spec = key != null ? prefabs[key] : FindType(name) != null ? new[] { ":" + name } : new string[0];
+			}
 			foreach (string entry in spec)
 			{
 				string line = entry.Trim();
@@ -1596,6 +1636,8 @@ namespace UnityEngine
 						else if (go.GetComponent(type) == null) AddBlank(go, type);
 					}
 			}
+			Action<GameObject> setup;
+			if (prefabSetup.TryGetValue(name, out setup)) setup(root);
 			foreach (GameObject go in Tree(root, true).ToArray())
 				foreach (Component c in go.components.ToArray()) BlankFields(c, 0);
 			return root;
@@ -1610,31 +1652,53 @@ namespace UnityEngine
 			return c;
 		}
 
+		// Links each unset public field of a widget, Transform or GameObject type (not hidden from the inspector) to
+		// a child named after it (made blank when the prefab table gave none); an array field to its children
+		// "<field>#<i>". Unset art is blank.
 		static void BlankFields(Component c, int depth)
 		{
 			if (depth > 2 || c is Transform) return;
 			foreach (FieldInfo f in Fields(c.GetType()))
 			{
 				Type t = f.FieldType;
-				bool blank = t == typeof(GameObject) || t == typeof(Transform)
-					|| typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && (t.Assembly == typeof(Engine).Assembly || blankFieldClasses.Contains(t.Name));
-				if (!blank || f.GetValue(c) as Object != null) continue;
-				GameObject child = c.owner.transform.Find(f.Name)?.owner;
-				if (child == null)
+				if (f.IsDefined(typeof(HideInInspector), false)) continue;
+				if (t.IsArray && t.GetArrayRank() == 1)
 				{
-					child = new GameObject(f.Name, true);
-					child.transform.parentT = c.owner.transform;
-					c.owner.transform.children.Add(child.transform);
+					Array a = (Array)f.GetValue(c);
+					Type e = t.GetElementType();
+					if (a == null || !typeof(Object).IsAssignableFrom(e)) continue;
+					int n = a.Length;
+					while (n == 0 && c.owner.transform.Find(f.Name + "#" + a.Length) != null) a = Array.CreateInstance(e, a.Length + 1);
+					for (int i = 0; i < a.Length; i++)
+						if (a.GetValue(i) as Object == null) a.SetValue(Linked(c, f.Name + "#" + i, e, depth), i);
+					f.SetValue(c, a);
+					continue;
 				}
-				if (t == typeof(GameObject)) f.SetValue(c, child);
-				else if (t == typeof(Transform)) f.SetValue(c, child.transform);
-				else
-				{
-					Component k = child.GetComponent(t) ?? AddBlank(child, t);
-					f.SetValue(c, k);
-					BlankFields(k, depth + 1);
-				}
+				if (f.GetValue(c) as Object != null) continue;
+				if (typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) f.SetValue(c, Blank(t, f.Name));
+				else if (typeof(Object).IsAssignableFrom(t)) f.SetValue(c, Linked(c, f.Name, t, depth));
 			}
+		}
+
+		static Object Linked(Component c, string name, Type t, int depth)
+		{
+			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return Blank(t, name);
+			GameObject child = c.owner.transform.Find(name)?.owner;
+			bool blank = t == typeof(GameObject) || t == typeof(Transform)
+				|| !t.IsAbstract && (t.Assembly == typeof(Engine).Assembly || blankFieldClasses.Contains(t.Name));
+			if (child == null)
+			{
+				if (!blank) return null;
+				child = new GameObject(name, true);
+				child.transform.parentT = c.owner.transform;
+				c.owner.transform.children.Add(child.transform);
+			}
+			if (t == typeof(GameObject)) return child;
+			if (t == typeof(Transform)) return child.transform;
+			Component k = child.GetComponent(t);
+			if (k == null && !t.IsAbstract) k = AddBlank(child, t);
+			if (k != null) BlankFields(k, depth + 1);
+			return k;
 		}
 
 		// Missing art: a blank object of the asked type, named after the asset.

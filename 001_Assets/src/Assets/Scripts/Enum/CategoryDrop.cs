@@ -1,0 +1,6 @@
+public enum CategoryDrop
+{
+	Coin = 0,
+	ExpGrowth = 1,
+	ExpHero = 2
+}

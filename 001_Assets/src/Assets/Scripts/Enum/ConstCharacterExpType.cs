@@ -1,0 +1,4 @@
+public enum ConstCharacterExpType
+{
+	character = 0
+}

@@ -1,0 +1,5 @@
+public enum ConstUnitState
+{
+	unlock = 1,
+	purchase = 2
+}

@@ -1,0 +1,4 @@
+public enum EM_AD_TYPE
+{
+	google
+}

@@ -1,0 +1,7 @@
+public enum EM_NEWNOTETIMING
+{
+	fatherTwFinished,
+	childTwFinished,
+	bothTwFinished,
+	useTime
+}

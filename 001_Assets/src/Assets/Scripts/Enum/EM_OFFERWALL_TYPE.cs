@@ -1,0 +1,6 @@
+public enum EM_OFFERWALL_TYPE
+{
+	umeng,
+	dianjin,
+	metaps
+}

@@ -1,0 +1,5 @@
+public enum TypePurchase
+{
+	gold = 1,
+	gem = 2
+}

@@ -1,0 +1,4 @@
+public class AppEvent
+{
+	public delegate void EventVoidHandler();
+}
