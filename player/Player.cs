@@ -2,13 +2,15 @@
 // (which also serves the patch folder), gives the game its addresses through GAME_SETTING, fills the engine's
 // scene table and prefab table (Prefabs.cs), loads scene 0 (Scene_Start) and runs frames; typed commands on
 // standard input stand in for the touch screen and the display:
-//   click <object> [method]   touch the object (OnPress, OnClick), or send it method as a UIButtonMessage would;
+//   click <object> [method]   touch the object (OnPress, OnClick), or send it method as a UIButtonMessage would
+//                             (show lists a panel's button methods as <method>);
 //                             "click alert <n>" presses button n of the native alert box on top
 //   type <object> <text>      fill the object's UIInput
 //   wait <seconds>            run frames
 //   show                      print the active widgets: object path, label text, sprite name
 //   quit                      leave the game (PlayerPrefs are written)
-// Options: --offline (the game's offline mode). Without input it runs the start and prints the screen.
+// Options: --offline (the game's offline mode). The start runs 5 seconds before the first command; without
+// input it prints the screen then.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +29,7 @@ public static class Player
 		Environment.SetEnvironmentVariable("GAME_SETTING", setting + ";" + Environment.GetEnvironmentVariable("GAME_SETTING"));
 
 		Start();
+		Engine.Run(5f);
 		int commands = 0;
 		if (!Console.IsInputRedirected) Console.Write("> ");
 		for (string line; !Engine.quit && (line = Console.ReadLine()) != null; commands++)
@@ -34,7 +37,7 @@ public static class Player
 			Console.Write(Command(line));
 			if (!Console.IsInputRedirected && !Engine.quit) Console.Write("> ");
 		}
-		if (commands == 0) Console.Write(Command("wait 5") + Command("show"));
+		if (commands == 0) Console.Write(Command("show"));
 		if (!Engine.quit) Engine.Quit();
 		server.Stop();
 		return 0;
@@ -79,10 +82,10 @@ public static class Player
 		}
 	}
 
-	// The active object with that path, path end or name; the newest when several have it.
+	// The active object with that path, path end or name (a copy's "(Clone)…" may be left out); the newest first.
 	public static GameObject Find(string name)
 	{
-		return Engine.Objects.Where(g => g.activeInHierarchy && (g.name == name || Engine.PathOf(g) == name || Engine.PathOf(g).EndsWith("/" + name))).LastOrDefault();
+		return Engine.Objects.Where(g => g.activeInHierarchy && (g.name == name || g.name.StartsWith(name + "(Clone)") || Engine.PathOf(g) == name || Engine.PathOf(g).EndsWith("/" + name))).LastOrDefault();
 	}
 
 	// A touch reaches an object only through an enabled collider, when it has one (NGUI's rule).
@@ -123,6 +126,9 @@ public static class Player
 			UISlider slider = go.GetComponent<UISlider>();
 			if (slider != null) parts.Add("slider " + slider.sliderValue.ToString("0.00"));
 			if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<UIEventListener>() != null) parts.Add("[button]");
+			foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+				if (m is BasePopPanel || m is GameBase)
+					parts.AddRange(m.GetType().GetMethods().Where(h => h.Name.StartsWith("On") && h.GetParameters().Length == 1 && h.GetParameters()[0].ParameterType == typeof(GameObject)).Select(h => "<" + h.Name + ">"));
 			if (parts.Count > 0) b.AppendLine(Engine.PathOf(go) + ": " + string.Join(" ", parts));
 		}
 		foreach (NativeAlertView.Alert a in NativeAlertView.open)

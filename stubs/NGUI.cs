@@ -198,6 +198,14 @@ public class UIInput : MonoBehaviour
 	public OnSubmit onSubmit;
 	string value = string.Empty;
 
+	// As NGUI does, the input's label is the one under it when none was set.
+	void Awake()
+	{
+		if (label == null) label = GetComponentInChildren<UILabel>();
+		if (label == null) label = new GameObject("Label").AddComponent<UILabel>();
+		label.transform.parent = transform;
+	}
+
 	public string text
 	{
 		get { return value; }

@@ -1355,7 +1355,7 @@ namespace UnityEngine
 		// The subtree's active-in-hierarchy state changed: Awake on first activation, then OnEnable / OnDisable.
 		internal static void Activate(GameObject go, bool on)
 		{
-			if (!go.active || go.destroyed) return;
+			if (go.destroyed) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				Behaviour b = c as Behaviour;
@@ -1371,7 +1371,8 @@ namespace UnityEngine
 					routines.RemoveAll(r => r.owner == b);
 				}
 			}
-			foreach (Transform t in go.transform.children.ToArray()) Activate(t.owner, on);
+			foreach (Transform t in go.transform.children.ToArray())
+				if (t.owner.active) Activate(t.owner, on);
 		}
 
 		internal static void SendEnable(Behaviour b, bool on)
@@ -1484,7 +1485,8 @@ namespace UnityEngine
 					catch (Exception e)
 					{
 						Debug.LogError(e.GetType().Name + ": " + e.Message + " (coroutine of " + owner.GetType().Name + ")\n" + e.StackTrace);
-						more = false; stack.Clear();
+						stack.Clear();
+						break;
 					}
 					if (!more) { stack.Pop(); continue; }
 					object y = stack.Peek().Current;
@@ -1652,12 +1654,12 @@ namespace UnityEngine
 			return c;
 		}
 
-		// Links each unset public field of a widget, Transform or GameObject type (not hidden from the inspector) to
-		// a child named after it (made blank when the prefab table gave none); an array field to its children
-		// "<field>#<i>". Unset art is blank.
+		// Links each unset public field of a game component of a widget, Transform or GameObject type (not hidden from the inspector) to
+		// the object of its prefab named after it (a blank child when the prefab table gave none); an array field to
+		// its objects "<field>#<i>". Unset art is blank.
 		static void BlankFields(Component c, int depth)
 		{
-			if (depth > 2 || c is Transform) return;
+			if (depth > 2 || c.GetType().Assembly == typeof(Engine).Assembly) return;
 			foreach (FieldInfo f in Fields(c.GetType()))
 			{
 				Type t = f.FieldType;
@@ -1668,7 +1670,7 @@ namespace UnityEngine
 					Type e = t.GetElementType();
 					if (a == null || !typeof(Object).IsAssignableFrom(e)) continue;
 					int n = a.Length;
-					while (n == 0 && c.owner.transform.Find(f.Name + "#" + a.Length) != null) a = Array.CreateInstance(e, a.Length + 1);
+					while (n == 0 && Tree(c.owner, true).Any(g => g.name == f.Name + "#" + a.Length)) a = Array.CreateInstance(e, a.Length + 1);
 					for (int i = 0; i < a.Length; i++)
 						if (a.GetValue(i) as Object == null) a.SetValue(Linked(c, f.Name + "#" + i, e, depth), i);
 					f.SetValue(c, a);
@@ -1683,7 +1685,7 @@ namespace UnityEngine
 		static Object Linked(Component c, string name, Type t, int depth)
 		{
 			if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return Blank(t, name);
-			GameObject child = c.owner.transform.Find(name)?.owner;
+			GameObject child = Tree(c.owner, true).Skip(1).FirstOrDefault(g => g.name == name);
 			bool blank = t == typeof(GameObject) || t == typeof(Transform)
 				|| !t.IsAbstract && (t.Assembly == typeof(Engine).Assembly || blankFieldClasses.Contains(t.Name));
 			if (child == null)

@@ -16,7 +16,7 @@ public class PopPanelUniqueTrait : BasePopPanel
 	{
 		base.Awake();
 		self = this;
-		labelSub.text = MyTips.GetTip(5031);
+		labelSub.text = MyTips.GetTip(5014);
 	}
 
 	public virtual void UpdateUI(int trait)

@@ -17,7 +17,6 @@ public class PopPanelUniqueWeapon : BasePopPanel
 	{
 		base.Awake();
 		self = this;
-		labelSub.text = MyTips.GetTip(5032);
 	}
 
 	public virtual void UpdateUI(TableCharacter character, bool isPurchased)
@@ -26,6 +25,7 @@ public class PopPanelUniqueWeapon : BasePopPanel
 		FSTool.SetIcon(spriteIcon, info.atlasName, info.spriteName);
 		TableWeaponTranslate text = TableWeaponTranslate.GetData(info.id);
 		labelName.text = text == null ? string.Empty : text.name;
+		labelSub.text = labelName.text;
 		labelDesc.text = text == null ? string.Empty : text.desc;
 		int lv = MemberProfile.GetWeaponLv(info.id);
 		labelLv.text = isPurchased && lv >= 0 ? "+" + lv : string.Empty;

@@ -18,7 +18,7 @@ public class PopPanelVIP : BasePopPanel
 	{
 		base.Awake();
 		self = this;
-		labelSub.text = MyTips.GetTip(1019);
+		labelSub.text = MyTips.GetTip(1015);
 		com = GetComponentsInChildren<ComVIPPurchase>(true);
 		for (int i = 0; i < cbType.Length; i++)
 		{

@@ -38,15 +38,13 @@ public class PopPanelWeaponShop : BasePopPanel
 	{
 		base.Awake();
 		self = this;
-		labelSub.text = MyTips.GetTip(5001);
-		labelBtnMat.text = MyTips.GetTip(5003);
-		labelBtnDirect.text = MyTips.GetTip(5004);
-		labelBtnEquip.text = MyTips.GetTip(5005);
+		labelBtnEquip.text = MyTips.GetTip(5003);
 	}
 
 	public override void OnEnable()
 	{
 		base.OnEnable();
+		labelSub.text = MyTips.GetTip(5015 + slot);
 		if (ComWeapon.table.Count == 0)
 		{
 			for (int i = 0; i < WEAPONINFO.list.Count; i++)
@@ -100,6 +98,8 @@ public class PopPanelWeaponShop : BasePopPanel
 		labelName.text = text == null ? string.Empty : text.name;
 		labelDesc.text = text == null ? string.Empty : text.desc;
 		labelLv.text = com.lv >= 0 ? "+" + com.lv : string.Empty;
+		labelBtnMat.text = MyTips.GetTip(com.lv >= 0 ? 5031 : 5030);
+		labelBtnDirect.text = MyTips.GetTip(com.lv >= 0 ? 5033 : 5032);
 		goBtnEquip.SetActive(com.lv >= 0 && MyCharacterInfo.current.CanEquipWeapon(com.requireLv - 1));
 		bool canBuy = com.require != null;
 		goBtnMat.SetActive(canBuy);
@@ -147,7 +147,7 @@ public class PopPanelWeaponShop : BasePopPanel
 			Purchased();
 			break;
 		case 1:
-			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(5006), MyTips.GetTip(10001));
+			PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(5036), MyTips.GetTip(10001));
 			break;
 		default:
 			PopPanelAlertMessage.ActiveYesNo(1000, MyTips.GetTip(7041), MyTips.GetTip(7038), new string[] { MyTips.GetTip(10001), MyTips.GetTip(3025) }, PopPanelIap.OnClickAlertIapGold);
