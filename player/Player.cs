@@ -1,5 +1,6 @@
-// The start: plays the Unity player's part for the game's scripts and no more. It starts the server stand-in
-// (which also serves the patch folder), gives the game its addresses through GAME_SETTING, fills the engine's
+// The start: plays the Unity player's part for the game's scripts and no more. Unless GAME_SETTING already names
+// a server, it starts the server stand-in (which also serves the patch folder) and gives the game its addresses
+// through GAME_SETTING; it fills the engine's
 // scene table and prefab table (Prefabs.cs), loads scene 0 (Scene_Start) and runs frames; typed commands on
 // standard input stand in for the touch screen and the display:
 //   click <object> [method]   touch the object (OnPress, OnClick), or send it method as a UIButtonMessage would
@@ -22,11 +23,16 @@ public static class Player
 {
 	public static int Main(string[] args)
 	{
-		GameServer server = new GameServer(Path.Combine(AppContext.BaseDirectory, "patch"));
-		int port = server.Start(0);
-		string setting = "server=http://127.0.0.1:" + port + "/;patch_server=http://127.0.0.1:" + port + "/patch/";
-		if (args.Contains("--offline")) setting += ";isOnline=0";
-		Environment.SetEnvironmentVariable("GAME_SETTING", setting + ";" + Environment.GetEnvironmentVariable("GAME_SETTING"));
+		string given = Environment.GetEnvironmentVariable("GAME_SETTING") ?? string.Empty;
+		GameServer server = null;
+		string setting = args.Contains("--offline") ? "isOnline=0;" : string.Empty;
+		if (!given.Contains("server="))
+		{
+			server = new GameServer(Path.Combine(AppContext.BaseDirectory, "patch"));
+			int port = server.Start(0);
+			setting += "server=http://127.0.0.1:" + port + "/;patch_server=http://127.0.0.1:" + port + "/patch/;";
+		}
+		Environment.SetEnvironmentVariable("GAME_SETTING", setting + given);
 
 		Start();
 		Engine.Run(5f);
@@ -39,7 +45,7 @@ public static class Player
 		}
 		if (commands == 0) Console.Write(Command("show"));
 		if (!Engine.quit) Engine.Quit();
-		server.Stop();
+		if (server != null) server.Stop();
 		return 0;
 	}
 

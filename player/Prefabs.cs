@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public static class Prefabs
+public static partial class Prefabs
 {
 	public static void Fill()
 	{
@@ -56,7 +56,15 @@ public static class Prefabs
 		Engine.prefabs["item1000"] = new[] { ":BaseAI,DummyAI,DummyKanban,ShopItemAI", "body:Animation" };
 		Engine.prefabs["item1001"] = new[] { ":ElfAI,ShopItemAI" };
 		Engine.prefabs["map*"] = new[] { ":MapInfo" };
+		FillStage();
+		FillShops();
+		FillSocial();
 	}
+
+	// the prefabs of the stage, of the shops and of the social screens
+	static partial void FillStage();
+	static partial void FillShops();
+	static partial void FillSocial();
 
 	// The Lobby bundle: the login screen and the lobby (its buttons, resource bar, player card, stage map).
 	static IEnumerable<string> Lobby()

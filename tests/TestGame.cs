@@ -25,6 +25,22 @@ public static class TestGame
 		Engine.Run(6f);
 	}
 
+	// The game started again on the same phone (same PlayerPrefs) against the same server.
+	public static void Restart()
+	{
+		GameServer kept = server;
+		server = null;
+		Reset(true);
+		server = kept;
+		Player.Start();
+		Engine.Run(6f);
+	}
+
+	public static void LogIn()
+	{
+		Do("click bmLogin", "type Login/inputAccount tester@fanta.test", "type Login/inputPassword tester1", "click Login/LoginButton", "wait 2");
+	}
+
 	// A clean engine and game state, PlayerPrefs in a new empty folder. The game's static fields go back to what
 	// they held when its classes were first set up (copies of that, taken once).
 	public static void Reset()
