@@ -21,7 +21,8 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public string text = string.Empty;
+	[SerializeField] string mText = string.Empty;
+	public string text { get { return mText; } set { mText = value ?? string.Empty; } }  // as NGUI: null is empty
 	public UIFont font;
 	public Color effectColor = Color.black;
 	public int maxLineCount;

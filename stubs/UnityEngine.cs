@@ -1010,14 +1010,17 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		// the world box around the collider (its shape's local box, scaled; turning is not counted)
+		public Bounds bounds { get { return new Bounds(transform.TransformPoint(Box().center), Vector3.Scale(transform.lossyScale, Box().size)); } }
+		internal virtual Bounds Box() { return new Bounds(Vector3.zero, Vector3.zero); }
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
 	}
-	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
-	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
+	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; internal override Bounds Box() { return new Bounds(center, size); } }
+	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; internal override Bounds Box() { return new Bounds(center, Vector3.one * radius * 2f); } }
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f, height = 2f;
+		internal override Bounds Box() { return new Bounds(Vector3.zero, new Vector3(radius * 2f, height, radius * 2f)); }
 		public CollisionFlags Move(Vector3 motion) { transform.position = transform.position + motion; return CollisionFlags.None; }
 	}
 	public class Rigidbody : Component { public bool isKinematic, useGravity; public Vector3 velocity; }
@@ -1164,17 +1167,30 @@ namespace UnityEngine
 		}
 	}
 
-	// ---------------------------------------------------------------- Android bridge (plain holders; no Java here)
+	// ---------------------------------------------------------------- Android bridge (no Java here: the calls go to
+	// the stand-in of the named Java class, a class of the same full name in stubs/AndroidPlugins.cs)
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			this.className = className;
+			java = typeof(AndroidJavaObject).Assembly.GetType(className);
+			if (java == null) throw new Exception("java.lang.ClassNotFoundException: " + className);
+		}
 		public readonly string className;
-		public void Call(string methodName, params object[] args) { }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-		public void CallStatic(string methodName, params object[] args) { }
-		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		readonly Type java;
+		object Invoke(string methodName, object[] args)
+		{
+			MethodInfo m = java.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+			if (m == null) throw new Exception("java.lang.NoSuchMethodError: " + className + "." + methodName);
+			return m.Invoke(null, args);
+		}
+		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return (ReturnType)Invoke(methodName, args); }
+		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
+		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return (ReturnType)Invoke(methodName, args); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return (FieldType)java.GetField(fieldName, BindingFlags.Public | BindingFlags.Static).GetValue(null); }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
@@ -1202,6 +1218,7 @@ namespace UnityEngine
 		internal static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<KeyValuePair<float, Object>> doomed = new List<KeyValuePair<float, Object>>();
 		static readonly List<Behaviour> toStart = new List<Behaviour>();
+		static readonly List<string[]> sentByNative = new List<string[]>();
 
 		public static IEnumerable<GameObject> Objects { get { return live.Where(g => !g.destroyed); } }
 		public static string Scene { get { return Application.level; } }
@@ -1210,7 +1227,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in live.ToArray()) go.destroyed = true;
-			live.Clear(); routines.Clear(); doomed.Clear(); toStart.Clear(); downloads.Clear();
+			live.Clear(); routines.Clear(); doomed.Clear(); toStart.Clear(); downloads.Clear(); touching.Clear(); sentByNative.Clear();
 			Input.touches.Clear(); Input.keys.Clear();
 			Time.now = Time.real = 0f; Time.timeScale = 1f; frame = 0; quit = false;
 			Application.level = string.Empty; Application.loading = null;
@@ -1235,6 +1252,14 @@ namespace UnityEngine
 				b.started = true;
 				Call(b, "Start", null);
 			}
+			foreach (string[] m in sentByNative.ToArray())
+			{
+				sentByNative.Remove(m);
+				GameObject go = GameObject.Find(m[0]);
+				if (go != null) go.SendMessage(m[1], m[2], SendMessageOptions.DontRequireReceiver);
+				else Debug.LogWarning("UnitySendMessage: GameObject " + m[0] + " not found");
+			}
+			Triggers();
 			Each("Update");
 			foreach (Routine r in routines.ToArray()) if (routines.Contains(r)) r.Step(false);
 			Each("LateUpdate");
@@ -1243,10 +1268,41 @@ namespace UnityEngine
 			for (int i = 0; i < Input.touches.Count; i++) { Touch t = Input.touches[i]; t.phase = TouchPhase.Stationary; Input.touches[i] = t; }
 		}
 
+		// The physics step's trigger messages: a moving collider (a CharacterController, or one with a Rigidbody) and an
+		// enabled trigger collider whose boxes overlap each get OnTriggerEnter(the other) when they come to, then
+		// OnTriggerStay each step, and OnTriggerExit when they part; sent to every script of both objects.
+		static List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
+		static void Triggers()
+		{
+			List<Collider> all = live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
+			foreach (Collider m in all.Where(c => c is CharacterController || c.GetComponent<Rigidbody>() != null).ToArray())
+				foreach (Collider t in all.Where(c => c.isTrigger && c != m).ToArray())
+				{
+					Bounds a = m.bounds, b = t.bounds;
+					if (Mathf.Abs(a.center.x - b.center.x) <= a.extents.x + b.extents.x && Mathf.Abs(a.center.y - b.center.y) <= a.extents.y + b.extents.y
+						&& Mathf.Abs(a.center.z - b.center.z) <= a.extents.z + b.extents.z) now.Add(new KeyValuePair<Collider, Collider>(m, t));
+				}
+			foreach (KeyValuePair<Collider, Collider> p in touching.Where(p => !now.Contains(p) && !p.Key.destroyed && !p.Value.destroyed).ToArray())
+				Touch(p, "OnTriggerExit");
+			foreach (KeyValuePair<Collider, Collider> p in now) if (!p.Key.destroyed && !p.Value.destroyed) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+			touching = now;
+		}
+
+		static void Touch(KeyValuePair<Collider, Collider> p, string message)
+		{
+			foreach (Component c in p.Key.owner.components.OfType<MonoBehaviour>().ToArray()) Call(c, message, p.Value);
+			foreach (Component c in p.Value.owner.components.OfType<MonoBehaviour>().ToArray()) Call(c, message, p.Key);
+		}
+
 		public static void Run(float seconds)
 		{
 			for (int n = Mathf.CeilToInt(seconds / step); n > 0 && !quit; n--) Frame();
 		}
+
+		// The phone's native side (a Java plugin) calling the game: UnitySendMessage(object, method, message), delivered
+		// on the next frame, after that frame's Start calls.
+		public static void UnitySendMessage(string objectName, string method, string message) { sentByNative.Add(new[] { objectName, method, message }); }
 
 		public static void Quit()
 		{
@@ -1541,6 +1597,7 @@ namespace UnityEngine
 			{
 				Component c = o as Component;
 				if (c == null || c is Transform) continue;
+				if (c.GetType().Assembly != typeof(Engine).Assembly) Fresh(c, map);
 				foreach (FieldInfo f in AllFields(c.GetType()))
 				{
 					Object v = f.GetValue(c) as Object;
@@ -1577,6 +1634,51 @@ namespace UnityEngine
 			}
 			foreach (Transform child in st.children.ToArray()) CopyTree(child.owner, ct, map);
 			return copy;
+		}
+
+		// As Instantiate does for a script: its fields that are not serialized hold what its constructor gives them;
+		// the serialized ones are the copy's own (arrays, lists, serializable objects), references into the prefab
+		// going to the copy's objects.
+		static void Fresh(Component c, Dictionary<Object, Object> map)
+		{
+			object fresh = Activator.CreateInstance(c.GetType());
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					bool serialized = !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Kept(f.FieldType);
+					f.SetValue(c, serialized ? Copied(f.GetValue(c), map, 0) : f.GetValue(fresh));
+				}
+		}
+
+		static bool Kept(Type t)
+		{
+			if (t.IsArray) return t.GetArrayRank() == 1 && Kept(t.GetElementType());
+			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Kept(t.GetGenericArguments()[0]);
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType
+				|| t.IsSerializable && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t);
+		}
+
+		static object Copied(object v, Dictionary<Object, Object> map, int depth)
+		{
+			Object o = v as Object;
+			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
+			if (v == null || v is string || v.GetType().IsValueType || depth > 7) return v;
+			if (v is Array)
+			{
+				Array a = (Array)((Array)v).Clone();
+				for (int i = 0; i < a.Length; i++) a.SetValue(Copied(a.GetValue(i), map, depth + 1), i);
+				return a;
+			}
+			if (v is IList)
+			{
+				IList l = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object e in (IList)v) l.Add(Copied(e, map, depth + 1));
+				return l;
+			}
+			object k = v.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+			foreach (FieldInfo f in Fields(k.GetType()))
+				if (Kept(f.FieldType)) f.SetValue(k, Copied(f.GetValue(k), map, depth + 1));
+			return k;
 		}
 
 		static IEnumerable<FieldInfo> AllFields(Type t)

@@ -163,18 +163,19 @@ public partial class GameServer
 		return new { day = a.loginDays };
 	}
 
-	// A stage's best scores, of all or of the member and the friends (friend 1), and the member's own.
+	// A stage's best scores, of all or of the member and the friends (friend 1), with each one's card (hero level,
+	// stage, kills, last login), and the member's own.
 	object StageRank(Account a, JObject d)
 	{
 		int stage = Int(d, "stage_f_id");
 		bool friends = d["friend"] != null && Int(d, "friend") == 1;
 		List<Score> rows = scores.Where(s => s.stage == stage && (!friends || s.member == a.id || a.friends.Contains(s.member)))
 			.OrderByDescending(s => s.score).ToList();
-		Table t = new Table("m_id", "nick_name", "role_f_id", "score", "rank", "master_level", "vip");
+		Table t = new Table("m_id", "nick_name", "role_f_id", "score", "rank", "master_level", "vip", "role_level", "stage", "boss_kill", "total_kill", "last_login");
 		for (int i = 0; i < rows.Count && i < rankRows; i++)
 		{
 			Account m = Find(rows[i].member);
-			t.Row(m.id, m.nick, m.hero, rows[i].score, i + 1, m.masterLevel, m.vip);
+			t.Row(m.id, m.nick, m.hero, rows[i].score, i + 1, m.masterLevel, m.vip, HeroLevel(m), m.stage, m.bossKill, m.totalKill, LastLogin(m));
 		}
 		int mine = rows.FindIndex(s => s.member == a.id);
 		t["my_score"] = mine < 0 ? 0 : rows[mine].score;

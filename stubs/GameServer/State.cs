@@ -139,6 +139,8 @@ public partial class GameServer
 		{
 			{ 6040001, new HeroRule { weapon = 3030101 } },
 			{ 6030001, new HeroRule { weapon = 3030151 } },
+			{ 6040002, new HeroRule { weapon = 3030101, gold = 3000 } },
+			{ 6030002, new HeroRule { weapon = 3030151, gems = 30 } },
 		};
 		// ShopItemData: "<prop>/<commodity type>" → price and amount bought
 		public Dictionary<string, Price> props = new Dictionary<string, Price>
@@ -169,7 +171,11 @@ public partial class GameServer
 			{ "1/2", new Recipe { stuff = new Dictionary<int, int> { { 10100, 4 }, { 10200, 2 } }, gold = 400, gems = 4 } },
 			{ "1/3", new Recipe { stuff = new Dictionary<int, int> { { 10100, 6 }, { 10200, 3 } }, gold = 800, gems = 8 } },
 		};
-		public Dictionary<int, Price> tutorial = new Dictionary<int, Price> { { 8, new Price { gold = 100 } }, { 25, new Price { gems = 5 } } };  // Tutorial: reward of a step
+		public Dictionary<int, Price> tutorial = new Dictionary<int, Price>  // Tutorial: reward of a step
+		{
+			{ 8, new Price { gold = 100 } }, { 11, new Price { gold = 100 } }, { 14, new Price { gold = 100 } },
+			{ 16, new Price { gems = 5 } }, { 18, new Price { gems = 5 } }, { 24, new Price { gems = 5 } },
+		};
 
 		// A hero's own weapon (rank 0) costs by level, as ComWeapon prices it.
 		public static Recipe OwnWeaponUpgrade(int level)
@@ -211,11 +217,11 @@ public partial class GameServer
 		DateTime now = Now8;
 
 		// the award table, the daily awards and the gift codes
-		awards.Add(new Award { id = 1, award = 900001, type = 2, amount = 1000, atlas = "Reward", sprite = "Reward_gold" });
-		awards.Add(new Award { id = 2, award = 900002, type = 3, amount = 10, atlas = "Reward", sprite = "Reward_gem" });
+		awards.Add(new Award { id = 1, award = 900001, type = 2, amount = 1000, atlas = "icon0", sprite = "Reward_gold" });
+		awards.Add(new Award { id = 2, award = 900002, type = 3, amount = 10, atlas = "icon0", sprite = "Reward_gem" });
 		awards.Add(new Award { id = 3, award = 900003, type = 1, item = 1000, amount = 3, atlas = "props", sprite = "props_1000" });
 		awards.Add(new Award { id = 4, award = 900004, type = 6, item = 10100, amount = 5, atlas = "Loot", sprite = "Loot_1010" });
-		awards.Add(new Award { id = 5, award = 900005, type = 7, amount = 20, atlas = "Reward", sprite = "Reward_stamina" });
+		awards.Add(new Award { id = 5, award = 900005, type = 7, amount = 20, atlas = "icon0", sprite = "Reward_stamina" });
 		dailyAwards.AddRange(new[] { 900001, 900005, 900001, 900003, 900001, 900004, 900002 });
 		giftCodes.Add(new GiftCode { code = "FANTA2013", award = 900002 });
 		giftCodes.Add(new GiftCode { code = "GOLDRUSH", award = 900001 });

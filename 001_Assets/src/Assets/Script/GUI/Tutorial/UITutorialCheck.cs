@@ -3,7 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 // On the lobby: starts the first tutorial step not finished whose trigger is met (member level, hero level,
-// stage reached; step 18 once a mission is complete): its guide section, or else its window.
+// stage reached; step 18 once a mission is complete): its guide section (the step told to the server as done),
+// or else its window.
 [Serializable]
 public class UITutorialCheck : MonoBehaviour
 {
@@ -25,6 +26,8 @@ public class UITutorialCheck : MonoBehaviour
 		{
 			MemberProfile.tutorial.Add(next.id);
 			GameSaveLoad.SaveTutorial();
+			if (MyGameSetting.isOnline)
+				ManagerReceive.SendTeach(next.id);
 			UITutorial.Show(next.section);
 		}
 		else if (next.hasWindow)

@@ -51,8 +51,8 @@ public class UITop : MonoBehaviour
 		ServerCommunicate.CreateCommunicate("StageRank", "StageRank", request, new ServerCommunicate.OnReceive(OnReceiveRank));
 	}
 
-	// data: the rows as columns (m_id, nick_name, role_f_id, score, rank, master_level, vip), and the player's own
-	// score and rank (my_score, my_rank).
+	// data: the rows as columns (m_id, nick_name, role_f_id, score, rank, master_level, vip, and for the profile
+	// card role_level, stage, boss_kill, total_kill, last_login), and the player's own score and rank (my_score, my_rank).
 	public virtual void OnReceiveRank(string text)
 	{
 		JsonData json = JsonMapper.ToObject<JsonData>(text);
@@ -70,6 +70,12 @@ public class UITop : MonoBehaviour
 			rd.rank = int.Parse(data["rank"][i].ToString());
 			rd.memberLv = int.Parse(data["master_level"][i].ToString());
 			rd.vip.TransformData(data["vip"][i].ToString());
+			rd.currentRole = rd.characterID;
+			rd.currentRoleLv = int.Parse(data["role_level"][i].ToString());
+			rd.lastStage = MemberProfile.GetNextStage(int.Parse(data["stage"][i].ToString()), false);
+			rd.bossKill = int.Parse(data["boss_kill"][i].ToString());
+			rd.totalKill = int.Parse(data["total_kill"][i].ToString());
+			rd.lastLogin = data["last_login"][i].ToString();
 			list.Add(rd);
 		}
 		RankData own = new RankData();

@@ -92,6 +92,7 @@ public class ManagerLoginMenu : MonoBehaviour
 		ServerCommunicate.CreateCommunicate("CharacterInfo", "CharacterInfo", request, new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveCharacterInfo));
 		ServerCommunicate.CreateCommunicate("PropInfo", "PropInfo", request, new ServerCommunicate.OnReceive(ManagerReceive.ReceivePropInfo));
 		ServerCommunicate.CreateCommunicate("StageStar", "StageStar", request, new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveStageStar));
+		ManagerReceive.FetchActivity();
 		ServerCommunicate.CreateCommunicate("AwardDaily", "AwardDaily", request, new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveAwardDaily), new ServerCommunicate.OnReceive(OnFetchFinished));
 	}
 
@@ -100,7 +101,6 @@ public class ManagerLoginMenu : MonoBehaviour
 		ManagerWaitReceive.Hide("Camera");
 		MyCharacterInfo.SetSelect(MemberProfile.useCharacter);
 		CacheData.InitialSR();
-		ManagerReceive.FetchActivity();
 		CacheData.lobbyType = 1;
 		cacheTransform.root.GetComponentsInChildren<ManagerLobby>(true)[0].gameObject.SetActive(true);
 		gameObject.SetActive(false);
