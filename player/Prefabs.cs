@@ -89,7 +89,7 @@ public static partial class Prefabs
 		foreach (string row in TableRows("common/StageData"))
 		{
 			string node = "LobbyMain/goMap/Stage" + row.Split(',')[1];
-			yield return node + ":ComponentStageInfo,UICheckbox";
+			yield return node + ":UICheckbox,ComponentStageInfo";
 			for (int i = 0; i < 3; i++) yield return node + "/star/star" + i + ":UISprite";
 			yield return node + "/playericon";
 			yield return node + "/stagebutton:TweenScale";

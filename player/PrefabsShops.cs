@@ -24,10 +24,12 @@ public static partial class Prefabs
 		};
 		Parts("PopPanelMasterLvUp", Rows(":PopPanelMasterLvUp", "btnClose>OnClose", "btnClose/labelBtnClose:UILabel", "labelTitles#{0}:UILabel", "labelOlds#{0}:UILabel", "labelNews#{0}:UILabel", 4));
 
-		// the stage panel: its info and ranking tabs, elite toggle and buttons
+		// a stage node's event badge and the stage panel: its info and ranking tabs, elite toggle and buttons
+		Parts("ComStageEvent", "badge:UISprite,TweenScale");
 		Parts("PopPanelStage", "btnClose>OnClose", "buttonStart:UIButtonFunctionalIntegrate", "buttonStart>OnClickStart", "buttonStart/labelBtnStart:UILabel",
 			"buttonStart/labelBtnStg:UILabel", "btnPrepare>OnClickPrepare", "btnPrepare/labelBtnPrepare:UILabel", "colliderBtnMaster>OnClickMaster",
-			"colliderBtnMaster/spriteBtnMasterOn:UISprite,TweenScale", "colliderBtnMaster/spriteBtnMasterOff:UISprite", "cbWT:UICheckbox,BoxCollider",
+			"colliderBtnMaster/spriteBtnMasterOn:UISprite,TweenScale", "colliderBtnMaster/spriteBtnMasterOff:UISprite",
+			"colliderBtnMaster/spriteMasterLock:UISprite,TweenPosition", "cbWT:UICheckbox,BoxCollider",
 			"cbFT:UICheckbox,BoxCollider", "cbStageInfo:UICheckbox,BoxCollider", "goStageInfo");
 		foreach (string info in new[] { "labelSubStage", "labelTitleSuggestLv", "labelSuggestLv", "labelTitleSuggestWpn", "labelSuggestWpn", "labelSubMat" })
 			Parts("PopPanelStage", "goStageInfo/" + info + ":UILabel");
@@ -35,6 +37,8 @@ public static partial class Prefabs
 		Engine.prefabSetup["PopPanelStage"] += go =>
 		{
 			foreach (string cb in new[] { "cbWT", "cbFT", "cbStageInfo" }) Radio(go.transform.Find(cb), go.transform, cb == "cbStageInfo", null);
+			foreach (string[] sprite in new[] { new[] { "spriteBtnMasterOn", "EliteOn" }, new[] { "spriteBtnMasterOff", "EliteOff" }, new[] { "spriteMasterLock", "locked" } })
+				go.transform.Find("colliderBtnMaster/" + sprite[0]).GetComponent<UISprite>().spriteName = sprite[1];
 		};
 		Parts("PopPanelStrengthShop", ":PopPanelStrengthShop", "btnClose>OnClose", "bmPurchase:UIButtonFunctionalIntegrate", "bmPurchase>OnClickPurchase",
 			"bmPurchase/labelBtnPrice:UILabel");
@@ -80,7 +84,7 @@ public static partial class Prefabs
 		Engine.prefabSetup["ComProps"] += go => { Radio(go.transform, null, false, go); go.transform.Find("goSale").GetComponent<UISprite>().spriteName = "sale"; };
 		Parts("PopPanelPurchaseTraitSlot", ":PopPanelPurchaseTraitSlot", "btnClose>OnClose");
 		for (int i = 0; i < 2; i++)
-			Parts("PopPanelPurchaseTraitSlot", Lines("btnPurchase" + (i + 1), i, ">OnClickPurchase" + (i + 1), "/labelBtnPurchaseSub#{0}:UILabel", "labelBtnPurchaseSub#{0}:UILabel",
+			Parts("PopPanelPurchaseTraitSlot", Lines("btnPurchase" + (i + 1), i, ">OnClickPurchase" + (i + 1), "/labelBtnPurchaseSub#{0}:UILabel",
 				"/labelBtnPurchasePrice#{0}:UILabel", "/spriteBtnPrice#{0}:UISprite", "/go_sale#{0}:UISprite", "/go_sale_price#{0}", "/go_sale_price#{0}/label_sale_price#{0}:UILabel",
 				"/go_sale_price#{0}/label_sale_org_price#{0}:UILabel"));
 		Engine.prefabSetup["PopPanelPurchaseTraitSlot"] += go => { foreach (UISprite sale in go.GetComponentsInChildren<UISprite>(true).Where(w => w.name.StartsWith("go_sale#"))) sale.spriteName = "sale"; };
@@ -112,8 +116,7 @@ public static partial class Prefabs
 			shop.bmPurchaseSelect.target = go;
 			go.transform.Find("btnShield/spriteShieldLock").GetComponent<UISprite>().spriteName = "locked";
 		};
-		Parts("ComponentCharacterMini", ":UICheckbox,BoxCollider", "go_sale:UISprite");
-		Parts("ComponentCharacterMini", "spriteLock:UISprite");
+		Parts("ComponentCharacterMini", ":UICheckbox,BoxCollider", "go_sale:UISprite", "spriteLock:UISprite");
 		Engine.prefabSetup["ComponentCharacterMini"] += go =>
 		{
 			Radio(go.transform, null, false, go);

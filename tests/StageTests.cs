@@ -8,17 +8,17 @@ using Xunit;
 public class StageTests
 {
 	// The game started afresh offline, or online with the tester logged in or a new player (Bob, with Sam), then the
-	// player's commands, stage steps among them:
-	// "tap" touches the screen for one frame (the loading's and the result's "tap to continue"), "hold <button>"
-	// presses a button down (a weapon fires while held), "stick x y" puts a finger on the move stick, a way from
-	// where it came down ("stick" alone lifts it), "to <stage>" goes from the lobby through loading into the
+	// player's commands and these steps: "login" logs the tester in; "tap" touches the screen for one frame (the
+	// loading's and the result's "tap to continue"), "hold <button>" presses a button down (a weapon fires while
+	// held) and "stick x y" puts a finger on the move stick and moves it that far in pixels ("stick" alone lifts it),
+	// as the commands proposed for the player would (a click a touch too, press, touch x y); "to <stage>" goes from the lobby through loading into the
 	// stage's first screen, "fight" skips the story and taps both halves of the help, "win" holds the first weapon
-	// down until the stage is won (buying a revive when the hero falls).
+	// down until the stage is won (buying a revive when the hero falls), "collect" fires and walks to each loot
+	// until the stage is won and all loot taken, "fall" waits until the hero has fallen.
 	static string Play(string who, params string[] commands)
 	{
 		TestGame.Fresh(who != "offline");
-		if (who == "tester")
-			TestGame.Do("click bmLogin", "type Login/inputAccount tester@fanta.test", "type Login/inputPassword tester1", "click Login/LoginButton", "wait 2");
+		if (who == "tester") Do("login");
 		if (who == "new")
 			TestGame.Do("click bmRegister", "type Register/inputAccount bob@x.com", "type Register/inputPassword secret1", "type Register/inputCheckPassword secret1",
 				"type Register/inputName Bob", "click Register/LoginButton", "click PopPanelAlertMessage OnClick1", "wait 2", "click PopPanelSelectFirstHero OnClickSam",
@@ -32,7 +32,9 @@ public class StageTests
 		foreach (string c in commands)
 		{
 			string[] w = c.Split(' ');
-			if (w[0] == "tap") { Engine.Touch(true); Engine.Frame(); Engine.Touch(false); Engine.Run(0.2f); }
+			if (w[0] == "login")
+				TestGame.Do("click bmLogin", "type Login/inputAccount tester@fanta.test", "type Login/inputPassword tester1", "click Login/LoginButton", "wait 2");
+			else if (w[0] == "tap") { Engine.Touch(true); Engine.Frame(); Engine.Touch(false); Engine.Run(0.2f); }
 			else if (w[0] == "hold") Player.Find(w[1]).SendMessage("OnPress", true);
 			else if (w[0] == "stick")
 			{
@@ -54,6 +56,21 @@ public class StageTests
 					if (Player.Find("PopPanelRevival") != null) Do("click btnBuy", "wait 3", "hold Button1_Wpn1");
 					else Engine.Run(0.5f);
 			}
+			else if (w[0] == "collect")
+			{
+				Do("hold Button1_Wpn1");
+				for (int i = 0; i < 120 && (NewManagerStage.self.gamePass == null || Engine.Objects.Any(g => g.GetComponent<ComponentLoot>())); i++)
+				{
+					GameObject loot = Engine.Objects.FirstOrDefault(g => g.GetComponent<ComponentLoot>() != null);
+					Vector3 to = loot == null ? Vector3.zero : (loot.transform.position - PlayerAI.self.transform.position) * 10;
+					Do(loot == null ? "wait 0.5" : "stick " + to.x + " " + to.z, "wait 0.5", "stick");
+				}
+			}
+			else if (w[0] == "fall")
+			{
+				for (int i = 0; i < 200 && GamePlay.self.GetRemainHp() > 0; i++) Engine.Run(0.5f);
+				Engine.Run(1f);
+			}
 			else if (w[0] == "fight") shown += TestGame.Do("click btnSkip", "wait 1", "click coninfo_lefthand", "click coninfo_righthand");
 			else shown += TestGame.Do(c);
 		}
@@ -67,6 +84,8 @@ public class StageTests
 		return go == null ? null : go.GetComponent<T>();
 	}
 
+	static GameServer.Account Tester { get { return TestGame.server.accounts.First(a => a.nick == "Tester"); } }
+
 	// The text a label shows (null when it shows none).
 	static string Text(string name) { UILabel l = Find<UILabel>(name); return l == null || !l.enabled ? null : l.text; }
 
@@ -77,9 +96,9 @@ public class StageTests
 	{
 		Play("tester", "click Stage101001");
 		Assert.Equal("Forest Gate", Text("PopPanelStage/labelSub"));
-		TestGame.Do("click buttonStart", "wait 1");
+		Do("click buttonStart", "wait 1");
 		Assert.Equal("Scene_Loading", Engine.Scene);
-		Assert.Equal(75, TestGame.server.accounts.First(a => a.nick == "Tester").power);
+		Assert.Equal(75, Tester.power);
 		Assert.Equal(75, MemberProfile.strength);
 	}
 
@@ -107,10 +126,10 @@ public class StageTests
 	{
 		Play("offline", "to 101001");
 		Assert.Equal("Forest Gate", Text("UIPlayStory/labelTitle"));
-		TestGame.Do("click UIPlayStory", "click btnSwitch");
+		Do("click UIPlayStory", "click btnSwitch");
 		Assert.Equal("Slimes have blocked the road out of the village. Time to clear the way.", Text("UIPlayStory/textShow"));
 		Assert.False(GameOption.showStory);
-		TestGame.Do("click btnSkip", "wait 1");
+		Do("click btnSkip", "wait 1");
 		Assert.Null(Player.Find("UIPlayStory"));
 		Assert.NotNull(Player.Find("PanelHelp"));
 	}
@@ -120,7 +139,7 @@ public class StageTests
 	{
 		Play("offline", "to 101001", "click btnSkip", "click coninfo_lefthand", "wait 2");
 		Assert.Equal("180", Text("Timer/timenum"));
-		TestGame.Do("click coninfo_righthand", "wait 2");
+		Do("click coninfo_righthand", "wait 2");
 		Assert.Null(Player.Find("PanelHelp"));
 		Assert.True(ManagerEnemyWave.self.enabled);
 		Assert.StartsWith("17", Text("Timer/timenum"));
@@ -156,32 +175,23 @@ public class StageTests
 	}
 
 	[Fact]
-	public void LootIsPickedUpAndTheResultIsSettledAndKeptInTheLobby()
+	public void TheResultIsSettledOnTheServerAndKeptInTheLobby()
 	{
-		Play("tester", "to 101001", "fight", "hold Button1_Wpn1");
-		for (int i = 0; i < 60 && EnemyList.onStageEnemyList[0].Count + EnemyList.enemyCreateLists[0][0].Count > 0 || Engine.Objects.Any(g => g.GetComponent<ComponentLoot>()); i++)
-		{
-			GameObject loot = Engine.Objects.FirstOrDefault(g => g.GetComponent<ComponentLoot>() != null);
-			Vector3 to = loot == null ? Vector3.zero : (loot.transform.position - PlayerAI.self.transform.position) * 10;
-			Do(loot == null ? "wait 0.5" : "stick " + to.x + " " + to.z, "wait 0.5", "stick");
-		}
-		Assert.Equal("200", Text("Coin Bar/coinnum"));
-		Assert.Equal("100", Text("magicstone/stone0q"));
-		Do("wait 20", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10", "tap", "wait 3");
+		Play("tester", "to 101001", "fight", "collect", "wait 15", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10", "tap", "wait 3");
+		Assert.Equal("73.33%", Text("UIPlayResult/labelExpPer"));
 		Assert.Equal("5200", Text("UIPlayResult/labelTotalGold"));
 		Assert.Equal(3, Engine.Objects.Count(g => g.activeInHierarchy && g.name.StartsWith("goStar#")));
-		GameServer.Account tester = TestGame.server.accounts.First(a => a.nick == "Tester");
-		Assert.Equal(5200, tester.money);
-		Assert.Equal(3, tester.stars[101001]);
+		Assert.Equal(new[] { 5200, 3, 220 }, new[] { Tester.money, Tester.stars[101001], Tester.heroes[0].exp });
 		Do("click goBtnBack", "wait 3", "tap", "wait 3");
 		Assert.Equal("Scene_NewLobby", Engine.Scene);
 		Assert.Equal("5200", Text("Resources/labelGold"));
 	}
 
 	[Fact]
-	public void WinningTheNewestStageUnlocksTheNextAndAHeroAndLevelsUp()
+	public void WinningTheNewestStageUnlocksTheNextAndAHero()
 	{
-		Play("new", "to 101001", "fight", "win");
+		Play("new", "to 101001", "fight", "collect");
+		Assert.Equal(new[] { "200", "100" }, new[] { Text("Coin Bar/coinnum"), Text("magicstone/stone0q") });
 		Assert.Equal("Boss defeated!", Text("UIPlaySuccess/labelSuccess"));
 		Assert.Equal(101002, MemberProfile.GetLastStage());
 		Assert.Contains(CacheData.lobbyNotification, n => n.text == MyTips.GetTip(7020));
@@ -189,5 +199,169 @@ public class StageTests
 		Assert.Equal("New hero: Kai", Text("PanelNewStuff/labelContent"));
 		Do("wait 3", "tap", "wait 5");
 		Assert.Equal("Level Up!", Text("UIPlayResult/labelLvUp"));
+	}
+
+	[Fact]
+	public void PauseShowsTheStarsAndResumesAfterACountdown()
+	{
+		Play("offline", "to 101001", "fight", "wait 2");
+		float left = GamePlay.self.gameTime.GetRemain(Time.time);
+		Do("click Button_Pause", "wait 2");
+		Assert.Equal("Score 300 or more: +1 star", Text("goStarHint/labelCondition#2"));
+		Assert.Equal(left, GamePlay.self.gameTime.GetRemain(Time.time));
+		Do("click btnResume", "wait 1");
+		Assert.Equal("2", Text("UIPlayPause/labelCD"));
+		Do("wait 3");
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(GamePlay.self.gameObject.activeInHierarchy);
+		Assert.True(GamePlay.self.gameTime.GetRemain(Time.time) < left);
+	}
+
+	[Fact]
+	public void HomeFromPauseReportsTheFailureAndGoesBackToTheLobby()
+	{
+		Play("tester", "to 101001", "fight", "click Button_Pause", "click bmHome", "wait 2");
+		Assert.Null(Tester.challenge);
+		Do("tap", "wait 3");
+		Assert.Equal("Scene_NewLobby", Engine.Scene);
+	}
+
+	[Fact]
+	public void AFallenHeroRevivesForGems()
+	{
+		Play("tester", "to 101001", "fight", "fall");
+		if (Text("PopPanelRevival/btnBuy/labelBtnPrice") == null) System.Console.WriteLine("DBG " + Time.time + " hp " + GamePlay.self.GetRemainHp() + " enabled " + PlayerAI.self.enabled + " vip " + VIP.CombineLocalVIP() + Do("show"));
+		Assert.Equal("5", Text("PopPanelRevival/btnBuy/labelBtnPrice"));
+		Do("click btnBuy", "wait 3");
+		Assert.Equal(45, Tester.diamond);
+		Assert.Equal(45, MemberProfile.gem);
+		Assert.True(PlayerAI.self.enabled);
+		Assert.Equal(1, GamePlay.self.GetRemainHp());
+	}
+
+	[Fact]
+	public void AFightVipOfLevelFourRevivesOnceForFree()
+	{
+		TestGame.Fresh(true);
+		Tester.vip = "004";
+		Do("login", "to 101001", "fight", "fall", "wait 2");
+		Assert.Null(Player.Find("PopPanelRevival"));
+		Assert.True(Tester.challenge.freeRevive);
+		Assert.Equal(50, Tester.diamond);
+		Assert.True(PlayerAI.self.enabled);
+	}
+
+	[Fact]
+	public void WhenTheTimeIsUpTheStageIsLost()
+	{
+		Play("offline");
+		TableStageSetting.GetData(101001).time = 5;
+		Do("to 101001", "fight", "wait 6");
+		Assert.Equal(MyTips.GetTip(7004), Text("UIPlayFail/labelDie"));
+		Do("wait 4", "tap", "wait 1");
+		Assert.Equal("Scene_Loading", Engine.Scene);
+	}
+
+	[Fact]
+	public void AFallenHeroNotRevivedLosesTheStage()
+	{
+		Play("tester", "to 101001", "fight", "fall", "click btnClose", "wait 1");
+		Assert.Equal(MyTips.GetTip(7003), Text("UIPlayFail/labelDie"));
+		Assert.Null(Tester.challenge);
+		Assert.True(CacheData.show_shieldshop);
+	}
+
+	[Fact]
+	public void AMissionIsFoughtWithTheServersTroopsAndItsPointsCount()
+	{
+		Play("tester", "click buttonEventListeners#1", "wait 2", "click bfiChallenge", "wait 3", "tap", "wait 2", "click coninfo_lefthand", "click coninfo_righthand");
+		Assert.Equal(2, EnemyList.TotalWave());
+		Do("win", "wait 21");
+		string points = Text("UIPlayMissionResult/labelTP");
+		Do("click goBtn", "wait 2");
+		Assert.True(Tester.missions[500001].sum > 0);
+		Assert.Equal(Tester.missions[500001].sum.ToString(), points);
+		Assert.Equal("Scene_Loading", Engine.Scene);
+	}
+
+	// ---------------------------------------------------------------- the rules
+
+	// Stage101002a's second row: 12 soldiers of the 70/30 group, 2 sergeants, the row's hp scaled by the stage's.
+	[Fact]
+	public void AWaveIsBuiltFromItsTableRow()
+	{
+		Play("offline");
+		EnemyList.Read(101002);
+		EnemyList.CreateAllWaveEnemyList();
+		Assert.Equal(2, EnemyList.TotalWave());
+		Assert.Equal(12, EnemyList.enemyCreateLists[EnemyList.Solider][1].Count);
+		Assert.All(EnemyList.enemyCreateLists[EnemyList.Solider][1], e => Assert.Contains(e.id, new[] { 6010001, 6010002 }));
+		Assert.Equal(new[] { 6010002, 6010002 }, EnemyList.enemyCreateLists[EnemyList.Sergeant][1].Select(e => e.id));
+		Assert.Equal(1.1f * 1.1f, EnemyList.enemyCreateLists[EnemyList.Solider][1][0].plus_hp, 4);
+		Assert.False(EnemyList.isKingStage);
+	}
+
+	// Without a king the sergeants take 60% (rounded up) of the server's gold and the soldiers the rest; each
+	// class's share is spread over some of its enemies, none lost; a material goes one by one to soldiers.
+	[Fact]
+	public void TheServersLootIsSharedOutOverTheEnemies()
+	{
+		Play("offline");
+		StageLoot.SetTotal(StageLoot.GOLD, 201);
+		StageLoot.SetSoliderAmount(10100, 3);
+		EnemyList.Read(101002);
+		EnemyList.CreateAllWaveEnemyList();
+		System.Func<int, int, int> sum = (type, id) => EnemyList.enemyCreateLists[type].Values.SelectMany(l => l)
+			.Sum(e => e.lootInfo != null && e.lootInfo.loot.ContainsKey(id) ? e.lootInfo.loot[id][0] : 0);
+		Assert.Equal(new[] { 121, 80, 3 }, new[] { sum(EnemyList.Sergeant, StageLoot.GOLD), sum(EnemyList.Solider, StageLoot.GOLD), sum(EnemyList.Solider, 10100) });
+		Assert.Empty(StageLoot.total);
+	}
+
+	// A shot's damage: the weapon's power with a Fight-5 VIP's 20% more, by the hero's critical scale on a critical.
+	[Fact]
+	public void DamageHasTheVipBonusAndTheCriticalScale()
+	{
+		TestGame.Fresh(true);
+		Tester.vip = "005";
+		Do("login", "to 101001", "fight");
+		PlayerAI hero = PlayerAI.self;
+		Assert.Equal(1.2f, hero.weaponInfo[0].powerPlus, 4);
+		int bullet = hero.baseAI.weaponskillinfo.id_bullet;
+		hero.characterInfo.criticalRate = 0;
+		cBulletNeed plain = hero.Get_BulletNeed();
+		hero.characterInfo.criticalRate = 100;
+		cBulletNeed critical = hero.Get_BulletNeed();
+		Assert.Equal(new[] { false, true }, new[] { plain.isCritical, critical.isCritical });
+		float damage = ManagerBullet.Create(bullet, Vector3.zero, plain, hero.transform, null, null).Get_Damage();
+		Assert.Equal(plain.atk_power * 1.2f, damage, 3);
+		Assert.Equal(damage * 1.5f, ManagerBullet.Create(bullet, Vector3.zero, critical, hero.transform, null, null).Get_Damage(), 3);
+	}
+
+	// Each threshold the score reaches is a star; each new star is a gem.
+	[Fact]
+	public void EachScoreThresholdReachedIsAStarAndEachNewStarAGem()
+	{
+		Play("offline");
+		TableStageSetting.GetData(101001).needScores = new[] { 1, 2, int.MaxValue };
+		Do("to 101001", "fight", "win", "wait 15", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10");
+		Assert.Equal(2, Engine.Objects.Count(g => g.activeInHierarchy && g.name.StartsWith("goStar#")));
+		Assert.Equal(2, ((StageData)MemberProfile.stageData[101001]).star);
+		Assert.Equal(10000002, MemberProfile.gem);
+	}
+
+	// EXP past a level's need is a level up, the rest counting towards the next level's need; at the top level
+	// the EXP stays full.
+	[Fact]
+	public void EnoughExpIsALevelUpAndTheTopLevelStaysFull()
+	{
+		Play("offline");
+		MyCharacterInfo hero = new MyCharacterInfo();
+		hero.ExpInit(50, 100);
+		Assert.True(hero.AddExp(0, 280));
+		Assert.Equal(new[] { 2, 30, 300 }, new[] { hero.lv[0], hero.exp[0], hero.needExps[0] });
+		Assert.Equal(0.1f, hero.expPercentage[0], 4);
+		hero.lv[0] = GameConst.maxCharacterLv;
+		Assert.False(hero.AddExp(0, 1000));
+		Assert.Equal(hero.needExps[0], hero.exp[0]);
 	}
 }

@@ -192,7 +192,6 @@ public class ComponentStageInfo : MonoBehaviour
     {
         if (activeID == id)
             UIFriendStage.PlayTween(activeID, true);
-        Debug.Log("DBG OnEnable " + id + " acts=" + FSActivity.list.Count + " frame " + Time.frameCount);
         discount_stage_stg = FSActivity.FetchDiscountForStageStrength(id);
         discount_master_stg = FSActivity.FetchDiscountForMasterStrength(id);
         if (discount_stage_stg < 100 && discount_master_stg < 100)

@@ -50,6 +50,7 @@ public class PopPanelWeaponShop : BasePopPanel
 			for (int i = 0; i < WEAPONINFO.list.Count; i++)
 			{
 				GameObject go = GameAssetLoad.LoadUI("ComWeapon", false);
+				go.name = "ComWeapon#" + WEAPONINFO.list[i].id;
 				((ComWeapon)go.GetComponent(typeof(ComWeapon))).BeginSet(WEAPONINFO.list[i], draggablePanel, uiGrid.transform);
 			}
 		}
