@@ -4,8 +4,13 @@
 // scene table and prefab table (Prefabs.cs), loads scene 0 (Scene_Start) and runs frames; typed commands on
 // standard input stand in for the touch screen and the display:
 //   click <object> [method]   touch the object (OnPress, OnClick), or send it method as a UIButtonMessage would
-//                             (show lists a panel's button methods as <method>);
-//                             "click alert <n>" presses button n of the native alert box on top
+//                             (show lists a panel's button methods as <method>); the screen feels the touch
+//                             for a frame ("tap to continue"); "click alert <n>" presses button n of the native
+//                             alert box on top
+//   press <object>            hold the object down (OnPress true): a weapon button fires while held
+//   release <object>          let it go (OnPress false, OnClick)
+//   touch <x> <y>             a finger held on the screen at pixel x y (0 0 bottom left), moved there when it is
+//                             down already: the move stick takes it in the bottom-left quarter; "touch" lifts it
 //   type <object> <text>      fill the object's UIInput
 //   wait <seconds>            run frames
 //   show                      print the active widgets: object path, label text, sprite name
@@ -64,9 +69,24 @@ public static class Player
 		{
 			case "click":
 				if (w.Length < 2) return "click <object> [method]\n";
+				Engine.Tap();
 				string done = w[1] == "alert" ? (NativeAlertView.Press(w.Length > 2 ? int.Parse(w[2]) : 0) ? string.Empty : "no alert\n") : Click(w[1], w.Length > 2 ? w[2] : null);
 				Engine.Run(0.2f);
 				return done;
+			case "press":
+			case "release":
+				if (w.Length < 2) return w[0] + " <object>\n";
+				GameObject held = Find(w[1]);
+				if (held == null) return "no object " + w[1] + "\n";
+				held.SendMessage("OnPress", w[0] == "press", SendMessageOptions.DontRequireReceiver);
+				if (w[0] == "release") held.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				Engine.Run(0.2f);
+				return string.Empty;
+			case "touch":
+				string[] xy = line.Trim().Split(' ');
+				Engine.Finger(xy.Length > 2 ? new Vector2(float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[2], System.Globalization.CultureInfo.InvariantCulture)) : (Vector2?)null);
+				Engine.Run(0.2f);
+				return string.Empty;
 			case "type":
 				if (w.Length < 2) return "type <object> <text>\n";
 				GameObject field = Find(w[1]);
@@ -84,7 +104,7 @@ public static class Player
 				Engine.Quit();
 				return string.Empty;
 			default:
-				return "commands: click, type, wait, show, quit\n";
+				return "commands: click, press, release, touch, type, wait, show, quit\n";
 		}
 	}
 
@@ -125,6 +145,7 @@ public static class Player
 			if (label != null && label.enabled && label.text.Length > 0) parts.Add("\"" + label.processedText.Replace("\n", "\\n") + "\"");
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null && sprite.enabled && sprite.spriteName.Length > 0) parts.Add("sprite " + sprite.spriteName);
+			if (sprite != null && sprite.enabled && sprite.fillAmount < 1f) parts.Add("fill " + sprite.fillAmount.ToString("0.00"));
 			UIInput input = go.GetComponent<UIInput>();
 			if (input != null) parts.Add("input \"" + (input.isPassword ? new string('*', input.text.Length) : input.text) + "\"");
 			UICheckbox check = go.GetComponent<UICheckbox>();

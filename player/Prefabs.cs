@@ -14,14 +14,7 @@ public static partial class Prefabs
 		Engine.scenes["Scene_Start"] = () => Root("ScaleResolution", typeof(ScaleResolution));
 		Engine.scenes["Scene_NewLobby"] = () => { Root("PopPanel"); Root("GameInitial", typeof(GameInitial)); };
 		Engine.scenes["Scene_Loading"] = () => { Root("PopPanel"); Root("ManagerLoading", typeof(ManagerLoading)); };
-		Engine.scenes["Scene_Stage"] = () =>
-		{
-			Root("PopPanel");
-			Root("GamePlay");
-			Root("BlackBG");
-			Root("PanelSmallIcon");
-			Root("NewManagerStage", typeof(NewManagerStage));
-		};
+		Engine.scenes["Scene_Stage"] = StageScene;
 
 		Engine.blankFieldClasses.Add("UIButtonFunctionalIntegrate");
 
@@ -135,6 +128,37 @@ public static partial class Prefabs
 	{
 		TextAsset text = (TextAsset)Resources.Load("GameText/" + name, typeof(TextAsset));
 		return text.text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0);
+	}
+
+	// Scene_Stage: the HUD's roots, the stage camera (followed by the hero, shaken by hits) with its hurt and slow
+	// motion planes, the effect and wave managers, and NewManagerStage wired to the camera as the scene was saved.
+	static void StageScene()
+	{
+		Root("PopPanel");
+		Root("GamePlay");
+		Root("BlackBG");
+		Root("PanelSmallIcon");
+		GameObject camera = Root("Main Camera", typeof(Camera), typeof(FollowTransform), typeof(CameraShock));
+		GameObject hurt = Child(camera, "CameraEffect", typeof(HurtEffectAI));
+		GameObject slow = Child(camera, "SlowMotionEffect");
+		slow.SetActive(false);
+		Root("ManagerEffect", typeof(ManagerEffect));
+		Root("ManagerEnemyWave", typeof(ManagerEnemyWave));
+		GameObject stage = new GameObject("NewManagerStage");
+		stage.SetActive(false);
+		NewManagerStage manager = (NewManagerStage)stage.AddComponent(typeof(NewManagerStage));
+		manager.MainCamera = camera;
+		manager.CameraEffect = hurt;
+		manager.SlowMotionEffect = slow;
+		manager.camerashock = (CameraShock)camera.GetComponent(typeof(CameraShock));
+		stage.SetActive(true);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.parent = parent.transform;
+		return go;
 	}
 
 	static GameObject Root(string name, params Type[] components)

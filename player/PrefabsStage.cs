@@ -1,6 +1,6 @@
-// The stage's prefabs (issue 8): the stage panel of the lobby, the battle scene and its HUD, story, dialogue, help,
-// pause, revive, defeat, victory, new-hero and result panels, with the parts the game finds in them and what the
-// editor baked (the HUD's and the help's EditorSet, buttons wired to their handlers).
+// The stage's prefabs (issue 8): the battle HUD, story, dialogue, help, loot, decoy sign, pause,
+// revive, defeat, new-hero and result panels, with the parts the game finds in them and what the editor baked (the
+// HUD's and the help's EditorSet, buttons wired to their handlers, the loot's triggers and times).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,6 @@ public static partial class Prefabs
 {
 	static partial void FillStage()
 	{
-		Engine.scenes["Scene_Stage"] = StageScene;
-
 		// story: a tap anywhere turns the page, Skip ends it, the check box stops stories from showing
 		Engine.prefabs["UIPlayStory"] = new[] { ":GameStory,BoxCollider,UIButtonMessage", "textShow:UILabelTextShow,UILabel",
 			"btnSkip:BoxCollider,UIButtonMessage", "btnSkip/labelSkip:UILabel", "btnSwitch:BoxCollider,UIButtonMessage", "btnSwitch/spriteCheck:UISprite", "btnSwitch/labelNote:UILabel" };
@@ -38,6 +36,7 @@ public static partial class Prefabs
 		// the decoy sign (item 1000) is the role its decoy puts before the enemies
 		Engine.prefabSetup["item1000"] = go => go.GetComponent<DummyAI>().baseAI = go.GetComponent<BaseAI>();
 
+		// the battle HUD and the controls help, as their EditorSet (the editor's Arrange button) wired them
 		Engine.prefabs["PanelGamePlay"] = GamePlayParts().ToArray();
 		Engine.prefabSetup["PanelGamePlay"] = go =>
 		{
@@ -48,7 +47,9 @@ public static partial class Prefabs
 			"coninfo_righthand/buttonattack1:UISprite", "coninfo_righthand/buttonattack2:UISprite", "coninfo_righthand/buttonattackinfo1:UILabel",
 			"coninfo_righthand/buttonattackinfo2:UILabel", "coninfo_righthand/buttonitem:UISprite", "coninfo_righthand/buttoniteminfo:UILabel",
 			"coninfo_righthand/buttonrun:UISprite", "coninfo_righthand/buttonruninfo:UILabel", "coninfo_righthand/buttonskill:UISprite",
-			"coninfo_righthand/buttonskillinfo:UILabel", "coninfo_righthand/pressR:UILabel", "tw#0:TweenAlpha" };
+			"coninfo_righthand/buttonskillinfo:UILabel", "coninfo_righthand/pressR:UILabel" };
+		Engine.prefabSetup["PanelHelp"] = go => go.GetComponent<GameInfo>().EditorSet();
+
 		// pause: the star conditions and the materials found so far, Resume (a 3-2-1 count), Home
 		List<string> pause = new List<string> { ":GamePause", "labelCD:UILabel,TweenScale,TweenAlpha", "group/labelPause:UILabel", "group/btnResume:BoxCollider,UIButtonMessage",
 			"group/bmHome:BoxCollider,UIButtonMessage", "group/goBtnSwitch:BoxCollider,UIButtonMessage", "group/goBtnSwitch/labelBtnSwicth:UILabel",
@@ -69,8 +70,9 @@ public static partial class Prefabs
 		Engine.prefabs["UIPlayFail"] = new[] { ":GameFail", "labelDefeat:UILabel,TweenScale", "labelDie:UILabel", "labelContinue:UILabel" };
 		Engine.prefabSetup["UIPlayFail"] = go => { UITweener t = go.transform.Find("labelDefeat").GetComponent<UITweener>(); t.eventReceiver = go; t.callWhenFinished = "OnTweenEnd"; };
 
+		// the new hero's banner, one a tween
 		Engine.prefabs["PanelNewStuff"] = new[] { ":GameNewStuff", "labelNew:UILabel", "labelContent:UILabel,TweenScale" };
-		Engine.prefabSetup["PanelNewStuff"] = go => { GameNewStuff n = go.GetComponent<GameNewStuff>(); n.tween = n.transform.Find("labelContent").GetComponent<UITweener>(); n.tween.duration = 2f; };
+		Engine.prefabSetup["PanelNewStuff"] = go => go.GetComponent<GameNewStuff>().tween = go.transform.Find("labelContent").GetComponent<UITweener>();
 
 		// the stage's result: EXP, gold, time and HP scores, stars (a gem each new one), materials, Back
 		List<string> result = new List<string> { ":GameResult", "!goBtnBack:BoxCollider,UIButtonMessage,UISprite", "goStage", "!goMaster" };
@@ -95,8 +97,6 @@ public static partial class Prefabs
 			"btnBuy/labelBtnPrice:UILabel", "!btnBuy/go_discount_price",
 			"btnBuy/go_discount_price/label_discount_price:UILabel", "btnBuy/go_discount_price/label_discount_price_org:UILabel" };
 		Engine.prefabSetup["PopPanelRevival"] = go => { Wire(go, "btnClose", "OnClose"); Wire(go, "btnBuy", "OnClickPurchase"); };
-
-		Engine.prefabSetup["PanelHelp"] = go => { go.GetComponent<GameInfo>().EditorSet(); foreach (UITweener t in go.GetComponentsInChildren<UITweener>(true)) t.enabled = false; };
 	}
 
 	// The battle HUD as GamePlay.EditorSet finds it: the weapon, rush, skill, item and pause buttons (with the
@@ -171,37 +171,6 @@ public static partial class Prefabs
 			d.tweenBaseLoud[i] = go.transform.Find("spriteBaseLoud#" + i).GetComponent<UITweener>();
 			d.tweenBaseNormal[i] = go.transform.Find("spriteBaseNormal#" + i).GetComponent<UITweener>();
 		}
-	}
-
-	// Scene_Stage: the HUD's roots, the stage camera (followed by the hero, shaken by hits) with its hurt and slow
-	// motion planes, the effect and wave managers, and NewManagerStage wired to the camera as the scene was saved.
-	static void StageScene()
-	{
-		Root("PopPanel");
-		Root("GamePlay");
-		Root("BlackBG");
-		Root("PanelSmallIcon");
-		GameObject camera = Root("Main Camera", typeof(Camera), typeof(FollowTransform), typeof(CameraShock));
-		GameObject hurt = Child(camera, "CameraEffect", typeof(HurtEffectAI));
-		GameObject slow = Child(camera, "SlowMotionEffect");
-		slow.SetActive(false);
-		Root("ManagerEffect", typeof(ManagerEffect));
-		Root("ManagerEnemyWave", typeof(ManagerEnemyWave));
-		GameObject stage = new GameObject("NewManagerStage");
-		stage.SetActive(false);
-		NewManagerStage manager = (NewManagerStage)stage.AddComponent(typeof(NewManagerStage));
-		manager.MainCamera = camera;
-		manager.CameraEffect = hurt;
-		manager.SlowMotionEffect = slow;
-		manager.camerashock = (CameraShock)camera.GetComponent(typeof(CameraShock));
-		stage.SetActive(true);
-	}
-
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = Root(name, components);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	// The button at path (the prefab's root when "") sends function to the prefab's root component on a click.

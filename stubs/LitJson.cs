@@ -46,8 +46,6 @@ namespace LitJson
 		static JsonData From(JToken token) { return token.Type == JTokenType.Null ? null : new JsonData(token); }
 
 		public JsonType GetJsonType() { return type; }
-		public bool IsObject { get { return type == JsonType.Object; } }
-		public bool IsArray { get { return type == JsonType.Array; } }
 
 		public int Count
 		{

@@ -26,7 +26,6 @@ public class UILabel : UIWidget
 	public UIFont font;
 	public Color effectColor = Color.black;
 	public int maxLineCount;
-	public int lineWidth;
 	public bool password;
 	public string processedText { get { return password ? new string('*', text.Length) : text; } }
 }
@@ -63,7 +62,6 @@ public class UICamera : MonoBehaviour
 
 public class UIViewport : MonoBehaviour
 {
-	public Camera sourceCamera;
 	public Transform topLeft;
 	public Transform bottomRight;
 }
@@ -114,7 +112,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName = string.Empty;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren;
 
 	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
 	void OnDoubleClick() { if (trigger == Trigger.OnDoubleClick) Send(); }
@@ -133,17 +130,9 @@ public class UIButtonMessage : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	public static UIEventListener Get(GameObject go)
-	{
-		UIEventListener l = go.GetComponent<UIEventListener>();
-		return l != null ? l : go.AddComponent<UIEventListener>();
-	}
 }
 
 // A toggle: a click checks it (or flips it); checking one of a radio group unchecks the others.
@@ -153,7 +142,6 @@ public class UICheckbox : MonoBehaviour
 	public OnStateChange onStateChange;
 	public Transform radioButtonRoot;
 	public bool startsChecked = true;
-	public bool optionCanBeNone;
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 	bool state;
@@ -165,7 +153,7 @@ public class UICheckbox : MonoBehaviour
 	}
 	void OnClick()
 	{
-		if (enabled) isChecked = radioButtonRoot == null || optionCanBeNone ? !isChecked : true;
+		if (enabled) isChecked = radioButtonRoot == null ? !isChecked : true;
 	}
 	public bool isChecked
 	{
@@ -173,7 +161,7 @@ public class UICheckbox : MonoBehaviour
 		set
 		{
 			if (!begun) { startsChecked = value; return; }
-			if (radioButtonRoot == null || value || optionCanBeNone) Set(value);
+			if (radioButtonRoot == null || value) Set(value);
 		}
 	}
 	void Set(bool value)
@@ -195,7 +183,6 @@ public class UIInput : MonoBehaviour
 	public UILabel label;
 	public string defaultText = string.Empty;
 	public bool isPassword;
-	public int maxChars;
 	public OnSubmit onSubmit;
 	string value = string.Empty;
 
@@ -216,14 +203,12 @@ public class UIInput : MonoBehaviour
 			if (label != null) label.text = this.value.Length > 0 ? (isPassword ? new string('*', this.value.Length) : this.value) : defaultText;
 		}
 	}
-	public void Submit() { if (onSubmit != null) onSubmit(value); }
 }
 
 public class UISlider : IgnoreTimeScale
 {
 	public delegate void OnValueChange(float val);
 	public OnValueChange onValueChange;
-	public Transform foreground;
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
 	float value = 1f;
@@ -245,20 +230,16 @@ public class UISlider : IgnoreTimeScale
 public class UIScrollBar : MonoBehaviour
 {
 	public float scrollValue;
-	public float barSize = 1f;
 }
 
 public class UIGrid : MonoBehaviour
 {
 	public bool repositionNow;
-	public bool sorted;
-	public void Reposition() { repositionNow = false; }
 }
 
 public class UITable : MonoBehaviour
 {
 	public bool repositionNow;
-	public void Reposition() { repositionNow = false; }
 }
 
 public class UIDraggablePanel : IgnoreTimeScale
@@ -288,10 +269,8 @@ public class UITweener : IgnoreTimeScale
 	public Method method;
 	public Style style;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
-	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public GameObject eventReceiver;
 	public string callWhenFinished = string.Empty;
 	public OnFinished onFinished;
@@ -300,13 +279,12 @@ public class UITweener : IgnoreTimeScale
 	float startTime = -1f;
 
 	public float tweenFactor { get { return factor; } }
-	public float amount { get { return amountPerDelta; } }
 
 	void OnEnable() { startTime = -1f; }
 
 	void Update()
 	{
-		float step = ignoreTimeScale ? Engine.step : Time.deltaTime;
+		float step = Engine.step;
 		if (startTime < 0f) startTime = Time.realtimeSinceStartup + delay;
 		if (Time.realtimeSinceStartup < startTime) return;
 		factor += duration > 0f ? amountPerDelta * step / duration : amountPerDelta * 1000f;
@@ -347,7 +325,6 @@ public class UITweener : IgnoreTimeScale
 		factor = amountPerDelta < 0f ? 1f : 0f;
 		Sample(factor, false);
 	}
-	public void Toggle() { Play(amountPerDelta < 0f); }
 }
 
 public class TweenPosition : UITweener

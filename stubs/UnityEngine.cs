@@ -22,7 +22,6 @@ namespace UnityEngine
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum KeyCode { None = 0, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9 }
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -33,8 +32,6 @@ namespace UnityEngine
 	public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-	[AttributeUsage(AttributeTargets.Class)]
-	public class ExecuteInEditMode : Attribute { }
 
 	// ---------------------------------------------------------------- objects
 
@@ -86,10 +83,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);
-		}
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return Engine.live.SelectMany(go => go.components).OfType<T>().FirstOrDefault();
 		}
 	}
 
@@ -170,10 +163,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (GameObject g in Engine.Tree(this, false).ToArray()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -237,8 +226,6 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
@@ -294,7 +281,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -335,12 +321,10 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
@@ -363,11 +347,8 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public float this[int i]
 		{
 			get { return i == 0 ? x : i == 1 ? y : z; }
@@ -379,20 +360,7 @@ namespace UnityEngine
 		public void Normalize() { this = normalized; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float d = from.magnitude * to.magnitude;
-			return d < 1e-10f ? 0f : Mathf.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-		}
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-		}
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -465,7 +433,6 @@ namespace UnityEngine
 		readonly Quaternion r;
 		internal Matrix4x4(Transform t) { p = t.position; r = t.rotation; s = t.lossyScale; }
 		public Vector3 MultiplyPoint3x4(Vector3 v) { return p + r * Vector3.Scale(s, v); }
-		public Vector3 MultiplyPoint(Vector3 v) { return MultiplyPoint3x4(v); }
 	}
 
 	public struct Color
@@ -476,11 +443,7 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color grey { get { return gray; } }
-		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -511,10 +474,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 		public bool Contains(Vector3 p) { return Contains(new Vector2(p.x, p.y)); }
 	}
@@ -591,7 +550,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
@@ -600,14 +558,11 @@ namespace UnityEngine
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Exp(float power) { return (float)Math.Exp(power); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
@@ -617,7 +572,6 @@ namespace UnityEngine
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static bool Approximately(float a, float b)
 		{
 			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
@@ -647,7 +601,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
+		public Vector2 position;
 		public TouchPhase phase;
 		public int tapCount;
 	}
@@ -660,7 +614,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButton(int button) { return button == 0 && touches.Count > 0; }
-		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && touches[0].phase == TouchPhase.Began; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 	}
 
@@ -679,7 +632,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isLoadingLevel { get { return loading != null; } }
-		public static string loadedLevelName { get { return level; } }
 		public static void LoadLevel(string name) { loading = new AsyncOperation(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { return loading = new AsyncOperation(name); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -707,7 +659,6 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Out.WriteLine(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine(message); }
 		public static void LogError(object message) { Console.Error.WriteLine(message); }
-		public static void LogException(Exception e) { Console.Error.WriteLine(e); }
 	}
 
 	// PlayerPrefs: kept in memory, written on Save and on quit to a file in the folder named by PLAYERPREFS_DIR
@@ -746,9 +697,7 @@ namespace UnityEngine
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Folder);
@@ -807,7 +756,6 @@ namespace UnityEngine
 		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, form == null ? null : form.headers) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
@@ -853,14 +801,6 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	public class WWWForm
-	{
-		readonly List<string> fields = new List<string>();
-		public void AddField(string fieldName, string value) { fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? string.Empty)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
-		public Hashtable headers { get { return new Hashtable { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-	}
 
 	// ---------------------------------------------------------------- assets (blank: nothing is drawn or played)
 
@@ -875,8 +815,6 @@ namespace UnityEngine
 	public class Texture : Object { public int width, height; }
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 	public class AudioClip : Object { public float length = 1f; }
 	public class Font : Object
@@ -905,14 +843,12 @@ namespace UnityEngine
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 	}
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
 		public int vertexCount { get { return vertices.Length; } }
 	}
 	// A bundle's bytes are UTF-8 text, one asset a line: "name", or "name=text" for a text asset holding
@@ -957,17 +893,13 @@ namespace UnityEngine
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
 		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get { return mesh; } set { mesh = value; } } }
+	public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 	public class Camera : Behaviour
 	{
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 1f, fieldOfView = 60f;
-		public bool orthographic;
-		public int cullingMask = -1;
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+		public float nearClipPlane = 0.3f, orthographicSize = 1f, fieldOfView = 60f;
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), transform.forward); }
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z)); }
 		public Vector3 ViewportToWorldPoint(Vector3 p)
@@ -992,17 +924,16 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, time;
-		public bool loop, playOnAwake, mute;
+		public float volume = 1f, time;
+		public bool loop, playOnAwake;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; time = 0f; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; time = 0f; }
-		public void PlayOneShot(AudioClip clip) { }
 		void Update()
 		{
 			if (!isPlaying) return;
-			time += Time.deltaTime * pitch;
+			time += Time.deltaTime;
 			if (time >= clip.length) { if (loop) time = 0f; else Stop(); }
 		}
 	}
@@ -1016,17 +947,15 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
 	}
 	public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; internal override Bounds Box() { return new Bounds(center, size); } }
-	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; internal override Bounds Box() { return new Bounds(center, Vector3.one * radius * 2f); } }
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f, height = 2f;
 		internal override Bounds Box() { return new Bounds(Vector3.zero, new Vector3(radius * 2f, height, radius * 2f)); }
 		public CollisionFlags Move(Vector3 motion) { transform.position = transform.position + motion; return CollisionFlags.None; }
 	}
-	public class Rigidbody : Component { public bool isKinematic, useGravity; public Vector3 velocity; }
 	public struct Particle
 	{
-		public Vector3 position, velocity;
+		public Vector3 position;
 		public float size, rotation, energy;
 		public Color color;
 	}
@@ -1036,7 +965,6 @@ namespace UnityEngine
 		public Particle[] particles = new Particle[0];
 		public int particleCount { get { return particles.Length; } }
 		public void Emit(int count) { particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position, size = 1f }, count)).ToArray(); }
-		public void ClearParticles() { particles = new Particle[0]; }
 	}
 	public class ParticleSystem : Component
 	{
@@ -1083,7 +1011,6 @@ namespace UnityEngine
 	{
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public float length = 1f;
-		public WrapMode wrapMode;
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}
 	public class AnimationState
@@ -1093,10 +1020,8 @@ namespace UnityEngine
 		public string name;
 		public float speed = 1f, weight, time;
 		public bool enabled;
-		public WrapMode wrapMode;
 		public AnimationClip clip { get { return clipRef; } }
 		public float length { get { return clipRef.length; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 1f; } set { time = value * length; } }
 	}
 	// Clips asked for by name are blank clips of one second; playing runs them on game time and sends their events.
 	public class Animation : Behaviour, IEnumerable
@@ -1104,7 +1029,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name]
 		{
@@ -1120,8 +1044,6 @@ namespace UnityEngine
 			}
 		}
 		public AnimationClip GetClip(string name) { return this[name].clipRef; }
-		public void AddClip(AnimationClip clip, string newName) { this[newName].clipRef = clip; }
-		public int GetClipCount() { return states.Count; }
 		public bool isPlaying { get { return states.Values.Any(s => s.playing); } }
 		public bool IsPlaying(string name) { AnimationState s; return states.TryGetValue(name, out s) && s.playing; }
 		public bool Play() { return Play(clip != null ? clip.name : states.Keys.FirstOrDefault() ?? string.Empty); }
@@ -1159,10 +1081,7 @@ namespace UnityEngine
 						owner.SendMessage(e.functionName, TakesEvent(e.functionName) ? e : (object)e.stringParameter != null && e.stringParameter.Length > 0 ? e.stringParameter
 							: e.objectReferenceParameter != null ? e.objectReferenceParameter : (object)e.intParameter, SendMessageOptions.DontRequireReceiver);
 				if (s.time < s.length) continue;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clipRef.wrapMode != WrapMode.Default ? s.clipRef.wrapMode : wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong) s.time -= s.length;
-				else if (mode == WrapMode.ClampForever) s.time = s.length;
-				else s.playing = false;
+				s.playing = false;
 			}
 		}
 	}
@@ -1265,10 +1184,11 @@ namespace UnityEngine
 			Each("LateUpdate");
 			EndOfFrame();
 			Input.keys.Clear();
+			Input.touches.RemoveAll(t => t.fingerId == 0);
 			for (int i = 0; i < Input.touches.Count; i++) { Touch t = Input.touches[i]; t.phase = TouchPhase.Stationary; Input.touches[i] = t; }
 		}
 
-		// The physics step's trigger messages: a moving collider (a CharacterController, or one with a Rigidbody) and an
+		// The physics step's trigger messages: a moving collider (a CharacterController) and an
 		// enabled trigger collider whose boxes overlap each get OnTriggerEnter(the other) when they come to, then
 		// OnTriggerStay each step, and OnTriggerExit when they part; sent to every script of both objects.
 		static List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
@@ -1276,7 +1196,7 @@ namespace UnityEngine
 		{
 			List<Collider> all = live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
 			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
-			foreach (Collider m in all.Where(c => c is CharacterController || c.GetComponent<Rigidbody>() != null).ToArray())
+			foreach (Collider m in all.Where(c => c is CharacterController).ToArray())
 				foreach (Collider t in all.Where(c => c.isTrigger && c != m).ToArray())
 				{
 					Bounds a = m.bounds, b = t.bounds;
@@ -1284,12 +1204,12 @@ namespace UnityEngine
 						&& Mathf.Abs(a.center.z - b.center.z) <= a.extents.z + b.extents.z) now.Add(new KeyValuePair<Collider, Collider>(m, t));
 				}
 			foreach (KeyValuePair<Collider, Collider> p in touching.Where(p => !now.Contains(p) && !p.Key.destroyed && !p.Value.destroyed).ToArray())
-				Touch(p, "OnTriggerExit");
-			foreach (KeyValuePair<Collider, Collider> p in now) if (!p.Key.destroyed && !p.Value.destroyed) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+				SendTrigger(p, "OnTriggerExit");
+			foreach (KeyValuePair<Collider, Collider> p in now) if (!p.Key.destroyed && !p.Value.destroyed) SendTrigger(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
 			touching = now;
 		}
 
-		static void Touch(KeyValuePair<Collider, Collider> p, string message)
+		static void SendTrigger(KeyValuePair<Collider, Collider> p, string message)
 		{
 			foreach (Component c in p.Key.owner.components.OfType<MonoBehaviour>().ToArray()) Call(c, message, p.Value);
 			foreach (Component c in p.Value.owner.components.OfType<MonoBehaviour>().ToArray()) Call(c, message, p.Key);
@@ -1320,11 +1240,19 @@ namespace UnityEngine
 					if (c is MonoBehaviour && go.activeInHierarchy) Call(c, "OnApplicationPause", paused);
 		}
 
-		public static void Touch(bool down)
+		// A finger that touches the middle of the screen for the next frame.
+		public static void Tap()
 		{
-			Input.touches.Clear();
-			if (down) Input.touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(Screen.width / 2, Screen.height / 2), tapCount = 1 });
+			Input.touches.Add(new Touch { fingerId = 0, phase = TouchPhase.Began, position = new Vector2(Screen.width / 2, Screen.height / 2), tapCount = 1 });
 			Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		}
+
+		// A finger held on the screen at a pixel (0 0 bottom left), moved there when it is down already; null lifts it.
+		public static void Finger(Vector2? at)
+		{
+			int i = Input.touches.FindIndex(t => t.fingerId == 1);
+			if (i >= 0) Input.touches.RemoveAt(i);
+			if (at.HasValue) Input.touches.Add(new Touch { fingerId = 1, phase = i >= 0 ? TouchPhase.Moved : TouchPhase.Began, position = at.Value, tapCount = 1 });
 		}
 
 		public static void KeyDown(KeyCode key) { Input.keys.Add(key); }

@@ -58,9 +58,7 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string value) { return int.Parse(value, CultureInfo.CurrentCulture); }
 		public static int parseInt(float value) { return (int)value; }
-		public static int parseInt(int value) { return value; }
 		public static float parseFloat(string value) { return float.Parse(value, CultureInfo.CurrentCulture); }
-		public static float parseFloat(float value) { return value; }
 		public static float parseFloat(int value) { return value; }
 	}
 
@@ -76,7 +74,6 @@ namespace UnityScript.Lang
 	public class Array : CollectionBase, Boo.Lang.Runtime.ICoercible
 	{
 		public Array() { }
-		public Array(params object[] items) { foreach (object o in items) List.Add(o); }
 		public int length { get { return Count; } }
 		public object this[int index] { get { return List[index]; } set { List[index] = value; } }
 		public int push(object value) { List.Add(value); return Count; }

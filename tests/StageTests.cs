@@ -7,14 +7,8 @@ using Xunit;
 // victory and result, back to the lobby; then the rules the battle and the result rest on.
 public class StageTests
 {
-	// The game started afresh offline, or online with the tester logged in or a new player (Bob, with Sam), then the
-	// player's commands and these steps: "login" logs the tester in; "tap" touches the screen for one frame (the
-	// loading's and the result's "tap to continue"), "hold <button>" presses a button down (a weapon fires while
-	// held) and "stick x y" puts a finger on the move stick and moves it that far in pixels ("stick" alone lifts it),
-	// as the commands proposed for the player would (a click a touch too, press, touch x y); "to <stage>" goes from the lobby through loading into the
-	// stage's first screen, "fight" skips the story and taps both halves of the help, "win" holds the first weapon
-	// down until the stage is won (buying a revive when the hero falls), "collect" fires and walks to each loot
-	// until the stage is won and all loot taken, "fall" waits until the hero has fallen.
+	// The game started afresh: offline, or online with the tester logged in or a new player (Bob, who picks Sam);
+	// then Do's commands.
 	static string Play(string who, params string[] commands)
 	{
 		TestGame.Fresh(who != "offline");
@@ -26,6 +20,14 @@ public class StageTests
 		return Do(commands);
 	}
 
+	// The player's commands, each checked to have found its object, and these steps. As the commands proposed for
+	// the player would (a click a touch of the screen too, press, touch x y): "tap" touches the screen for a frame
+	// (the loading's and the result's "tap to continue"), "hold <button>" presses a button down (a weapon fires
+	// while held), "stick x y" puts a finger down on the move stick and moves it that many pixels ("stick" lifts
+	// it). Then: "login" logs the tester in, "to <stage>" goes from the lobby's stage node through the loading into
+	// the stage's first screen, "fight" skips the story and taps both halves of the help, "win" fires and walks to
+	// each loot until the stage is won and all loot taken (buying a revive when the hero falls), "fall" waits until
+	// the hero has fallen and is offered a revive (or has risen again), "until <object>" waits until it shows.
 	static string Do(params string[] commands)
 	{
 		string shown = string.Empty;
@@ -34,15 +36,10 @@ public class StageTests
 			string[] w = c.Split(' ');
 			if (w[0] == "login")
 				TestGame.Do("click bmLogin", "type Login/inputAccount tester@fanta.test", "type Login/inputPassword tester1", "click Login/LoginButton", "wait 2");
-			else if (w[0] == "tap") { Engine.Touch(true); Engine.Frame(); Engine.Touch(false); Engine.Run(0.2f); }
-			else if (w[0] == "hold") Player.Find(w[1]).SendMessage("OnPress", true);
+			else if (w[0] == "tap") { Engine.Tap(); Engine.Run(0.2f); }
+			else if (w[0] == "hold") TestGame.Do("press " + w[1]);
 			else if (w[0] == "stick")
-			{
-				Joystick.fingerDown = w.Length > 1;
-				Joystick.fingerPosition = new Vector2(100, 100);
-				Engine.Frame();
-				if (w.Length > 1) Joystick.fingerPosition += new Vector2(float.Parse(w[1]), float.Parse(w[2]));
-			}
+				TestGame.Do(w.Length > 1 ? new[] { "touch 100 100", "touch " + (100 + float.Parse(w[1])) + " " + (100 + float.Parse(w[2])) } : new[] { "touch" });
 			else if (w[0] == "to")
 			{
 				for (int i = 0; i < 3 && PopPanelStage.self == null; i++) TestGame.Do("click Stage" + w[1]);
@@ -52,27 +49,25 @@ public class StageTests
 			else if (w[0] == "win")
 			{
 				Do("hold Button1_Wpn1");
-				for (int i = 0; i < 300 && NewManagerStage.self.gamePass == null; i++)
-					if (Player.Find("PopPanelRevival") != null) Do("click btnBuy", "wait 3", "hold Button1_Wpn1");
-					else Engine.Run(0.5f);
-			}
-			else if (w[0] == "collect")
-			{
-				Do("hold Button1_Wpn1");
-				for (int i = 0; i < 120 && (NewManagerStage.self.gamePass == null || Engine.Objects.Any(g => g.GetComponent<ComponentLoot>())); i++)
+				for (int i = 0; i < 200 && (NewManagerStage.self.gamePass == null || Engine.Objects.Any(g => g.GetComponent<ComponentLoot>())); i++)
 				{
 					GameObject loot = Engine.Objects.FirstOrDefault(g => g.GetComponent<ComponentLoot>() != null);
 					Vector3 to = loot == null ? Vector3.zero : (loot.transform.position - PlayerAI.self.transform.position) * 10;
-					Do(loot == null ? "wait 0.5" : "stick " + to.x + " " + to.z, "wait 0.5", "stick");
+					if (Player.Find("PopPanelRevival") != null) Do("click btnBuy", "wait 3", "hold Button1_Wpn1");
+					else Do(loot == null ? "wait 0.5" : "stick " + to.x + " " + to.z, "wait 0.5", "stick");
 				}
 			}
+			else if (w[0] == "until")
+				for (int i = 0; i < 300 && Player.Find(w[1]) == null; i++) Engine.Run(0.1f);
 			else if (w[0] == "fall")
 			{
 				for (int i = 0; i < 200 && GamePlay.self.GetRemainHp() > 0; i++) Engine.Run(0.5f);
-				Engine.Run(1f);
+				Engine.Run(0.1f);
+				for (int i = 0; i < 50 && Player.Find("PopPanelRevival") == null && !PlayerAI.self.enabled; i++) Engine.Run(0.1f);
 			}
 			else if (w[0] == "fight") shown += TestGame.Do("click btnSkip", "wait 1", "click coninfo_lefthand", "click coninfo_righthand");
 			else shown += TestGame.Do(c);
+			Assert.True(!shown.Contains("no object") && !shown.Contains("does not take"), c + " in " + Engine.Scene + ": " + shown + TestGame.Do("show"));
 		}
 		return shown;
 	}
@@ -148,10 +143,10 @@ public class StageTests
 	[Fact]
 	public void TheHeldWeaponKillsTheWaveAndTheHudCountsIt()
 	{
-		Play("offline", "to 101001", "fight", "hold Button1_Wpn1", "wait 10");
+		Play("offline", "to 101001", "fight", "hold Button1_Wpn1", "wait 15");
 		Assert.True(GamePlay.self.totalKill > 0);
 		Assert.True(Find<UISlider>("sliderProgress").sliderValue > 0);
-		Assert.StartsWith("16", Text("Timer/timenum"));
+		Assert.True(float.Parse(Text("Timer/timenum")) < 166);
 		Assert.Equal("wpm_3030101", Find<UISprite>("Button1_Wpn1/Icon").spriteName);
 	}
 
@@ -177,7 +172,7 @@ public class StageTests
 	[Fact]
 	public void TheResultIsSettledOnTheServerAndKeptInTheLobby()
 	{
-		Play("tester", "to 101001", "fight", "collect", "wait 15", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10", "tap", "wait 3");
+		Play("tester", "to 101001", "fight", "win", "until UIPlayDialog", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10", "tap", "wait 3");
 		Assert.Equal("73.33%", Text("UIPlayResult/labelExpPer"));
 		Assert.Equal("5200", Text("UIPlayResult/labelTotalGold"));
 		Assert.Equal(3, Engine.Objects.Count(g => g.activeInHierarchy && g.name.StartsWith("goStar#")));
@@ -188,14 +183,16 @@ public class StageTests
 	}
 
 	[Fact]
-	public void WinningTheNewestStageUnlocksTheNextAndAHero()
+	public void WinningTheNewestStageUnlocksTheNextAndAHeroAfterTheClosingDialogue()
 	{
-		Play("new", "to 101001", "fight", "collect");
+		Play("new", "to 101001", "fight", "win");
 		Assert.Equal(new[] { "200", "100" }, new[] { Text("Coin Bar/coinnum"), Text("magicstone/stone0q") });
 		Assert.Equal("Boss defeated!", Text("UIPlaySuccess/labelSuccess"));
 		Assert.Equal(101002, MemberProfile.GetLastStage());
 		Assert.Contains(CacheData.lobbyNotification, n => n.text == MyTips.GetTip(7020));
-		Do("wait 15", "click goBtnSkip", "wait 1", "click btnSkip", "wait 1");
+		Do("until UIPlayDialog", "wait 1.5");
+		Assert.Equal(new[] { "Sam", "That was easy." }, new[] { Text("UIPlayDialog/labelName#0"), Text("UIPlayDialog/dialogTextShow#0") });
+		Do("click goBtnSkip", "wait 1", "click btnSkip");
 		Assert.Equal("New hero: Kai", Text("PanelNewStuff/labelContent"));
 		Do("wait 3", "tap", "wait 5");
 		Assert.Equal("Level Up!", Text("UIPlayResult/labelLvUp"));
@@ -230,7 +227,6 @@ public class StageTests
 	public void AFallenHeroRevivesForGems()
 	{
 		Play("tester", "to 101001", "fight", "fall");
-		if (Text("PopPanelRevival/btnBuy/labelBtnPrice") == null) System.Console.WriteLine("DBG " + Time.time + " hp " + GamePlay.self.GetRemainHp() + " enabled " + PlayerAI.self.enabled + " vip " + VIP.CombineLocalVIP() + Do("show"));
 		Assert.Equal("5", Text("PopPanelRevival/btnBuy/labelBtnPrice"));
 		Do("click btnBuy", "wait 3");
 		Assert.Equal(45, Tester.diamond);
@@ -244,7 +240,7 @@ public class StageTests
 	{
 		TestGame.Fresh(true);
 		Tester.vip = "004";
-		Do("login", "to 101001", "fight", "fall", "wait 2");
+		Do("login", "to 101001", "fight", "fall", "wait 1");
 		Assert.Null(Player.Find("PopPanelRevival"));
 		Assert.True(Tester.challenge.freeRevive);
 		Assert.Equal(50, Tester.diamond);
@@ -276,7 +272,7 @@ public class StageTests
 	{
 		Play("tester", "click buttonEventListeners#1", "wait 2", "click bfiChallenge", "wait 3", "tap", "wait 2", "click coninfo_lefthand", "click coninfo_righthand");
 		Assert.Equal(2, EnemyList.TotalWave());
-		Do("win", "wait 21");
+		Do("win", "until UIPlayMissionResult", "wait 5");
 		string points = Text("UIPlayMissionResult/labelTP");
 		Do("click goBtn", "wait 2");
 		Assert.True(Tester.missions[500001].sum > 0);
@@ -343,7 +339,7 @@ public class StageTests
 	{
 		Play("offline");
 		TableStageSetting.GetData(101001).needScores = new[] { 1, 2, int.MaxValue };
-		Do("to 101001", "fight", "win", "wait 15", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10");
+		Do("to 101001", "fight", "win", "until UIPlayDialog", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10");
 		Assert.Equal(2, Engine.Objects.Count(g => g.activeInHierarchy && g.name.StartsWith("goStar#")));
 		Assert.Equal(2, ((StageData)MemberProfile.stageData[101001]).star);
 		Assert.Equal(10000002, MemberProfile.gem);

@@ -2,22 +2,17 @@ using UnityEngine;
 
 // The on-screen move stick: a finger that comes down inside the touch zone holds it, and its position is the
 // finger's way from there, radius pixels being the full length (x right, y up, -1 to 1, zero when let go).
-// The touch input sets the finger (fingerDown, fingerPosition in screen pixels); a disabled or frozen stick
-// stays at zero.
+// The finger is one of the touch screen's (Input); a disabled or frozen stick stays at zero.
 [System.Serializable]
 public class Joystick : MonoBehaviour
 {
-	[System.NonSerialized]
-	public static bool fingerDown = false;
-	[System.NonSerialized]
-	public static Vector2 fingerPosition = Vector2.zero;
-
 	public Vector2 position = Vector2.zero;
 	public Rect touchZone;
 	public float radius = 64f;
 
 	private bool bFreeze;
 	private bool bHold;
+	private int finger;
 	private Vector2 holdPosition;
 
 	public virtual void Set_TouchZone(Rect zone)
@@ -27,18 +22,30 @@ public class Joystick : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if(bFreeze || !fingerDown)
+		if(bFreeze)
+		{
+			ResetJoystick();
+			return;
+		}
+		Touch touch = new Touch();
+		bool down = false;
+		for(int i = 0; i < Input.touchCount && !down; i++)
+		{
+			touch = Input.GetTouch(i);
+			down = bHold ? touch.fingerId == finger : touchZone.Contains(touch.position);
+		}
+		if(!down)
 		{
 			ResetJoystick();
 			return;
 		}
 		if(!bHold)
 		{
-			if(!touchZone.Contains(fingerPosition)) return;
 			bHold = true;
-			holdPosition = fingerPosition;
+			finger = touch.fingerId;
+			holdPosition = touch.position;
 		}
-		Vector2 way = (fingerPosition - holdPosition) / radius;
+		Vector2 way = (touch.position - holdPosition) / radius;
 		if(way.magnitude > 1) way = way.normalized;
 		position = way;
 	}
