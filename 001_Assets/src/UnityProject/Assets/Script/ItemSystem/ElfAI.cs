@@ -1,18 +1,12 @@
 using UnityEngine;
 
-// The helpful pet (item 1001): it rides on the hero and every atkBlank seconds fires its bullet, with the
-// hero's power, at the nearest enemy in range, until its time is over (ShopItemAI) or the hero falls.
+// The helpful pet (item 1001): it rides on the hero and fires at the nearest enemy as a summon does, until its
+// time is over (ShopItemAI) or the hero falls.
 [System.Serializable]
-public class ElfAI : MonoBehaviour
+public class ElfAI : NewSummonAI
 {
 	[System.NonSerialized]
 	public static ElfAI self;
-
-	public int id_bullet;
-	public float atkBlank = 1f;
-	public float atkRange = 64f;		// square distance, as EnemyAI.FindClosest takes it
-
-	private float nextAtkTime;
 
 	public virtual void Awake()
 	{
@@ -21,20 +15,7 @@ public class ElfAI : MonoBehaviour
 
 	public virtual void Start()
 	{
-		nextAtkTime = Time.time + atkBlank;
-	}
-
-	public virtual void Update()
-	{
-		if(Time.time < nextAtkTime || !PlayerAI.self || id_bullet <= 0) return;
-
-		BaseAI enemy = EnemyAI.FindClosest(transform.position, atkRange);
-		if(!enemy) return;
-		nextAtkTime = Time.time + atkBlank;
-		Vector3 look = enemy.cacheTransform.position - transform.position;
-		look.y = 0;
-		if(look.sqrMagnitude > 0.0001f) transform.rotation = Quaternion.LookRotation(look);
-		ManagerBullet.Create(id_bullet, transform.position, PlayerAI.self.Get_BulletNeed(), transform, enemy.cacheTransform, null);
+		SetAtkRate(atkBlank, false);
 	}
 
 	// Its time is over: it leaves.
