@@ -11,7 +11,8 @@
 //   release <object>          let it go (OnPress false, OnClick)
 //   touch <x> <y>             a finger held on the screen at pixel x y (0 0 bottom left), moved there when it is
 //                             down already: the move stick takes it in the bottom-left quarter; "touch" lifts it
-//   type <object> <text>      fill the object's UIInput
+//   type <object> <text>      fill the object's UIInput, or set its UISlider's value (0 to 1)
+//   pause / resume            the phone sends the game to the background / brings it back (OnApplicationPause)
 //   wait <seconds>            run frames
 //   show                      print the active widgets: object path, label text, sprite name
 //   quit                      leave the game (PlayerPrefs are written)
@@ -88,11 +89,18 @@ public static class Player
 				Engine.Run(0.2f);
 				return string.Empty;
 			case "type":
-				if (w.Length < 2) return "type <object> <text>\n";
+				if (w.Length < 2) return "type <object> <text or value>\n";
 				GameObject field = Find(w[1]);
 				UIInput input = field == null ? null : field.GetComponent<UIInput>();
-				if (input == null) return "no input " + w[1] + "\n";
-				input.text = w.Length > 2 ? w[2] : string.Empty;
+				UISlider slider = field == null ? null : field.GetComponent<UISlider>();
+				if (input == null && slider == null) return "no input " + w[1] + "\n";
+				if (slider != null) slider.sliderValue = float.Parse(w.Length > 2 ? w[2] : "0", System.Globalization.CultureInfo.InvariantCulture);
+				else input.text = w.Length > 2 ? w[2] : string.Empty;
+				Engine.Run(0.2f);
+				return string.Empty;
+			case "pause":
+			case "resume":
+				Engine.Pause(w[0] == "pause");
 				Engine.Run(0.2f);
 				return string.Empty;
 			case "wait":
@@ -104,7 +112,7 @@ public static class Player
 				Engine.Quit();
 				return string.Empty;
 			default:
-				return "commands: click, press, release, touch, type, wait, show, quit\n";
+				return "commands: click, press, release, touch, type, pause, resume, wait, show, quit\n";
 		}
 	}
 

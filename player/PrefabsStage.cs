@@ -13,7 +13,7 @@ public static partial class Prefabs
 		// story: a tap anywhere turns the page, Skip ends it, the check box stops stories from showing
 		Engine.prefabs["UIPlayStory"] = new[] { ":GameStory,BoxCollider,UIButtonMessage", "textShow:UILabelTextShow,UILabel",
 			"btnSkip:BoxCollider,UIButtonMessage", "btnSkip/labelSkip:UILabel", "btnSwitch:BoxCollider,UIButtonMessage", "btnSwitch/spriteCheck:UISprite", "btnSwitch/labelNote:UILabel" };
-		Engine.prefabSetup["UIPlayStory"] = go => { Wire(go, "", "OnTap"); Wire(go, "btnSkip", "OnFinish"); Wire(go, "btnSwitch", "OnSwitchStory"); OwnLabels(go); };
+		Engine.prefabSetup["UIPlayStory"] = go => { Wire(go, "", "OnTap"); Wire(go, "btnSkip", "OnFinish"); Wire(go, "btnSwitch", "OnSwitchStory"); Sprite(go, "btnSwitch/spriteCheck", "check"); OwnLabels(go); };
 
 		// dialogue: the upper (0) and lower (1) speaker, each base plate fading in before its text shows
 		List<string> dialog = new List<string> { ":GameDialog,BoxCollider,UIButtonMessage", "goBtnSkip:BoxCollider,UIButtonMessage", "goBtnSkip/labelBtnSkip:UILabel" };

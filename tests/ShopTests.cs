@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -333,18 +332,19 @@ public class ShopTests
 		Assert.Equal(20, tester.diamond);
 	}
 
-	// A sale (a timed activity from the server) lowers the price shown and paid.
+	// The seeded sale (a timed activity from the server) lowers the price shown and paid, and shows the IAP bonus.
 	[Fact]
 	public void ASaleLowersThePriceShownAndPaid()
 	{
-		LogIn(a => TestGame.server.activities.Add(new GameServer.Activity { id = 2, description = "Prop sale", start = DateTime.UtcNow.AddHours(7),
-			end = DateTime.UtcNow.AddHours(32), effects = JObject.Parse("{\"bargains\":{\"buy_props\":{\"1000\":[50,80]}}}") }));
-		TestGame.Do("click buttonEventListeners#2");
-		Assert.True(TestGame.Find<UISprite>("sprite_sale#2").enabled);
-		TestGame.Do("click btnManualItem");
-		Assert.Equal(new[] { "300", "150" }, new[] { Label("label_sale_org_price#0"), Label("label_sale_price#0") });
-		TestGame.Do("click goBtnPurchase#0");
-		Assert.Equal("4850", Label("labelGold"));
+		GameServer.Account tester = LogIn();
+		TestGame.Do("click buttonEventListeners#2", "click btnManualItem", "click props#01");
+		Assert.Equal(new[] { "500", "250" }, new[] { Label("label_sale_org_price#0"), Label("label_sale_price#0") });
+		TestGame.Do("click goBtnPurchase#0", "click PopPanelPropShop OnClickBack", "click btnHero", "click ComHero#03");
+		Assert.Equal("15", Label("label_btn_sale_gold"));
+		TestGame.Do("click goBtnPurchaseSelect", "click PopPanelHeroShop OnClose", "click PopPanelPrepare OnClose", "click goGem");
+		Assert.Equal(new[] { "4750", "35" }, new[] { Label("labelGold"), Label("labelGem") });
+		Assert.Equal(new[] { 4750, 35 }, new[] { tester.money, tester.diamond });
+		Assert.Equal("320 Gems + 100", Label("ComIap#9/label_content"));
 	}
 
 	// Short of gold, a purchase is refused and the IAP shop offered at its gold page.

@@ -282,6 +282,15 @@ public partial class GameServer
 		return new { activity = list };
 	}
 
+	// The value at that path of the first running activity that has it, as the client reads it.
+	JToken Effect(string path, int none)
+	{
+		foreach (Activity x in activities.Where(x => x.start <= Now8 && Now8 < x.end))
+			if (x.effects.SelectToken(path) != null)
+				return x.effects.SelectToken(path);
+		return none;
+	}
+
 	// ---------------------------------------------------------------- shops
 
 	object PurchaseCharacter(Account a, JObject d)
@@ -292,7 +301,8 @@ public partial class GameServer
 			throw new Refusal(NoSuchThing);
 		if (a.heroes.Exists(h => h.id == heroId))
 			return null;
-		Pay(a, rule.gold, rule.gems);
+		int percent = (int)Effect("bargains.role_available." + heroId, 100);
+		Pay(a, rule.gold * percent / 100, rule.gems * percent / 100);
 		AddHero(a, heroId);
 		return null;
 	}
@@ -305,7 +315,8 @@ public partial class GameServer
 		for (int i = 0; i < ids.Length; i++)
 			if (!rules.props.TryGetValue(ids[i] + "/" + types[i], out prices[i]))
 				throw new Refusal(NoSuchThing);
-		Pay(a, Enumerable.Range(0, ids.Length).Sum(i => prices[i].gold * counts[i]), Enumerable.Range(0, ids.Length).Sum(i => prices[i].gems * counts[i]));
+		int[] percent = Enumerable.Range(0, ids.Length).Select(i => (int)Effect("bargains.buy_props." + ids[i] + "[" + (types[i] - 1) + "]", 100)).ToArray();
+		Pay(a, Enumerable.Range(0, ids.Length).Sum(i => prices[i].gold * percent[i] / 100 * counts[i]), Enumerable.Range(0, ids.Length).Sum(i => prices[i].gems * percent[i] / 100 * counts[i]));
 		for (int i = 0; i < ids.Length; i++)
 			AddProp(a, ids[i], prices[i].amount * counts[i]);
 		return null;
@@ -367,10 +378,12 @@ public partial class GameServer
 		IapItem item = iap.Find(x => x.product == product);
 		if (item == null)
 			throw new Refusal(NoSuchThing);
+		string kind = item.type == 0 ? "money." : "diamond.";
+		int bonus = (a.boughtIap ? 0 : (int)Effect("iap_bonus.first_time." + kind + item.fId, 0)) + (int)Effect("iap_bonus.normal." + kind + item.fId, 0);
 		if (item.type == 0)
-			a.money += item.quantity;
+			a.money += item.quantity + bonus;
 		else
-			a.diamond += item.quantity;
+			a.diamond += item.quantity + bonus;
 		a.boughtIap = true;
 		return null;
 	}

@@ -76,8 +76,8 @@ public partial class GameServer
 	public class IapItem { public int id, fId, type, quantity; public string atlas, sprite, product; public float fee; }  // type 0 gold, 1 gems
 
 	// A timed activity: effects holds the client's blocks as they are sent (bargains, power_reduced, loot_bonus,
-	// iap_bonus). The server does not apply them itself: the seeded one's loot bonus acts on the loot the client
-	// reports.
+	// iap_bonus). The server charges the bargains on heroes and props and credits the IAP bonus; the loot bonus acts
+	// on the loot the client reports.
 	public class Activity { public int id; public string description; public DateTime start, end; public JObject effects = new JObject(); }
 
 	public class Mission
@@ -242,6 +242,11 @@ public partial class GameServer
 		Activity act = new Activity { id = 1, description = "Forest festival: more loot in the first two stages", start = now.AddHours(-1), end = now.AddDays(7) };
 		act.effects["loot_bonus"] = JObject.FromObject(new { loot = 20, money = 50, role_exp = 20, stage = new[] { 1, 2 } });
 		activities.Add(act);
+		// a sale beside it: Kai and the Grenade (for gold) at half price, a first-purchase bonus on the biggest gem pack
+		Activity sale = new Activity { id = 2, description = "Winter sale: half price on Kai and the Grenade", start = now.AddHours(-1), end = now.AddDays(7) };
+		sale.effects["bargains"] = JObject.Parse("{\"role_available\":{\"6030002\":50},\"buy_props\":{\"1002\":[50,100]}}");
+		sale.effects["iap_bonus"] = JObject.Parse("{\"first_time\":{\"diamond\":{\"9\":100}}}");
+		activities.Add(sale);
 
 		// missions with their waves (enemies of EnemyData: 6010001 soldier, 6010002 sergeant, 6010003 boss)
 		Mission slimes = new Mission { id = 500001, subject = "Slime Swarm", description = "Hold the village gate against the slimes.", end = now.AddDays(7), challengeTimes = 3, costs = 5, integralUnit = 1000, map = 1, music = "stage1", time = 180, bloodBonus = 1.2f, levelLimit = 1 };
