@@ -17,9 +17,10 @@ public class SoundPlay
 		return GameAssetLoad.LoadAudio("music", name, ".mp3");
 	}
 
+	// An empty name is no sound (the lobby's notes pass one).
 	private static AudioClip Get_Clip(int type, string name)
 	{
-		return type == 1 ? Get_Music(name) : Get_Sound(name);
+		return name.Length == 0 ? null : type == 1 ? Get_Music(name) : Get_Sound(name);
 	}
 
 	private static float Get_Vol(int type)
