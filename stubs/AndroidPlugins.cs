@@ -1,8 +1,8 @@
 // Stand-ins for the Java side of the game's Android plugins, the classes its wrappers name through
 // AndroidJavaClass (each here under its Java name): the ad banners (AdMob, AdWo), the offer walls (DianJin, Metaps,
 // Umeng), Google Analytics, the old Facebook wall-post plugin, and Unity's own UnityPlayer (the current activity,
-// UnitySendMessage). They keep what they were asked and answer through UnitySendMessage to the listener object the
-// wrapper named, as the Java plugins do. No ad service is here: a banner is blank, an offer wall has no offers, the
+// UnitySendMessage). They keep the state a test looks at (the banner shown, the tracker running, the posts) and
+// answer through UnitySendMessage to the listener object the wrapper named, as the Java plugins do. No ad service is here: a banner is blank, an offer wall has no offers, the
 // point balance is 0 and a consume is refused; nothing reaches Google or Facebook.
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,24 +21,20 @@ namespace com.unity3d.player
 
 namespace com.UnityAdMobPlugin
 {
-	// A banner at the top of the screen; it loads a blank ad (shown nowhere) and says so to "AdMobPlugin#".
+	// A banner; it loads a blank ad (shown nowhere) and says so to "AdMobPlugin#".
 	public class AdMobWrapper
 	{
-		public static string adUnitID;
-		public static int bannerSize, gravity;
 		public static bool visible;
 
 		public static void create(string adUnitID, int bannerSize)
 		{
-			AdMobWrapper.adUnitID = adUnitID;
-			AdMobWrapper.bannerSize = bannerSize;
 			visible = true;
 			com.unity3d.player.UnityPlayer.UnitySendMessage("AdMobPlugin#", "adViewDidReceiveAd", string.Empty);
 		}
 
 		public static void setVisibility(bool visible) { AdMobWrapper.visible = visible; }
 
-		public static void setGravity(int gravity) { AdMobWrapper.gravity = gravity; }
+		public static void setGravity(int gravity) { }
 	}
 }
 
@@ -53,18 +49,9 @@ namespace com.UnityDianJinPlugin
 	// The DianJin offer wall, answering "DianJinPlugin#": activated at init; the wall opens with no offers and closes.
 	public class DianJinWrapper
 	{
-		public static int appId;
-		public static string appKey;
-		public static bool visible;
+		public static void init(int app_id, string app_key) { Send("DianJinActiveSuccess", string.Empty); }
 
-		public static void init(int app_id, string app_key)
-		{
-			appId = app_id;
-			appKey = app_key;
-			Send("DianJinActiveSuccess", string.Empty);
-		}
-
-		public static void setVisibility(bool visible) { DianJinWrapper.visible = visible; }
+		public static void setVisibility(bool visible) { }
 
 		public static void showOfferWall()
 		{
@@ -89,9 +76,7 @@ namespace com.UnityMetapsPlugin
 	// The Metaps offer wall, answering "MetapsPlugin#"; it has no failure message, so a refused consume says nothing.
 	public class MetapsWrapper
 	{
-		public static string packageName;
-
-		public static void init(string packageName) { MetapsWrapper.packageName = packageName; }
+		public static void init(string packageName) { }
 
 		public static void showOfferWall(AndroidJavaObject activity) { Send("MetapsOfferWallStart", string.Empty); }
 
@@ -108,9 +93,7 @@ namespace com.UnityUmengPlugin
 	// The Umeng offer wall: no answers (its wrapper listens for none).
 	public class UmengWrapper
 	{
-		public static bool initialised;
-
-		public static void init() { initialised = true; }
+		public static void init() { }
 
 		public static void showOfferWall() { }
 	}
@@ -118,26 +101,20 @@ namespace com.UnityUmengPlugin
 
 namespace com.UnityGoogleAnalyticsPlugin
 {
-	// The tracker: started with an account and a page, it keeps the events sent while it runs.
+	// The tracker: started with an account, it takes events while it runs.
 	public class GoogleAnalyticsPlugin
 	{
-		public static string account, page;
+		public static string account;
 		public static bool tracking;
-		public static readonly List<string> events = new List<string>();
 
 		public static bool StartTrackerWithAccountID(string accountID, string pageName)
 		{
 			account = accountID;
-			page = pageName;
 			tracking = true;
 			return true;
 		}
 
-		public static bool TrackeEvent(string category, string action, string label, int value)
-		{
-			if (tracking) events.Add(category + "/" + action + "/" + label + "/" + value);
-			return tracking;
-		}
+		public static bool TrackeEvent(string category, string action, string label, int value) { return tracking; }
 
 		public static void StopTracker() { tracking = false; }
 	}
@@ -149,10 +126,9 @@ namespace com.UnityFacebookPlugin
 	// "FacebookCallbackListener#<post id>".
 	public class FacebookWrapper
 	{
-		public static string appId;
 		public static readonly List<string> posts = new List<string>();
 
-		public static void prepareFacebookWithAppId(string appId) { FacebookWrapper.appId = appId; }
+		public static void prepareFacebookWithAppId(string appId) { }
 
 		public static void postToWall(string postStream, int postId)
 		{
@@ -162,6 +138,6 @@ namespace com.UnityFacebookPlugin
 			com.unity3d.player.UnityPlayer.UnitySendMessage(listener, "onFinish", string.Empty);
 		}
 
-		public static void logoutFacebook() { appId = null; }
+		public static void logoutFacebook() { }
 	}
 }

@@ -202,7 +202,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Behaviour : Component
@@ -491,7 +490,6 @@ namespace UnityEngine
 	{
 		public Vector3 origin, direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct RaycastHit
@@ -595,7 +593,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return delta; } }
 		public static float realtimeSinceStartup { get { return real; } }
 		public static float timeScale = 1f;
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public struct Touch
@@ -609,12 +606,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static readonly List<Touch> touches = new List<Touch>();
-		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButton(int button) { return button == 0 && touches.Count > 0; }
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return false; }  // a phone has no keyboard
 	}
 
 	public static class Screen
@@ -956,12 +952,11 @@ namespace UnityEngine
 	public struct Particle
 	{
 		public Vector3 position;
-		public float size, rotation, energy;
+		public float size, rotation;
 		public Color color;
 	}
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
 		public Particle[] particles = new Particle[0];
 		public int particleCount { get { return particles.Length; } }
 		public void Emit(int count) { particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position, size = 1f }, count)).ToArray(); }
@@ -1028,7 +1023,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
 		public AnimationState this[string name]
 		{
@@ -1147,7 +1141,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in live.ToArray()) go.destroyed = true;
 			live.Clear(); routines.Clear(); doomed.Clear(); toStart.Clear(); downloads.Clear(); touching.Clear(); sentByNative.Clear();
-			Input.touches.Clear(); Input.keys.Clear();
+			Input.touches.Clear();
 			Time.now = Time.real = 0f; Time.timeScale = 1f; frame = 0; quit = false;
 			Application.level = string.Empty; Application.loading = null;
 			Random.rng = new System.Random(0);
@@ -1183,7 +1177,6 @@ namespace UnityEngine
 			foreach (Routine r in routines.ToArray()) if (routines.Contains(r)) r.Step(false);
 			Each("LateUpdate");
 			EndOfFrame();
-			Input.keys.Clear();
 			Input.touches.RemoveAll(t => t.fingerId == 0);
 			for (int i = 0; i < Input.touches.Count; i++) { Touch t = Input.touches[i]; t.phase = TouchPhase.Stationary; Input.touches[i] = t; }
 		}
@@ -1254,8 +1247,6 @@ namespace UnityEngine
 			if (i >= 0) Input.touches.RemoveAt(i);
 			if (at.HasValue) Input.touches.Add(new Touch { fingerId = 1, phase = i >= 0 ? TouchPhase.Moved : TouchPhase.Began, position = at.Value, tapCount = 1 });
 		}
-
-		public static void KeyDown(KeyCode key) { Input.keys.Add(key); }
 
 		public static string PathOf(GameObject go)
 		{

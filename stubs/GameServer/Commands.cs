@@ -270,7 +270,7 @@ public partial class GameServer
 	object FSActivity(Account a, JObject d)
 	{
 		List<JObject> list = new List<JObject>();
-		foreach (Activity x in activities.Where(x => x.start <= Now8 && Now8 < x.end))
+		foreach (Activity x in Running)
 		{
 			JObject o = (JObject)x.effects.DeepClone();
 			o["id"] = x.id;
@@ -282,13 +282,12 @@ public partial class GameServer
 		return new { activity = list };
 	}
 
+	IEnumerable<Activity> Running { get { return activities.Where(x => x.start <= Now8 && Now8 < x.end); } }
+
 	// The value at that path of the first running activity that has it, as the client reads it.
 	JToken Effect(string path, int none)
 	{
-		foreach (Activity x in activities.Where(x => x.start <= Now8 && Now8 < x.end))
-			if (x.effects.SelectToken(path) != null)
-				return x.effects.SelectToken(path);
-		return none;
+		return Running.Select(x => x.effects.SelectToken(path)).FirstOrDefault(t => t != null) ?? none;
 	}
 
 	// ---------------------------------------------------------------- shops
