@@ -173,10 +173,10 @@ public class StageTests
 	public void TheResultIsSettledOnTheServerAndKeptInTheLobby()
 	{
 		Play("tester", "to 101001", "fight", "win", "until UIPlayDialog", "click goBtnSkip", "wait 1", "click btnSkip", "wait 10", "tap", "wait 3");
-		Assert.Equal("73.33%", Text("UIPlayResult/labelExpPer"));
+		Assert.Equal("62.33%", Text("UIPlayResult/labelExpPer"));
 		Assert.Equal("5200", Text("UIPlayResult/labelTotalGold"));
 		Assert.Equal(3, Engine.Objects.Count(g => g.activeInHierarchy && g.name.StartsWith("goStar#")));
-		Assert.Equal(new[] { 5200, 3, 220 }, new[] { Tester.money, Tester.stars[101001], Tester.heroes[0].exp });
+		Assert.Equal(new[] { 5200, 3, 187 }, new[] { Tester.money, Tester.stars[101001], Tester.heroes[0].exp });
 		Do("click goBtnBack", "wait 3", "tap", "wait 3");
 		Assert.Equal("Scene_NewLobby", Engine.Scene);
 		Assert.Equal("5200", Text("Resources/labelGold"));

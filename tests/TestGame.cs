@@ -53,7 +53,6 @@ public static class TestGame
 	{
 		if (server != null) server.Stop();
 		server = null;
-		Engine.Reset();
 		if (statics == null)
 		{
 			statics = new List<KeyValuePair<FieldInfo, object>>();
@@ -64,10 +63,10 @@ public static class TestGame
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null), new Dictionary<object, object>(ReferenceEqualityComparer.Instance))));
 			}
-			Engine.Reset();
 		}
 		foreach (KeyValuePair<FieldInfo, object> s in statics)
 			s.Key.SetValue(null, Copy(s.Value, new Dictionary<object, object>(ReferenceEqualityComparer.Instance)));
+		Engine.Reset();  // after the copies, so that every test starts the engine alike (time, random numbers)
 		if (!keepPrefs)
 		{
 			string prefs = Path.Combine(Path.GetTempPath(), "fs-tests-" + Guid.NewGuid().ToString("N"));
