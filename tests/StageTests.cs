@@ -117,15 +117,20 @@ public class StageTests
 	}
 
 	[Fact]
-	public void TheStoryCanBeTurnedOffAndSkipped()
+	public void TheStoryIsTypedTurnedOffAndTappedThroughWithTheDialogueToTheFight()
 	{
-		Play("offline", "to 101001");
+		Play("offline", "to 101001", "wait 2");
 		Assert.Equal("Forest Gate", Text("UIPlayStory/labelTitle"));
+		Assert.StartsWith("Slimes ", Text("UIPlayStory/textShow"));
 		Do("click UIPlayStory", "click btnSwitch");
 		Assert.Equal("Slimes have blocked the road out of the village. Time to clear the way.", Text("UIPlayStory/textShow"));
 		Assert.False(GameOption.showStory);
-		Do("click btnSkip", "wait 1");
+		Do("click UIPlayStory", "wait 2");
 		Assert.Null(Player.Find("UIPlayStory"));
+		Assert.Equal("Let's go!", Text("UIPlayDialog/dialogTextShow#0"));
+		Do("click UIPlayDialog", "wait 2");
+		Assert.Equal("Wait for me!", Text("UIPlayDialog/dialogTextShow#1"));
+		Do("click UIPlayDialog", "wait 1");
 		Assert.NotNull(Player.Find("PanelHelp"));
 	}
 

@@ -55,6 +55,29 @@ public class UILabelTextShow : MonoBehaviour
         offest = showText.Length;
     }
 
+    // one more character for each delayTime since Play; a whole page tells eventReceiver once (offest then
+    // passes the end), and the last page turns the show off, so that the next tap moves on
+    public virtual void Update()
+    {
+        if (offest < showText.Length)
+        {
+            offest = Mathf.Min((int)((Time.time - mStartTime) / delayTime), showText.Length);
+            label.text = showText.Substring(0, offest);
+        }
+        else if (offest == showText.Length)
+        {
+            offest = offest + 1;
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+            {
+                eventReceiver.SendMessage(callWhenFinished, SendMessageOptions.DontRequireReceiver);
+            }
+            if (page >= pageText.Count)
+            {
+                enabled = false;
+            }
+        }
+    }
+
     public virtual bool IsPageEnd()
     {
         return offest >= showText.Length;
