@@ -39,6 +39,7 @@ public class UVAnimation : MonoBehaviour {
 		
 		mesh = (GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
 		uvs = new Vector2[mesh.uv.Length];
+		uvsOrg = mesh.uv;
 		AnimationIndexs = new int[ImageNum];
 		
 		for(int i = 0 ; i < AnimationIndexs.Length ; i ++)
@@ -166,14 +167,16 @@ public class UVAnimation : MonoBehaviour {
 		
 		for(int i = 0 ; i < uvs.Length ; i ++)
 		{
-			uvs[i] = mesh.uv[i];
+			uvs[i] = uvsOrg[i];
 			uvs[i].x += offsetX;
 			uvs[i].y -= offsetY;
 		}
 		
 		mesh.uv = uvs;
+		OffsetYCount = 0;
+		bPlayFinish = false;
 		CurIndex = 1;
-		CurXuvIndex = 1;
+		CurXuvIndex++;
 		TimeCount = Time.time;
 	}
 	
