@@ -65,6 +65,8 @@ public class AnimationActionChange : MonoBehaviour
 			nowPlayAction[0] = anims[0].clip.name;
 			nowPlayAction[1] = anims[1].clip.name;
 		}
+		if (anims == null || anims.Length < 2)
+			return;
 		// 播放狀態
 		if (!anims[0].isPlaying) 
 			anims[0].Play(nowPlayAction[0]);
