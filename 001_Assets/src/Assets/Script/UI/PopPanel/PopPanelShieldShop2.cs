@@ -124,6 +124,7 @@ public class PopPanelShieldShop2 : BasePopPanel {
 	// Static
 	public static void Active() {
 		if(self==null) GameAssetLoad.LoadUI("PopPanelShieldShop2", false);
+		else self.gameObject.SetActive(true);
 		self.CheckVisible();
 		
 	}	
