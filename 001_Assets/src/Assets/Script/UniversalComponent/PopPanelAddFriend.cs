@@ -114,7 +114,7 @@ public class PopPanelAddFriend : BasePopPanel
     {
         Debug.Log("*Receive SearchFriend : " + data);
         JsonData result = JsonMapper.ToObject<JsonData>(data);
-        if (result["result"].ToString() == "1")
+        if (result["result"].ToString() == "1" && result["data"].Count > 0)
         {
             if (result["data"].Count > 0)
             {
