@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -38,16 +39,16 @@ public class AIINFO
       AIINFO ai = new AIINFO();
       int index = 0;
       ai.id = (int)float.Parse(fields[index++]);
-      ai.cd = float.Parse(fields[index++]);
+      ai.cd = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       ai.check_time = (int)float.Parse(fields[index++]);
-      ai.time_value = float.Parse(fields[index++]);
+      ai.time_value = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       for (int j = 0; j < ai.terminfo.Length; j++)
       {
         ai.terminfo[j] = new AITERMINFO();
         ai.terminfo[j].term_select = (int)float.Parse(fields[index++]);
         ai.terminfo[j].select_area = (int)float.Parse(fields[index++]);
         ai.terminfo[j].symbol = (int)float.Parse(fields[index++]);
-        ai.terminfo[j].decide_value = float.Parse(fields[index++]);
+        ai.terminfo[j].decide_value = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       }
       ai.reply = (int)float.Parse(fields[index++]);
       while (index < fields.Length)
@@ -59,7 +60,7 @@ public class AIINFO
           break;
         }
         aiactioninfo.probability = (int)float.Parse(fields[index++]);
-        aiactioninfo.cd = float.Parse(fields[index++]);
+        aiactioninfo.cd = float.Parse(fields[index++], CultureInfo.InvariantCulture);
         ai.list_action.Add(aiactioninfo);
       }
       AIINFO.list.Add(ai);
@@ -194,8 +195,8 @@ public class CALLINFO
       int index = 0;
       callinfo.id = (int)float.Parse(fields[index++]);
       callinfo.sound_name = fields[index++];
-      callinfo.call_continue = float.Parse(fields[index++]);
-      callinfo.trace_rate = float.Parse(fields[index++]);
+      callinfo.call_continue = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+      callinfo.trace_rate = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       callinfo.id_bullet = (int)float.Parse(fields[index++]);
       CALLINFO.list.Add(callinfo);
     }
@@ -260,8 +261,8 @@ public class LITTLECALLINFO
       LITTLECALLINFO littlecallinfo = new LITTLECALLINFO();
       int index = 0;
       littlecallinfo.id = (int)float.Parse(fields[index++]);
-      littlecallinfo.speed = float.Parse(fields[index++]);
-      littlecallinfo.time_continue = float.Parse(fields[index++]);
+      littlecallinfo.speed = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+      littlecallinfo.time_continue = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       littlecallinfo.effect = (int)float.Parse(fields[index++]);
       LITTLECALLINFO.list.Add(littlecallinfo);
     }
@@ -376,15 +377,15 @@ public class SHOPITEMINFO
       shopiteminfo.id_achievement = (int)float.Parse(fields[index++]);
       shopiteminfo.mat = (int)float.Parse(fields[index++]);
       shopiteminfo.pic = (int)float.Parse(fields[index++]);
-      shopiteminfo.cd = float.Parse(fields[index++]);
+      shopiteminfo.cd = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       shopiteminfo.max_carry = (int)float.Parse(fields[index++]);
       shopiteminfo.one_buy = (int)float.Parse(fields[index++]);
-      shopiteminfo.price = float.Parse(fields[index++]);
+      shopiteminfo.price = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       shopiteminfo.create_pos = fields[index++];
-      shopiteminfo.pig_baseRate = float.Parse(fields[index++]);
+      shopiteminfo.pig_baseRate = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       shopiteminfo.pig_killValue = (int)float.Parse(fields[index++]);
-      shopiteminfo.pig_addRate = float.Parse(fields[index++]);
-      shopiteminfo.pig_maxRate = float.Parse(fields[index++]);
+      shopiteminfo.pig_addRate = float.Parse(fields[index++], CultureInfo.InvariantCulture);
+      shopiteminfo.pig_maxRate = float.Parse(fields[index++], CultureInfo.InvariantCulture);
       int category = shopiteminfo.id / 1000;
       switch (category)
       {
@@ -634,7 +635,7 @@ public class CL_SEEDUPINFO
       clseedupinfo.upGold = new int[clseedupinfo.upMaxLv];
       for (int j = 0; j < clseedupinfo.upMaxLv; j++)
       {
-        clseedupinfo.reduceRate[j] = float.Parse(fields[index++]);
+        clseedupinfo.reduceRate[j] = float.Parse(fields[index++], CultureInfo.InvariantCulture);
         clseedupinfo.upGold[j] = (int)float.Parse(fields[index++]);
       }
       CL_SEEDUPINFO.list.Add(clseedupinfo);
