@@ -472,15 +472,17 @@ public class FSActivity {
 	}
 	
 	public static int FetchDiscountForRevive() {
-		while(FSActivity.list.Count > 0){
-			return FSActivity.list[0].discount_revive;
+		for(int i=0;i<list.Count;i++){
+			if(list[i].discount_revive < 100)
+				return list[i].discount_revive;
 		}
 		return 100;
 	}
 
 	public static int FetchDiscountForShield() {
-		while(FSActivity.list.Count > 0){
-			return FSActivity.list[0].discount_shield;
+		for(int i=0;i<list.Count;i++){
+			if(list[i].discount_shield < 100)
+				return list[i].discount_shield;
 		}
 		return 100;
 	}
@@ -513,8 +515,9 @@ public class FSActivity {
 	}
 
 	public static int FetchDiscountForResetTrait() {
-		while(FSActivity.list.Count > 0){
-			return FSActivity.list[0].discount_reset_trait;
+		for(int i=0;i<list.Count;i++){
+			if(list[i].discount_reset_trait < 100)
+				return list[i].discount_reset_trait;
 		}
 		return 100;
 	}
