@@ -408,6 +408,14 @@ public class  SAVEDATA
 	{	
 		for(int i = 0 ; i < consumeType.Length ; i++)
 		{
+			if((consumeType[i] == 1 && getKill() < consume[i]) || (consumeType[i] == 2 && SAVEDATA.data.AllGold() < consume[i]))
+			{
+				Debug.Log("*unlockstage warning : not enough resource");
+				return;
+			}
+		}
+		for(int i = 0 ; i < consumeType.Length ; i++)
+		{
 			int type = consumeType[i];
 			//kill
 			if(type == 1)
