@@ -48,12 +48,12 @@ public class UITop : MonoBehaviour
 		Hashtable request = new Hashtable();
 		request.Add("token", MemberProfile.token);
 		request.Add("data", data);
-		ServerCommunicate.CreateCommunicate("StageRank", "StageRank", request, new ServerCommunicate.OnReceive(OnReceiveRank));
+		ServerCommunicate.CreateCommunicate("StageRank", "StageRank", request, new ServerCommunicate.OnReceive(delegate(string text) { OnReceiveRank(id, text); }));
 	}
 
 	// data: the rows as columns (m_id, nick_name, role_f_id, score, rank, master_level, vip, and for the profile
 	// card role_level, stage, boss_kill, total_kill, last_login), and the player's own score and rank (my_score, my_rank).
-	public virtual void OnReceiveRank(string text)
+	public virtual void OnReceiveRank(int id, string text)
 	{
 		JsonData json = JsonMapper.ToObject<JsonData>(text);
 		if (json["result"].ToString() != "1")
@@ -85,9 +85,9 @@ public class UITop : MonoBehaviour
 		own.score = int.Parse(data["my_score"].ToString());
 		own.rank = int.Parse(data["my_rank"].ToString());
 		own.vip = VIP.GetLocal();
-		RankData.tableLocal[stageID] = own;
-		RankStore.SetTable(stageID, isFriend, list);
-		if (gameObject.activeInHierarchy)
+		RankData.tableLocal[id] = own;
+		RankStore.SetTable(id, isFriend, list);
+		if (gameObject.activeInHierarchy && id == stageID)
 			Show(list);
 	}
 
