@@ -611,7 +611,8 @@ public class GameSaveLoad : MonoBehaviour {
 						list[4][i] = 0;
 					}
 					
-					SaveScore();
+					if(tag == 30)
+						SaveScore();
 				}
 			}
 		}
@@ -1021,7 +1022,8 @@ public class GameSaveLoad : MonoBehaviour {
 				if(TableStageSetting.HaveStage(id))
 				{
 					isStage = true;
-					MemberProfile.SetStar(id, 3);
+					if(id <= MemberProfile.lastStage)
+						MemberProfile.SetStar(id, 3);
 					
 					++id;
 				}
