@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -304,13 +305,13 @@ public class ROLEINFO
             // Set data
             info.id = int.Parse(texts[idx++]);
             info.id_model = texts[idx++];
-            info.size = float.Parse(texts[idx++]);
+            info.size = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
             info.score = int.Parse(texts[idx++]);
             info.avoid = int.Parse(texts[idx++]);
-            info.speed_move = float.Parse(texts[idx++]);
-            info.maxspeed_move = float.Parse(texts[idx++]);
-            info.speed_run = float.Parse(texts[idx++]);
-            info.maxspeed_run = float.Parse(texts[idx++]);
+            info.speed_move = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
+            info.maxspeed_move = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
+            info.speed_run = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
+            info.maxspeed_run = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
 
             string[] states;
             states = texts[idx++].Split(";"[0]);
@@ -568,9 +569,9 @@ public class ENEMYROLEINFO
             int idx = 0;
 
             info.id = int.Parse(texts[idx++]);
-            info.size = float.Parse(texts[idx++]);
+            info.size = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
             info.focus = texts[idx++] == "0" ? false : true;
-            info.trace_delay = float.Parse(texts[idx++]);
+            info.trace_delay = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
 
             info.showtype = int.Parse(texts[idx++]);
             string[] sn = texts[idx++].Split(";"[0]);
@@ -582,8 +583,8 @@ public class ENEMYROLEINFO
             info.effect_create = texts[idx++];
             info.effect_frame = int.Parse(texts[idx++]);
             info.trace_type = int.Parse(texts[idx++]);
-            info.trace_rate = float.Parse(texts[idx++]);
-            info.moveShift = float.Parse(texts[idx++]);
+            info.trace_rate = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
+            info.moveShift = float.Parse(texts[idx++], CultureInfo.InvariantCulture);
             info.canBack = texts[idx++] == "0" ? false : true;
 
             string[] ai = texts[idx++].Split(";"[0]);
