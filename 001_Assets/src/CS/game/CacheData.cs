@@ -155,7 +155,7 @@ public class CacheData : MonoBehaviour
 			if (MemberProfile.strength + amount < MemberProfile.strengthMax)
 				return;
 
-			costStrengthTime = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+			costStrengthTime = System.DateTime.UtcNow.AddHours(8).ToString("yyyy/MM/dd HH:mm:ss");
 			GameSaveLoad.SaveCostStrengthTime();
 			StartSR(0);
 		}
