@@ -13,7 +13,7 @@ public class FSNotificationCenter : MonoBehaviour
 	{
 		Transform trans = null;
 
-		if (tableNote[name] == null)
+		if ((tableNote[name] as AutoItemNote) == null)
 		{
 			GameObject _go = GameAssetLoad.LoadUI(name, false);
 			AutoItemNote _item = (_go.GetComponent(typeof(AutoItemNote)) as AutoItemNote);
