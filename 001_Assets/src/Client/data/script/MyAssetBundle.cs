@@ -40,13 +40,15 @@ public class MyAssetBundle : MonoBehaviour
 
 	public virtual IEnumerator DownLoad(string name, string path, onAssetBundleLoadFinished callback)
 	{
-		wwwCurrent = new WWW(path);
-		yield return wwwCurrent;
-		if (wwwCurrent.error != null)
-			Debug.LogWarning("*MyAssetBundle DownLoad error - " + path + " : " + wwwCurrent.error);
+		WWW www = new WWW(path);
+		wwwCurrent = www;
+		yield return www;
+		if (www.error != null)
+			Debug.LogWarning("*MyAssetBundle DownLoad error - " + path + " : " + www.error);
 		else
-			tableBundle[name] = wwwCurrent.assetBundle;
-		wwwCurrent = null;
+			tableBundle[name] = www.assetBundle;
+		if (wwwCurrent == www)
+			wwwCurrent = null;
 		if (callback != null)
 			callback(name);
 	}
