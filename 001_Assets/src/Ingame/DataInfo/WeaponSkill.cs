@@ -67,7 +67,7 @@ public class WEAPONSKILLINFO
             class_common.location = strToken[i++];
             class_common.animation = int.Parse(strToken[i++]);
             class_common.sound = strToken[i++];
-            class_common.speed = float.Parse(strToken[i++]);
+            class_common.speed = float.Parse(strToken[i++], System.Globalization.CultureInfo.InvariantCulture);
             class_common.continue_animation = (int.Parse(strToken[i++]) == 0) ? false : true;
             class_common.continue_fire = (int.Parse(strToken[i++]) == 0) ? true : false;
             class_common.frame_fire = int.Parse(strToken[i++]);
