@@ -536,7 +536,11 @@ public class GameResult : MonoBehaviour
 			}
 		}
 		else
+		{
+			if (cacheGainGold <= 0)
+				GameSaveLoad.SaveCharacterInfo();
 			StepInit((cacheGainGold <= 0) ? 2 : 1);
+		}
 	}
 	
 	/// <summary>
