@@ -11,7 +11,7 @@ public class MyInt
         Value -= Delta;
         if (Value <= 0)
         {
-            num = Delta - Value;
+            num = Delta + Value;
             Value = 0;
         }
         return num;
