@@ -38,7 +38,10 @@ public class UIButtonFunctionalIntegrate : MonoBehaviour
 	public virtual void EnableButton(bool enable)
 	{
 		EnableCollider(enable);
-		SetColor(enable ? Color.white : Color.gray);
+		if (enable)
+			ReSetOrgColor();
+		else
+			SetColor(Color.gray);
 	}
 
 	public virtual void SetColor(Color color)
