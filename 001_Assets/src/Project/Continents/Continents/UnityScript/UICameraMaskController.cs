@@ -74,7 +74,8 @@ public class UICameraMaskController : MonoBehaviour
     {
         if (uiCamera != null)
         {
-            uiCamera.eventReceiverMask = orgEffectLayer;
+            nowEffectLayer = orgEffectLayer;
+            uiCamera.eventReceiverMask = nowEffectLayer;
         }
     }
 
