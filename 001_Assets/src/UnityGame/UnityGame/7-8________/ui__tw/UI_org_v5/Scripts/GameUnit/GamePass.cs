@@ -50,5 +50,7 @@ public class GamePass : GameBase
 			NewManagerStage.self.OnGameLeave(null);
 			break;
 		}
+		
+		enabled = false;
 	}
 }
