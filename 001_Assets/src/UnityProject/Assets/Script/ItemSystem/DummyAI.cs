@@ -27,6 +27,7 @@ public class DummyAI : MonoBehaviour
 	{
 		if( timeContinue.CheckEnd(false) == MyTimeState.End )
 		{
+			list.Remove(baseAI);
 			ResetEnemyFocus();
 			this.enabled = false;
 		}
