@@ -18,6 +18,7 @@ public class ITEMPOPLIST
 		// read the item pop list
 		string file_name = "Pop" + MISSIONINFO.choose_mission.id_pop;
 		string[] word = TxtReader.Read("GameText/common/", file_name, MyGameSetting.Read_Type);
+		list.Clear();
 		
 		for(int i=0; i<word.Length ;i++)
 		{
