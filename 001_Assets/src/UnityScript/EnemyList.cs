@@ -302,6 +302,7 @@ public class EnemyList : MonoBehaviour
 
 		List<ENEMYCREATEINFO> enemys = new List<ENEMYCREATEINFO>();
 		foreach(KeyValuePair<int, List<ENEMYCREATEINFO>> kv in enemyCreateLists[enemyClass]) enemys.AddRange(kv.Value);
+		if(enemys.Count == 0) return;
 		if(id < 10000)
 		{
 			switch(enemyClass)
