@@ -275,6 +275,7 @@ public class PopPanelMission : BasePopPanel
             
             for( ; i<md.rewardPoint.Count; i++)
             {
+                goReward[i].SetActive(true);
                 labelRewardPoint[i].gameObject.SetActive(true);
                 labelRewardCount[i].gameObject.SetActive(true);
                 spriteRewardIcon[i].gameObject.SetActive(true);
