@@ -339,9 +339,23 @@ public class GameInitial : MonoBehaviour
 		string path = ServerCommunicate.FetchAssetBundleDownLoadPath("depend.xml");
 		WWW www = new WWW(path);
 		yield return www;
+		if (www.error != null)
+		{
+			AlertViewPlugin.showAlertView(MyTips.GetTip(10002), MyTips.GetTip(10003), new string[]
+			{
+				MyTips.GetTip(10001)
+			}
+			, new AlertViewPlugin.EventType_Int(this.OnRetryAssetDepend));
+			yield break;
+		}
 		GameSaveLoad.SaveAssetDepend(www.text);
 		GameAssetLoad.SetAssetDepend(www.text);
 		OnLobbyUILoadFinished(GameAssetLoad.LoadUI("Lobby", true, true));
+	}
+	
+	public virtual void OnRetryAssetDepend(int button)
+	{
+		StartCoroutine_Auto(FetchAssetDependFromServer());
 	}
 	
 	public virtual void OnLobbyUILoadFinished(GameObject go)
