@@ -31,7 +31,7 @@ public class LobbyPopPanel : MonoBehaviour
 	{
 		if (goPanelProfile == null)
 		{
-			goPanelProfile = Utility.CreatePrefab("Prefab/UI/Component/PanelReward");
+			goPanelProfile = Utility.CreatePrefab("Prefab/UI/Component/PanelProfile");
 		}
 		goPanelProfile.SetActive(true);
 	}
