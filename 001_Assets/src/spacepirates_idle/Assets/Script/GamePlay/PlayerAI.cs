@@ -107,6 +107,7 @@ public class PlayerAI : MonoBehaviour
 	private float recoverHSRate = 0f; // 強制恢復HS
 	private float summonAtkBlank = 0f; // 死亡召喚遠古
 	private int copyBulletRate = 0;
+	private int avoidChangeRateTrait = 0; // 特質迴避切換機率
 
 	private Hashtable tableEffect = new Hashtable();
 	// 武器特效
@@ -604,7 +605,8 @@ public class PlayerAI : MonoBehaviour
 					{
 						this.itemMax = (int)(this.itemMax *(100 + PlayerTrait.GetValue(list[i]))) ;
 						this.itemMax = this.itemMax / 100;
-                        pcw.SetItemCount( Mathf.Min(manualItem.count, this.itemMax) );
+                        if (manualItem != null)
+                            pcw.SetItemCount( Mathf.Min(manualItem.count, this.itemMax) );
 						break;
 					}
 					case 7013: // # 擊退效果增加
@@ -728,7 +730,8 @@ public class PlayerAI : MonoBehaviour
 					}
 					case UniqueTrait.AvoidChange: // # 增益： 車輪戰無敵時間以外迴避隨機切換
 					{
-						baseAI.avoidChangeRate = (int)PlayerTrait.GetValue(array_unique[i], 1); 
+						avoidChangeRateTrait = (int)PlayerTrait.GetValue(array_unique[i], 1);
+						baseAI.avoidChangeRate = avoidChangeRateTrait;
 						break;
 					}
 					case UniqueTrait.SummonSkull: // # 增益： 死亡召喚 => 骸
@@ -1482,7 +1485,7 @@ public class PlayerAI : MonoBehaviour
 					baseAI.list_bullet[i].bulletneed.isCritical = false;
 				}
 			}
-			baseAI.avoidChangeRate = 0;
+			baseAI.avoidChangeRate = avoidChangeRateTrait;
 		}
 	}
 	
