@@ -29,6 +29,13 @@ public class AlertPanelForNGUI : MonoBehaviour {
 	
 	void SetButton(string[] buttons, ButtonDelegateInt callBackFunc) {
 		onClick = callBackFunc;
+		for (int c = tableButton.transform.childCount - 1; c >= 0; c--) {
+			Transform child = tableButton.transform.GetChild(c);
+			if (child.name.StartsWith("Button#")) {
+				child.parent = null;
+				Destroy(child.gameObject);
+			}
+		}
 		labelButton = new UILabel[buttons.Length];
 		for (int i = 0; i < buttons.Length; i++) {
 			GameObject instance = (GameObject)Instantiate(goButton);
