@@ -423,6 +423,7 @@ public class GameCenterPlugin {
 			}
 		}
         
+		Array.Resize(ref playersData, dataCount);
 		return (dataCount > 0) ? playersData : new PlayerData[0];
 	}
 
@@ -591,6 +592,7 @@ public class GameCenterPlugin {
             }
         }
         
+        Array.Resize(ref achievements, dataCount);
         return (dataCount > 0) ? achievements : new Achievement[0];
     }
 }
