@@ -162,9 +162,12 @@ public class FacebookPlugin
                 {
                     fb.CallStatic("postToWall", postStream.ToString(), postId);
                 }
-                else if (postStream is FBVideoPostStream)
+                else
                 {
                     Debug.LogError("* postVideoToWall is NOT available in Android! (Plugin needs to be updated!) *");
+                    GameObject listener = GameObject.Find("FacebookCallbackListener#" + postId);
+                    if (listener != null)
+                        listener.SendMessage("onFinish", "Post stream type is not supported on Android");
                 }
             }
         }
