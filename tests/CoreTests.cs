@@ -1,15 +1,18 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 // The game's core classes (issue 3): the text tables, the save file and its checks, the asset bundles.
 public class CoreTests
 {
-	// Every table GameInitial.ReadTxt reads loads from the shipped data, a row with its columns in place.
+	// Every table GameInitial.ReadTxt reads loads from the shipped data, a row with its columns in place, also on
+	// a device that writes its decimals with a comma.
 	[Fact]
 	public void EveryTableTheStartReadsLoadsWithItsColumnsInPlace()
 	{
 		TestGame.Reset();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		MyGameSetting.Init();
 		new GameObject("GameInitial").AddComponent<GameInitial>().ReadTxt();
 
@@ -44,6 +47,7 @@ public class CoreTests
 		Assert.Equal(101002, TableTutorial.GetData(7).triggerStage);
 		Assert.Equal("Pouch of Gold", TableIapTranslate.GetData(0).sub);
 		Assert.Equal(5.0f, ROLEINFO.GetData(6040001).speed_move);
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
 	// Gold, gems, heroes and traits come back from a save; a copy changed by hand is refused: the coded pair of

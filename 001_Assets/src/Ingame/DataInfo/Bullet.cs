@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 //총알, 스킬, 이펙트 정보
 //스킬 Emitter 정보
@@ -118,18 +119,18 @@ public class BULLETINFO
 			class_common.move_type = int.Parse(strToken[i++]);
 			class_common.shiftAngle = int.Parse(strToken[i++]);
 			class_common.move_follow = strToken[i++];
-			class_common.move_speed = float.Parse(strToken[i++]);
-			class_common.move_height = float.Parse(strToken[i++]);
-			class_common.move_dis = float.Parse(strToken[i++]);
+			class_common.move_speed = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.move_height = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.move_dis = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 
 			string[] strArray = strToken[i++].Split(";"[0]);
 			class_common.disappear = new int[strArray.Length];
 			for (int j = 0; j < strArray.Length; j++) class_common.disappear[j] = int.Parse(strArray[j]);
 
-			class_common.existtime = float.Parse(strToken[i++]);
-			class_common.size = float.Parse(strToken[i++]);
+			class_common.existtime = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.size = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			class_common.penetration = int.Parse(strToken[i++]);
-			class_common.rotateSpeed = float.Parse(strToken[i++]);
+			class_common.rotateSpeed = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			class_common.effect_die_type = int.Parse(strToken[i++]);
 			class_common.effect_die = strToken[i++];
 
@@ -226,12 +227,12 @@ public class EMITTERINFO
 
 			class_common.type = int.Parse(strToken[i++]);
 			class_common.count = int.Parse(strToken[i++]);
-			class_common.blanktime = float.Parse(strToken[i++]);
-			class_common.lvup_blanktime = float.Parse(strToken[i++]);
+			class_common.blanktime = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.lvup_blanktime = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			class_common.array_type = int.Parse(strToken[i++]);
 			class_common.lvup_count = int.Parse(strToken[i++]);
-			class_common.array_blank = float.Parse(strToken[i++]);
-			class_common.array_angle = float.Parse(strToken[i++]);
+			class_common.array_blank = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.array_angle = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			
 			list.Add(class_common);
 		}
@@ -311,12 +312,12 @@ public class BULLETSKILLINFO
 			class_common.ref_srctarget = int.Parse(strToken[i++]);
 			class_common.ref_type = int.Parse(strToken[i++]);
 			class_common.affect_type = int.Parse(strToken[i++]);
-			class_common.ref_rate = float.Parse(strToken[i++]);
-			class_common.ref_value = float.Parse(strToken[i++]);
-			class_common.overtime = float.Parse(strToken[i++]);
-			class_common.blanktime = float.Parse(strToken[i++]);
+			class_common.ref_rate = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.ref_value = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.overtime = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
+			class_common.blanktime = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			class_common.behavior_type = int.Parse(strToken[i++]);
-			class_common.behavior_time = float.Parse(strToken[i++]);
+			class_common.behavior_time = float.Parse(strToken[i++], CultureInfo.InvariantCulture);
 			class_common.target_type = int.Parse(strToken[i++]);
 
 			string[] strArray = strToken[i++].Split(";"[0]);
@@ -327,7 +328,7 @@ public class BULLETSKILLINFO
 			class_common.effect_continue = strToken[i++];
 
 			strArray = strToken[i++].Split(";"[0]);
-			if (strArray.Length > 1) class_common.color_hit = new Color(float.Parse(strArray[0]), float.Parse(strArray[1]), float.Parse(strArray[2]));
+			if (strArray.Length > 1) class_common.color_hit = new Color(float.Parse(strArray[0], CultureInfo.InvariantCulture), float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture));
 			
 			list.Add(class_common);
 		}

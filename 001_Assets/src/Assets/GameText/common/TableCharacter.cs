@@ -84,7 +84,7 @@ public class TableCharacter
 				data.spriteSkill = result [ a ++];
 				data.detectRange = (Int32) Int32.Parse(result [ a ++]) ; 
 				data.criticalRate = (Int32) Int32.Parse(result [ a ++]) ; 
-				data.criticalDamage = Single.Parse(result [ a ++]) ; 
+				data.criticalDamage = Single.Parse(result [ a ++], System.Globalization.CultureInfo.InvariantCulture) ; 
 				data.strength = (Int32) Int32.Parse(result [ a ++]) ; 
 				data.strengthRecover = (Int32) Int32.Parse(result [ a ++]) ; 
 				data.strengthCost = (Int32) Int32.Parse(result [ a ++]) ; 

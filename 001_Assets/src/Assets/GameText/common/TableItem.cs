@@ -22,7 +22,7 @@ public class TableItem
 				string [] result  = (string[])(text [ i ].Split (','));
 				data.id = (Int32) Int32.Parse(result [ a ++]) ; 
 				data.type = (Int32) Int32.Parse(result [ a ++]) ; 
-				data.cd = Single.Parse(result [ a ++]) ; 
+				data.cd = Single.Parse(result [ a ++], System.Globalization.CultureInfo.InvariantCulture) ; 
 				data.maxCarry = (Int32) Int32.Parse(result [ a ++]) ; 
 				list.Add (data);
 				i++;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 [System.Serializable]
 public class TableStageSetting 
@@ -68,8 +69,8 @@ public class TableStageSetting
 			data.needScores[1] = int.Parse(buf[j++]);
 			data.needScores[0] = int.Parse(buf[j++]);
 			data.strength = int.Parse(buf[j++]);
-			data.plusEnemyHpScale = float.Parse(buf[j++]);
-			data.plusEnemyHpScaleMaster = float.Parse(buf[j]);
+			data.plusEnemyHpScale = float.Parse(buf[j++], CultureInfo.InvariantCulture);
+			data.plusEnemyHpScaleMaster = float.Parse(buf[j], CultureInfo.InvariantCulture);
 			j+=13;
 			data.masterExp = int.Parse(buf[j++]);
 			data.maxStg = int.Parse(buf[j++]);

@@ -48,7 +48,7 @@ public class TableTraitDetail
 			{
 				j += 3;
 			}
-			item.value[index] = float.Parse(buf[++j]);
+			item.value[index] = float.Parse(buf[++j], System.Globalization.CultureInfo.InvariantCulture);
 			++index;
 		}
 	}

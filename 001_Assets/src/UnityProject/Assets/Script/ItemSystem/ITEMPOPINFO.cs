@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 [System.Serializable]
@@ -40,8 +41,8 @@ public class ITEMPOPINFO
 				popinfo.id_pop = new int[_pop.Length];
 				for(int j=0; j<_pop.Length; j++) popinfo.id_pop[j] = int.Parse( _pop[j] );
 				
-				popinfo.time_blank = float.Parse( word_dim[dim_index++] );
-				popinfo.time_disappear = float.Parse( word_dim[dim_index++] );
+				popinfo.time_blank = float.Parse( word_dim[dim_index++], CultureInfo.InvariantCulture );
+				popinfo.time_disappear = float.Parse( word_dim[dim_index++], CultureInfo.InvariantCulture );
 				popinfo.proability = int.Parse( word_dim[dim_index++] );
 				popinfo.loc = int.Parse( word_dim[dim_index++] );
 				popinfo.maxon = int.Parse( word_dim[dim_index++] );
