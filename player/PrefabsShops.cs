@@ -1,4 +1,4 @@
-// The prefabs of the lobby's own screens (issue 6): the common dialogs and options, the stage info panel's parts,
+// The prefabs of the lobby's own screens: the common dialogs and options, the stage info panel's parts,
 // the preparation panel and the shops it opens (weapons, props, traits, shields, heroes, skills), the IAP shop and
 // VIP, each with the parts its code finds and its buttons wired as the editor left them.
 using System;

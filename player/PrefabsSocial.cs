@@ -1,4 +1,4 @@
-// The social screens' prefabs (issue 7): the lobby's "new" marks and banner, the announcement, the reward inbox,
+// The social screens' prefabs: the lobby's "new" marks and banner, the announcement, the reward inbox,
 // the daily reward, the gift code, friends, their messages, adding a friend, the profile card, friends on the
 // map, the stage rankings, missions and the tutorials, with the parts the game finds in them and what the
 // editor baked (buttons wired to their handlers, checkboxes to their rows).

@@ -1,4 +1,4 @@
-// The stage's prefabs (issue 8): the battle HUD, story, dialogue, help, loot, decoy sign, pause,
+// The stage's prefabs: the battle HUD, story, dialogue, help, loot, decoy sign, pause,
 // revive, defeat, new-hero and result panels, with the parts the game finds in them and what the editor baked (the
 // HUD's and the help's EditorSet, buttons wired to their handlers, the loot's triggers and times).
 using System;

@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// The game's core classes (issue 3): the text tables, the save file and its checks, the asset bundles.
+// The game's core classes: the text tables, the save file and its checks, the asset bundles.
 public class CoreTests
 {
 	// Every table GameInitial.ReadTxt reads loads from the shipped data, a row with its columns in place, also on

@@ -7,7 +7,7 @@ using com.UnityGoogleAnalyticsPlugin;
 using UnityEngine;
 using Xunit;
 
-// The phone's services through the game's own wrappers (issue 9): the start's AppsFlyer, Facebook SDK and
+// The phone's services through the game's own wrappers: the start's AppsFlyer, Facebook SDK and
 // notifications, the native alert, and the plugin calls the game offers (ads, analytics, Game Center, wall post, rating).
 public class PlatformTests
 {

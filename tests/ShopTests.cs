@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The lobby's own screens (issue 6) as the player reaches them: the hub, resource bar, player card, options,
+// The lobby's own screens as the player reaches them: the hub, resource bar, player card, options,
 // dialogs, the stage panel and stamina, the preparation panel and its shops, heroes, IAP and VIP.
 public class ShopTests
 {

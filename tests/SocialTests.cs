@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The lobby's social screens (issue 7) against the server stand-in: the refresh on entry and resume, the
+// The lobby's social screens against the server stand-in: the refresh on entry and resume, the
 // announcement, rewards, gift codes, friends, profile, rankings, missions and tutorials.
 public class SocialTests
 {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The stage (issue 8): from the lobby's stage node through loading, story, help, battle, pause, revive, defeat,
+// The stage: from the lobby's stage node through loading, story, help, battle, pause, revive, defeat,
 // victory and result, back to the lobby; then the rules the battle and the result rest on.
 public class StageTests
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The start (issue 5) and the login screen against the server stand-in (issue 4).
+// The start and the login screen against the server stand-in.
 public class StartTests
 {
 	[Fact]
