@@ -58,6 +58,7 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string value) { return int.Parse(value, CultureInfo.CurrentCulture); }
 		public static int parseInt(float value) { return (int)value; }
+		public static int parseInt(double value) { return (int)value; }
 		public static float parseFloat(string value) { return float.Parse(value, CultureInfo.CurrentCulture); }
 		public static float parseFloat(int value) { return value; }
 	}

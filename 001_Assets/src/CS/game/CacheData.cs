@@ -176,7 +176,7 @@ public class CacheData : MonoBehaviour
 
 		System.DateTime now = System.DateTime.UtcNow.AddHours(8);
 		System.DateTime st = System.Convert.ToDateTime(costStrengthTime);
-		return UnityBuiltins.parseInt((float)(now - st).TotalSeconds);
+		return UnityBuiltins.parseInt((now - st).TotalSeconds);
 	}
 
 	[System.NonSerialized]

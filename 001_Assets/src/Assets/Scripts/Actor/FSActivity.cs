@@ -49,7 +49,7 @@ public class FSActivity {
 		
 		System.DateTime now_time = System.DateTime.UtcNow.AddHours(8);
 		System.DateTime end_time = System.Convert.ToDateTime(this.time_end);
-		int duration = UnityScript.Lang.UnityBuiltins.parseInt((float)(end_time - now_time).TotalSeconds);
+		int duration = UnityScript.Lang.UnityBuiltins.parseInt((end_time - now_time).TotalSeconds);
 		_ccd.StartCountDown(0,duration - 60);
 	}
 
@@ -83,7 +83,7 @@ public class FSActivity {
 		
 		System.DateTime now_time = System.DateTime.UtcNow.AddHours(8);
 		System.DateTime end_time = System.Convert.ToDateTime(date);
-		int duration = UnityScript.Lang.UnityBuiltins.parseInt((float)(end_time - now_time).TotalSeconds);
+		int duration = UnityScript.Lang.UnityBuiltins.parseInt((end_time - now_time).TotalSeconds);
 		ccd_expire.StartCountDown(0,duration);
 	}
 
