@@ -25,15 +25,15 @@ public class AI_VALUE_INT
         {
             return 0;
         }
-        int num = (int)(speed * Time.deltaTime);
-        num = Mathf.Max(num, 1);
-        heap += num;
+        int amount = (int)(speed * Time.deltaTime);
+        amount = Mathf.Max(amount, 1);
+        heap += amount;
         if (heap > total)
         {
-            num -= heap - total;
+            amount -= heap - total;
             enabled = false;
         }
-        return num;
+        return amount;
     }
 
     public virtual int GetRemain()

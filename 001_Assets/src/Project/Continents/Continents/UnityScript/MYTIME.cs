@@ -110,22 +110,22 @@ public class MYTIME
 
     public virtual float Get_Duration(float nowTime)
     {
-        float num = nowTime - start;
-        if (num > block)
+        float elapsed = nowTime - start;
+        if (elapsed > block)
         {
-            num = block;
+            elapsed = block;
         }
-        return num;
+        return elapsed;
     }
 
     public virtual float GetRemain(float nowTime)
     {
-        float num = end - nowTime;
-        if (num < 0f)
+        float remaining = end - nowTime;
+        if (remaining < 0f)
         {
-            num = 0f;
+            remaining = 0f;
         }
-        return num;
+        return remaining;
     }
 
     public virtual float Get_TimeScale(float nowTime)

@@ -7,13 +7,13 @@ public class MyInt
 
     public virtual int Decrease(int Delta)
     {
-        int num = Delta;
+        int removed = Delta;
         Value -= Delta;
         if (Value <= 0)
         {
-            num = Delta + Value;
+            removed = Delta + Value;
             Value = 0;
         }
-        return num;
+        return removed;
     }
 }

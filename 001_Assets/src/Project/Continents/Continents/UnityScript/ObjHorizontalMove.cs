@@ -20,8 +20,8 @@ public class ObjHorizontalMove : MonoBehaviour
 
     public virtual void Start()
     {
-        int num = UnityEngine.Random.Range(0, 8);
-        switch (num)
+        int direction = UnityEngine.Random.Range(0, 8);
+        switch (direction)
         {
             case 0:
                 Vxyz.z = UnityEngine.Random.Range(DisZmin, DisZmax);
@@ -65,14 +65,14 @@ public class ObjHorizontalMove : MonoBehaviour
     public virtual void Update()
     {
         float magnitude = Vxyz.magnitude;
-        Vector3 vector = Vxyz.normalized * Speed * Time.deltaTime;
-        if (vector.magnitude < magnitude)
+        Vector3 step = Vxyz.normalized * Speed * Time.deltaTime;
+        if (step.magnitude < magnitude)
         {
-            transform.position += vector;
-            Vxyz -= vector;
-            float num2 = (orgSpeed * Friction) * Time.deltaTime;
-            orgSpeed += num2;
-            Speed -= num2;
+            transform.position += step;
+            Vxyz -= step;
+            float speedLoss = (orgSpeed * Friction) * Time.deltaTime;
+            orgSpeed += speedLoss;
+            Speed -= speedLoss;
             if (Speed < 0f)
             {
                 enabled = false;

@@ -29,9 +29,9 @@ public class Parabola : MonoBehaviour
     {
         TotalTime = Time.time - StartTime;
         transform.position = PositionOrg + (Vxyz * TotalTime);
-        float num = transform.position.y - ((9.8f * TotalTime) * TotalTime) / 2f;
+        float newY = transform.position.y - ((9.8f * TotalTime) * TotalTime) / 2f;
         Vector3 position = transform.position;
-        position.y = num;
+        position.y = newY;
         transform.position = position;
         if (collider)
         {

@@ -68,17 +68,17 @@ public class ParabolaParticleControl : MonoBehaviour
 
     public virtual void Update()
     {
-        float num2;
+        float elapsed;
         Particle[] particles = emitter.particles;
         for (int i = 0; i < ParticleCount; i++)
         {
             if (particles[i].size > 0f)
             {
-                num2 = Time.time - StartTime[i];
-                particles[i].position = PositionOrg[i] + (Vxyz[i] * num2);
-                float num3 = particles[i].position.y - (4.9f * num2) * num2;
+                elapsed = Time.time - StartTime[i];
+                particles[i].position = PositionOrg[i] + (Vxyz[i] * elapsed);
+                float newY = particles[i].position.y - (4.9f * elapsed) * elapsed;
                 Vector3 position = particles[i].position;
-                position.y = num3;
+                position.y = newY;
                 particles[i].position = position;
                 if ((Time.time - ScaleTime[i]) > 0.05f)
                 {

@@ -47,10 +47,10 @@ public class UICameraMaskController : MonoBehaviour
         int layer = LayerMask.NameToLayer(layerName);
         if (layer > 0)
         {
-            int num2 = 1 << layer;
-            if ((num2 & nowEffectLayer.value) == 0)
+            int layerBit = 1 << layer;
+            if ((layerBit & nowEffectLayer.value) == 0)
             {
-                nowEffectLayer = num2 + nowEffectLayer.value;
+                nowEffectLayer = layerBit + nowEffectLayer.value;
                 uiCamera.eventReceiverMask = nowEffectLayer;
             }
         }
@@ -61,10 +61,10 @@ public class UICameraMaskController : MonoBehaviour
         int layer = LayerMask.NameToLayer(layerName);
         if (layer > 0)
         {
-            int num2 = 1 << layer;
-            if ((num2 & nowEffectLayer.value) != 0)
+            int layerBit = 1 << layer;
+            if ((layerBit & nowEffectLayer.value) != 0)
             {
-                nowEffectLayer = nowEffectLayer.value & ~num2;
+                nowEffectLayer = nowEffectLayer.value & ~layerBit;
                 uiCamera.eventReceiverMask = nowEffectLayer;
             }
         }
@@ -96,12 +96,12 @@ public class UICameraMaskController : MonoBehaviour
         maskLayerName = layerName;
         {
             DictionaryEntry entry;
-            IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(table);
-            while (enumerator2.MoveNext())
+            IEnumerator entries = UnityRuntimeServices.GetEnumerator(table);
+            while (entries.MoveNext())
             {
-                entry = (DictionaryEntry)enumerator2.Current;
+                entry = (DictionaryEntry)entries.Current;
                 UICameraMaskController controller = entry.Value as UICameraMaskController;
-                UnityRuntimeServices.Update(enumerator2, entry);
+                UnityRuntimeServices.Update(entries, entry);
                 if (controller != null)
                 {
                     controller.Change(layerName);
@@ -109,7 +109,7 @@ public class UICameraMaskController : MonoBehaviour
                 else
                 {
                     Debug.Log(RuntimeServices.op_Addition("*UICameraMaskController ChangeAllMask warning - no camera : ", entry.Key));
-                    UnityRuntimeServices.Update(enumerator2, entry);
+                    UnityRuntimeServices.Update(entries, entry);
                 }
             }
         }
@@ -172,12 +172,12 @@ public class UICameraMaskController : MonoBehaviour
         maskLayerName = string.Empty;
         {
             DictionaryEntry entry;
-            IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(table);
-            while (enumerator2.MoveNext())
+            IEnumerator entries = UnityRuntimeServices.GetEnumerator(table);
+            while (entries.MoveNext())
             {
-                entry = (DictionaryEntry)enumerator2.Current;
+                entry = (DictionaryEntry)entries.Current;
                 UICameraMaskController controller = entry.Value as UICameraMaskController;
-                UnityRuntimeServices.Update(enumerator2, entry);
+                UnityRuntimeServices.Update(entries, entry);
                 if (controller != null)
                 {
                     controller.ResetLayer();
@@ -185,7 +185,7 @@ public class UICameraMaskController : MonoBehaviour
                 else
                 {
                     Debug.Log(RuntimeServices.op_Addition("*UICameraMaskController ResetAllMask warning - no camera : ", entry.Key));
-                    UnityRuntimeServices.Update(enumerator2, entry);
+                    UnityRuntimeServices.Update(entries, entry);
                 }
             }
         }

@@ -89,32 +89,31 @@ public class UILabelTextShow : MonoBehaviour
         page = 0;
         if (supportPage)
         {
-            int num = label.maxLineCount;
+            int maxLines = label.maxLineCount;
             label.maxLineCount = 0;
             label.text = text;
             string processedText = label.processedText;
             char[] separator = new char[1];
-            char ch1 = '\n';
-            separator[0] = ch1;
-            string[] strArray = processedText.Split(separator);
-            label.maxLineCount = num;
-            string str3 = string.Empty;
-            int num2 = 0;
-            for (int i = 0; i < strArray.Length; i++)
+            separator[0] = '\n';
+            string[] lines = processedText.Split(separator);
+            label.maxLineCount = maxLines;
+            string pageContent = string.Empty;
+            int lineCount = 0;
+            for (int i = 0; i < lines.Length; i++)
             {
-                str3 = RuntimeServices.op_Addition(str3, strArray[i]);
-                str3 = RuntimeServices.op_Addition(str3, "\n");
-                num2++;
-                if (num2 >= num)
+                pageContent = RuntimeServices.op_Addition(pageContent, lines[i]);
+                pageContent = RuntimeServices.op_Addition(pageContent, "\n");
+                lineCount++;
+                if (lineCount >= maxLines)
                 {
-                    num2 = 0;
-                    pageText.Add(str3);
-                    str3 = string.Empty;
+                    lineCount = 0;
+                    pageText.Add(pageContent);
+                    pageContent = string.Empty;
                 }
             }
-            if (str3.Length > 0)
+            if (pageContent.Length > 0)
             {
-                pageText.Add(str3);
+                pageText.Add(pageContent);
             }
         }
         else
