@@ -17,7 +17,7 @@ public class ManagerReceive : MonoBehaviour
 		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
 		if (jsonData["result"].ToString() == "1" && jsonData["data"].Count > 0)
 		{
-			int num = 0;
+			int index = 0;
 			IDictionary dictionary = jsonData["data"] as IDictionary;
 			MemberProfile.name = string.Empty;
 			if (!RuntimeServices.EqualityOperator(jsonData["data"]["nick_name"], null))
@@ -46,30 +46,30 @@ public class ManagerReceive : MonoBehaviour
 				MemberProfile.useCharacter = UnityBuiltins.parseInt(jsonData["data"]["role_f_id"].ToString());
 			}
 			MemberProfile.weapon.Clear();
-			num = 0;
-			while (num < jsonData["data"]["weapon_f_id"].Count)
+			index = 0;
+			while (index < jsonData["data"]["weapon_f_id"].Count)
 			{
-				MemberProfile.AssignWeaponLv(UnityBuiltins.parseInt(jsonData["data"]["weapon_f_id"][num].ToString()), UnityBuiltins.parseInt(jsonData["data"]["weapon_level"][num].ToString()));
-				num++;
+				MemberProfile.AssignWeaponLv(UnityBuiltins.parseInt(jsonData["data"]["weapon_f_id"][index].ToString()), UnityBuiltins.parseInt(jsonData["data"]["weapon_level"][index].ToString()));
+				index++;
 			}
 			MemberProfile.tutorial.Clear();
 			if (dictionary.Contains("teaching_id"))
 			{
-				num = 0;
-				while (num < jsonData["data"]["teaching_id"].Count)
+				index = 0;
+				while (index < jsonData["data"]["teaching_id"].Count)
 				{
-					MemberProfile.tutorial.Add(UnityBuiltins.parseInt(jsonData["data"]["teaching_id"][num].ToString()));
-					num++;
+					MemberProfile.tutorial.Add(UnityBuiltins.parseInt(jsonData["data"]["teaching_id"][index].ToString()));
+					index++;
 				}
 			}
 			MemberProfile.material.Clear();
 			if (dictionary.Contains("source_f_id"))
 			{
-				num = 0;
-				while (num < jsonData["data"]["source_f_id"].Count)
+				index = 0;
+				while (index < jsonData["data"]["source_f_id"].Count)
 				{
-					MemberProfile.AddMaterial(UnityBuiltins.parseInt(jsonData["data"]["source_f_id"][num].ToString()), UnityBuiltins.parseInt(jsonData["data"]["source_amount"][num].ToString()));
-					num++;
+					MemberProfile.AddMaterial(UnityBuiltins.parseInt(jsonData["data"]["source_f_id"][index].ToString()), UnityBuiltins.parseInt(jsonData["data"]["source_amount"][index].ToString()));
+					index++;
 				}
 			}
 			if (dictionary.Contains("vip"))
@@ -97,9 +97,9 @@ public class ManagerReceive : MonoBehaviour
 			}
 			for (int i = 0; i < jsonData["data"]["id"].Count; i++)
 			{
-				int num = UnityBuiltins.parseInt(jsonData["data"]["id"][i].ToString());
+				int friendId = UnityBuiltins.parseInt(jsonData["data"]["id"][i].ToString());
 				FriendInfo friendInfo = new FriendInfo();
-				friendInfo.sID = num;
+				friendInfo.sID = friendId;
 				friendInfo.name = jsonData["data"]["nick_name"][i].ToString();
 				friendInfo.memberLv = UnityBuiltins.parseInt(jsonData["data"]["master_level"][i].ToString());
 				friendInfo.lastStage = MemberProfile.GetNextStage(UnityBuiltins.parseInt(jsonData["data"]["stage"][i].ToString()), false);
@@ -109,7 +109,7 @@ public class ManagerReceive : MonoBehaviour
 				friendInfo.characterID = UnityBuiltins.parseInt(jsonData["data"]["current_role"][i].ToString());
 				friendInfo.abilityLv[0] = UnityBuiltins.parseInt(jsonData["data"]["role_level"][i].ToString());
 				friendInfo.vip.TransformData(jsonData["data"]["vip"][i].ToString());
-				FriendInfo.list[num] = friendInfo;
+				FriendInfo.list[friendId] = friendInfo;
 			}
 			CacheData.resetFriendList = true;
 		}
@@ -120,50 +120,50 @@ public class ManagerReceive : MonoBehaviour
 		LitJson.JsonData jsonData = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
 		if (jsonData["result"].ToString() == "1")
 		{
-			int num = jsonData["data"]["role_f_id"].Count;
+			int roleCount = jsonData["data"]["role_f_id"].Count;
 			IDictionary dictionary = jsonData["data"] as IDictionary;
 			MyCharacterInfo.locals.Clear();
 			MyCharacterInfo.current = null;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < roleCount; i++)
 			{
-				int[] array = new int[]
+				int[] levels = new int[]
 				{
 					UnityBuiltins.parseInt(jsonData["data"]["role_level"][i].ToString()) - 1,
 					UnityBuiltins.parseInt(jsonData["data"]["special_skills"][i].ToString()) - 1,
 					0
 				};
-				int[] array2 = new int[]
+				int[] exps = new int[]
 				{
 					UnityBuiltins.parseInt(jsonData["data"]["role_exp"][i].ToString()),
 					0,
 					0
 				};
-				int num2 = UnityBuiltins.parseInt(jsonData["data"]["role_f_id"][i].ToString());
-				int[] array3 = new int[MemberProfile.maxWeapon];
+				int roleId = UnityBuiltins.parseInt(jsonData["data"]["role_f_id"][i].ToString());
+				int[] weapons = new int[MemberProfile.maxWeapon];
 				string key = jsonData["data"]["role_id"][i].ToString();
 				if (dictionary.Contains(key))
 				{
 					for (int j = 0; j < jsonData["data"][key]["weapon_f_id"].Count; j++)
 					{
-						array3[j] = UnityBuiltins.parseInt(jsonData["data"][key]["weapon_f_id"][j].ToString());
+						weapons[j] = UnityBuiltins.parseInt(jsonData["data"][key]["weapon_f_id"][j].ToString());
 					}
-					IDictionary dictionary2 = jsonData["data"][key] as IDictionary;
-					if (dictionary2.Contains("grid_level"))
+					IDictionary roleData = jsonData["data"][key] as IDictionary;
+					if (roleData.Contains("grid_level"))
 					{
-						bool flag = dictionary2.Contains("skill_f_id");
+						bool hasSkillIds = roleData.Contains("skill_f_id");
 						for (int j = 0; j < jsonData["data"][key]["grid_level"].Count; j++)
 						{
 							int id = 0;
-							if (flag && j < jsonData["data"][key]["skill_f_id"].Count)
+							if (hasSkillIds && j < jsonData["data"][key]["skill_f_id"].Count)
 							{
 								id = UnityBuiltins.parseInt(jsonData["data"][key]["skill_f_id"][j].ToString());
 							}
-							int num3 = UnityBuiltins.parseInt(jsonData["data"][key]["grid_level"][j].ToString());
-							PlayerTrait.Restore(num2, TraitType.common, j + 1, id, num3 - 1);
+							int gridLevel = UnityBuiltins.parseInt(jsonData["data"][key]["grid_level"][j].ToString());
+							PlayerTrait.Restore(roleId, TraitType.common, j + 1, id, gridLevel - 1);
 						}
 					}
 				}
-				MyCharacterInfo myCharacterInfo = MyCharacterInfo.Add(num2, 2, array, array2, array3);
+				MyCharacterInfo myCharacterInfo = MyCharacterInfo.Add(roleId, 2, levels, exps, weapons);
 				myCharacterInfo.purchasedShield = (UnityBuiltins.parseInt(jsonData["data"]["arcane_shield"][i].ToString()) == 1);
 			}
 		}
@@ -179,7 +179,7 @@ public class ManagerReceive : MonoBehaviour
 			{
 				return;
 			}
-			bool flag = true;
+			bool findManualEquip = true;
 			for (int i = 0; i < jsonData["data"]["id"].Count; i++)
 			{
 				int key = UnityBuiltins.parseInt(jsonData["data"]["id"][i].ToString());
@@ -191,13 +191,13 @@ public class ManagerReceive : MonoBehaviour
 					transferItem.isEquip = (UnityBuiltins.parseInt(jsonData["data"]["equip"][i].ToString()) == 1);
 				}
 				MemberProfile.item[transferItem.id] = transferItem;
-				if (flag && transferItem.isEquip)
+				if (findManualEquip && transferItem.isEquip)
 				{
-					TableItem data2 = TableItem.GetData(transferItem.id);
-					if (data2.type == 0)
+					TableItem tableItem = TableItem.GetData(transferItem.id);
+					if (tableItem.type == 0)
 					{
-						PopPanelPropShop.manualEquipID = data2.id;
-						flag = false;
+						PopPanelPropShop.manualEquipID = tableItem.id;
+						findManualEquip = false;
 					}
 				}
 			}
@@ -233,18 +233,18 @@ public class ManagerReceive : MonoBehaviour
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("token", MemberProfile.token);
 		int[] equipForServer = MemberProfile.GetEquipForServer();
-		Hashtable hashtable2 = new Hashtable();
+		Hashtable payload = new Hashtable();
 		if (!RuntimeServices.EqualityOperator(equipForServer, null))
 		{
-			hashtable2.Add("business_id", equipForServer);
-			hashtable2.Add("type", 1);
+			payload.Add("business_id", equipForServer);
+			payload.Add("type", 1);
 		}
 		else
 		{
-			hashtable2.Add("business_id", 0);
-			hashtable2.Add("type", 2);
+			payload.Add("business_id", 0);
+			payload.Add("type", 2);
 		}
-		hashtable.Add("data", hashtable2);
+		hashtable.Add("data", payload);
 		ServerCommunicate.CreateCommunicate("EquipProp", ServerCommunicate.URL.EquipProps, hashtable, new ServerCommunicate.OnReceive[]
 		{
 			new ServerCommunicate.OnReceive(ReceiveEquipProp)
@@ -288,12 +288,12 @@ public class ManagerReceive : MonoBehaviour
 				missionData.dialogEnd = jsonData["data"]["end_lines"][i].ToString();
 				if (dictionary.Contains(text))
 				{
-					IDictionary dictionary2 = jsonData["data"][text] as IDictionary;
-					if (dictionary2.Contains("today_rows"))
+					IDictionary taskData = jsonData["data"][text] as IDictionary;
+					if (taskData.Contains("today_rows"))
 					{
 						missionData.remainChallengeCount = Mathf.Max(0, missionData.challengeCount - UnityBuiltins.parseInt(jsonData["data"][text]["today_rows"].ToString()));
 					}
-					if (dictionary2.Contains("sum"))
+					if (taskData.Contains("sum"))
 					{
 						missionData.nowPoint = UnityBuiltins.parseInt(jsonData["data"][text]["sum"].ToString());
 					}
@@ -302,14 +302,14 @@ public class ManagerReceive : MonoBehaviour
 			}
 			for (int i = 0; i < MissionData.listMissionData.Count; i++)
 			{
-				var missionData2 = MissionData.listMissionData[i];
+				var mission = MissionData.listMissionData[i];
 				for (int j = 0; j < jsonData["data"]["award"]["task_f_id"].Count; j++)
 				{
-					int num = UnityBuiltins.parseInt(jsonData["data"]["award"]["task_f_id"][j].ToString());
-					if (num == missionData2.id)
+					int taskId = UnityBuiltins.parseInt(jsonData["data"]["award"]["task_f_id"][j].ToString());
+					if (taskId == mission.id)
 					{
-						missionData2.rewardPoint.Add(UnityBuiltins.parseInt(jsonData["data"]["award"]["integral"][j].ToString()));
-						missionData2.reward.Add(UnityBuiltins.parseInt(jsonData["data"]["award"]["award_f_id"][j].ToString()));
+						mission.rewardPoint.Add(UnityBuiltins.parseInt(jsonData["data"]["award"]["integral"][j].ToString()));
+						mission.reward.Add(UnityBuiltins.parseInt(jsonData["data"]["award"]["award_f_id"][j].ToString()));
 					}
 				}
 			}
@@ -556,13 +556,13 @@ public class ManagerReceive : MonoBehaviour
 						new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveWeaponUpgrade)
 					});
 				}
-				Hashtable hashtable2 = new Hashtable();
-				hashtable2.Add("weapon_f_id", WeaponConsume.craft[i]);
-				hashtable2.Add("make_mode", WeaponConsume.craftType[i]);
-				Hashtable hashtable3 = new Hashtable();
-				hashtable3.Add("token", MemberProfile.token);
-				hashtable3.Add("data", hashtable2);
-				ServerCommunicate.CreateCommunicate(RuntimeServices.op_Addition("WeaponCraft#", i), ServerCommunicate.URL.WeaponCraft, hashtable3, new ServerCommunicate.OnReceive[]
+				Hashtable payload = new Hashtable();
+				payload.Add("weapon_f_id", WeaponConsume.craft[i]);
+				payload.Add("make_mode", WeaponConsume.craftType[i]);
+				Hashtable request = new Hashtable();
+				request.Add("token", MemberProfile.token);
+				request.Add("data", payload);
+				ServerCommunicate.CreateCommunicate(RuntimeServices.op_Addition("WeaponCraft#", i), ServerCommunicate.URL.WeaponCraft, request, new ServerCommunicate.OnReceive[]
 				{
 					new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveNone)
 				});
@@ -574,16 +574,16 @@ public class ManagerReceive : MonoBehaviour
 
 	public static void SendCCBCraftAllQualityWeapon(List<int> list)
 	{
-		int num = 0;
+		int gameTime = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			if (MemberProfile.GetWeaponCountByQuality(list[i]) == 12)
 			{
-				if (num == 0)
+				if (gameTime == 0)
 				{
-					num = CalculateGameTime.GetTime();
+					gameTime = CalculateGameTime.GetTime();
 				}
-				ManagerReceive.SendCCBGameTime(4 + list[i], num);
+				ManagerReceive.SendCCBGameTime(4 + list[i], gameTime);
 			}
 		}
 	}
@@ -609,10 +609,10 @@ public class ManagerReceive : MonoBehaviour
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("role_f_id", MemberProfile.useCharacter);
 		hashtable.Add("weapon_f_id", MyCharacterInfo.current.GetEquipWeapon());
-		Hashtable hashtable2 = new Hashtable();
-		hashtable2.Add("token", MemberProfile.token);
-		hashtable2.Add("data", hashtable);
-		ServerCommunicate.CreateCommunicate("WeaponEquip", ServerCommunicate.URL.WeaponEquip, hashtable2, new ServerCommunicate.OnReceive[]
+		Hashtable request = new Hashtable();
+		request.Add("token", MemberProfile.token);
+		request.Add("data", hashtable);
+		ServerCommunicate.CreateCommunicate("WeaponEquip", ServerCommunicate.URL.WeaponEquip, request, new ServerCommunicate.OnReceive[]
 		{
 			new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveWeaponEquip)
 		});
@@ -721,10 +721,10 @@ public class ManagerReceive : MonoBehaviour
 		{
 			for (int i = 0; i < jsonData["data"].Count; i++)
 			{
-				int num = UnityBuiltins.parseInt(jsonData["data"][i].ToString());
-				if (!CacheData.eventUpdate.Contains(num))
+				int eventId = UnityBuiltins.parseInt(jsonData["data"][i].ToString());
+				if (!CacheData.eventUpdate.Contains(eventId))
 				{
-					CacheData.eventUpdate.Add(num);
+					CacheData.eventUpdate.Add(eventId);
 				}
 			}
 			GameSaveLoad.SaveEventUpdate();
@@ -920,14 +920,14 @@ public class ManagerReceive : MonoBehaviour
 			return;
 		}
 		Hashtable hashtable = new Hashtable();
-		Hashtable hashtable2 = new Hashtable();
-		hashtable2.Add("friend_id", new int[]
+		Hashtable payload = new Hashtable();
+		payload.Add("friend_id", new int[]
 		{
 			id_friend
 		});
-		hashtable2.Add("mess_type", 1);
+		payload.Add("mess_type", 1);
 		hashtable.Add("token", MemberProfile.token);
-		hashtable.Add("data", hashtable2);
+		hashtable.Add("data", payload);
 		ServerCommunicate.CreateCommunicate("InviteFriend", ServerCommunicate.URL.AskFriend, hashtable, new ServerCommunicate.OnReceive[]
 		{
 			new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveInviteFriend),
@@ -944,8 +944,8 @@ public class ManagerReceive : MonoBehaviour
 		}
 		else
 		{
-			string a = jsonData["code"].ToString();
-			if (a == "1039")
+			string errorCode = jsonData["code"].ToString();
+			if (errorCode == "1039")
 			{
 				PopPanelAlertMessage.ActiveConfirm(MyTips.GetTip(10002), MyTips.GetTip(3043), MyTips.GetTip(10001));
 			}
@@ -973,145 +973,145 @@ public class ManagerReceive : MonoBehaviour
 				for (int i = 0; i < jsonData["data"]["activity"].Count; i++)
 				{
 					KeyValuePair<string, LitJson.JsonData> keyValuePair = default(KeyValuePair<string, LitJson.JsonData>);
-					LitJson.JsonData jsonData2 = null;
-					int[] array = null;
-					int num = 0;
-					int num2 = 0;
+					LitJson.JsonData section = null;
+					int[] discounts = null;
+					int valueCount = 0;
+					int index = 0;
 					IDictionary dictionary = jsonData["data"]["activity"][i] as IDictionary;
-					int num3 = UnityBuiltins.parseInt(dictionary["id"].ToString());
-					FSActivity fSActivity = FSActivity.FetchAct(num3);
+					int activityId = UnityBuiltins.parseInt(dictionary["id"].ToString());
+					FSActivity fSActivity = FSActivity.FetchAct(activityId);
 					if (RuntimeServices.EqualityOperator(fSActivity, null))
 					{
 						fSActivity = new FSActivity();
 					}
-					fSActivity.id = num3;
+					fSActivity.id = activityId;
 					fSActivity.desc = dictionary["description"].ToString();
 					fSActivity.time_start = dictionary["start_date"].ToString();
 					fSActivity.time_end = dictionary["end_date"].ToString();
 					if (dictionary.Contains("bargains"))
 					{
-						IDictionary dictionary2 = jsonData["data"]["activity"][i]["bargains"] as IDictionary;
-						if (dictionary2.Contains("role_available"))
+						IDictionary bargains = jsonData["data"]["activity"][i]["bargains"] as IDictionary;
+						if (bargains.Contains("role_available"))
 						{
-							object obj = dictionary2["role_available"];
-							if (!(obj is LitJson.JsonData))
+							object rawValue = bargains["role_available"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj = RuntimeServices.Coerce(obj, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj;
-							IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(jsonData2);
-							while (enumerator.MoveNext())
+							section = (LitJson.JsonData)rawValue;
+							IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+							while (entries.MoveNext())
 							{
-								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator.Current;
+								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
 								int key = UnityBuiltins.parseInt(keyValuePair.Key);
-								UnityRuntimeServices.Update(enumerator, keyValuePair);
+								UnityRuntimeServices.Update(entries, keyValuePair);
 								if (fSActivity.discount_role.ContainsKey(key))
 								{
-									fSActivity.discount_role[key] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString());
-									UnityRuntimeServices.Update(enumerator, keyValuePair);
+									fSActivity.discount_role[key] = UnityBuiltins.parseInt(section[keyValuePair.Key].ToString());
+									UnityRuntimeServices.Update(entries, keyValuePair);
 								}
 								else
 								{
-									fSActivity.discount_role.Add(key, UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString()));
-									UnityRuntimeServices.Update(enumerator, keyValuePair);
+									fSActivity.discount_role.Add(key, UnityBuiltins.parseInt(section[keyValuePair.Key].ToString()));
+									UnityRuntimeServices.Update(entries, keyValuePair);
 								}
 							}
 						}
-						if (dictionary2.Contains("buy_props"))
+						if (bargains.Contains("buy_props"))
 						{
-							object obj2 = dictionary2["buy_props"];
-							if (!(obj2 is LitJson.JsonData))
+							object rawValue = bargains["buy_props"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj2 = RuntimeServices.Coerce(obj2, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj2;
-							IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(jsonData2);
-							while (enumerator2.MoveNext())
+							section = (LitJson.JsonData)rawValue;
+							IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+							while (entries.MoveNext())
 							{
-								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator2.Current;
-								num = jsonData2[keyValuePair.Key].Count;
-								UnityRuntimeServices.Update(enumerator2, keyValuePair);
-								if (num > 0)
+								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
+								valueCount = section[keyValuePair.Key].Count;
+								UnityRuntimeServices.Update(entries, keyValuePair);
+								if (valueCount > 0)
 								{
-									array = new int[]
+									discounts = new int[]
 									{
 										100,
 										100
 									};
-									array[0] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][0].ToString());
-									UnityRuntimeServices.Update(enumerator2, keyValuePair);
-									if (num == 2)
+									discounts[0] = UnityBuiltins.parseInt(section[keyValuePair.Key][0].ToString());
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (valueCount == 2)
 									{
-										array[1] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][1].ToString());
-										UnityRuntimeServices.Update(enumerator2, keyValuePair);
+										discounts[1] = UnityBuiltins.parseInt(section[keyValuePair.Key][1].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
-									int num4 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator2, keyValuePair);
-									if (fSActivity.discount_props.ContainsKey(num4))
+									int key = UnityBuiltins.parseInt(keyValuePair.Key);
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (fSActivity.discount_props.ContainsKey(key))
 									{
-										fSActivity.discount_props[num4] = array;
+										fSActivity.discount_props[key] = discounts;
 									}
 									else
 									{
-										fSActivity.discount_props.Add(num4, array);
+										fSActivity.discount_props.Add(key, discounts);
 									}
 								}
 							}
 						}
-						if (dictionary2.Contains("buy_grid"))
+						if (bargains.Contains("buy_grid"))
 						{
-							object obj3 = dictionary2["buy_grid"];
-							if (!(obj3 is LitJson.JsonData))
+							object rawValue = bargains["buy_grid"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj3 = RuntimeServices.Coerce(obj3, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj3;
-							IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(jsonData2);
-							while (enumerator3.MoveNext())
+							section = (LitJson.JsonData)rawValue;
+							IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+							while (entries.MoveNext())
 							{
-								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator3.Current;
-								num = jsonData2[keyValuePair.Key].Count;
-								UnityRuntimeServices.Update(enumerator3, keyValuePair);
-								if (num > 0)
+								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
+								valueCount = section[keyValuePair.Key].Count;
+								UnityRuntimeServices.Update(entries, keyValuePair);
+								if (valueCount > 0)
 								{
-									array = new int[]
+									discounts = new int[]
 									{
 										100,
 										100
 									};
-									array[0] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][0].ToString());
-									UnityRuntimeServices.Update(enumerator3, keyValuePair);
-									if (num == 2)
+									discounts[0] = UnityBuiltins.parseInt(section[keyValuePair.Key][0].ToString());
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (valueCount == 2)
 									{
-										array[1] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][1].ToString());
-										UnityRuntimeServices.Update(enumerator3, keyValuePair);
+										discounts[1] = UnityBuiltins.parseInt(section[keyValuePair.Key][1].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
-									int num5 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator3, keyValuePair);
-									if (fSActivity.discount_trait_slot.ContainsKey(num5))
+									int key = UnityBuiltins.parseInt(keyValuePair.Key);
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (fSActivity.discount_trait_slot.ContainsKey(key))
 									{
-										fSActivity.discount_trait_slot[num5] = array;
+										fSActivity.discount_trait_slot[key] = discounts;
 									}
 									else
 									{
-										fSActivity.discount_trait_slot.Add(num5, array);
+										fSActivity.discount_trait_slot.Add(key, discounts);
 									}
 								}
 							}
 						}
-						if (dictionary2.Contains("vip"))
+						if (bargains.Contains("vip"))
 						{
-							object obj4 = dictionary2["vip"];
-							if (!(obj4 is LitJson.JsonData))
+							object rawValue = bargains["vip"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj4 = RuntimeServices.Coerce(obj4, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj4;
-							if (jsonData2.GetJsonType() == LitJson.JsonType.Array)
+							section = (LitJson.JsonData)rawValue;
+							if (section.GetJsonType() == LitJson.JsonType.Array)
 							{
-								for (int j = 0; j < jsonData2.Count; j++)
+								for (int j = 0; j < section.Count; j++)
 								{
-									array = new int[]
+									discounts = new int[]
 									{
 										100,
 										100,
@@ -1119,31 +1119,31 @@ public class ManagerReceive : MonoBehaviour
 										100,
 										100
 									};
-									for (int k = 0; k < jsonData2[j].Count; k++)
+									for (int k = 0; k < section[j].Count; k++)
 									{
-										array[k] = UnityBuiltins.parseInt(jsonData2[j][k].ToString());
+										discounts[k] = UnityBuiltins.parseInt(section[j][k].ToString());
 									}
 									if (fSActivity.discount_vip.ContainsKey(j))
 									{
-										fSActivity.discount_vip[j] = array;
+										fSActivity.discount_vip[j] = discounts;
 									}
 									else
 									{
-										fSActivity.discount_vip.Add(j, array);
+										fSActivity.discount_vip.Add(j, discounts);
 									}
 								}
 							}
 							else
 							{
-								IEnumerator enumerator4 = UnityRuntimeServices.GetEnumerator(jsonData2);
-								while (enumerator4.MoveNext())
+								IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+								while (entries.MoveNext())
 								{
-									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator4.Current;
-									num = jsonData2[keyValuePair.Key].Count;
-									UnityRuntimeServices.Update(enumerator4, keyValuePair);
-									if (num > 0)
+									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
+									valueCount = section[keyValuePair.Key].Count;
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (valueCount > 0)
 									{
-										array = new int[]
+										discounts = new int[]
 										{
 											100,
 											100,
@@ -1151,196 +1151,196 @@ public class ManagerReceive : MonoBehaviour
 											100,
 											100
 										};
-										num2 = 0;
-										while (num2 < num)
+										index = 0;
+										while (index < valueCount)
 										{
-											array[num2] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][num2].ToString());
-											UnityRuntimeServices.Update(enumerator4, keyValuePair);
-											num2++;
+											discounts[index] = UnityBuiltins.parseInt(section[keyValuePair.Key][index].ToString());
+											UnityRuntimeServices.Update(entries, keyValuePair);
+											index++;
 										}
-										int num6 = UnityBuiltins.parseInt(keyValuePair.Key);
-										UnityRuntimeServices.Update(enumerator4, keyValuePair);
-										if (fSActivity.discount_vip.ContainsKey(num6))
+										int key = UnityBuiltins.parseInt(keyValuePair.Key);
+										UnityRuntimeServices.Update(entries, keyValuePair);
+										if (fSActivity.discount_vip.ContainsKey(key))
 										{
-											fSActivity.discount_vip[num6] = array;
+											fSActivity.discount_vip[key] = discounts;
 										}
 										else
 										{
-											fSActivity.discount_vip.Add(num6, array);
+											fSActivity.discount_vip.Add(key, discounts);
 										}
 									}
 								}
 							}
 						}
-						if (dictionary2.Contains("reset_skill"))
+						if (bargains.Contains("reset_skill"))
 						{
-							fSActivity.discount_reset_trait = UnityBuiltins.parseInt(dictionary2["reset_skill"].ToString());
+							fSActivity.discount_reset_trait = UnityBuiltins.parseInt(bargains["reset_skill"].ToString());
 						}
-						if (dictionary2.Contains("revive"))
+						if (bargains.Contains("revive"))
 						{
-							fSActivity.discount_revive = UnityBuiltins.parseInt(dictionary2["revive"].ToString());
+							fSActivity.discount_revive = UnityBuiltins.parseInt(bargains["revive"].ToString());
 						}
-						if (dictionary2.Contains("arcane_shield"))
+						if (bargains.Contains("arcane_shield"))
 						{
-							fSActivity.discount_shield = UnityBuiltins.parseInt(dictionary2["arcane_shield"].ToString());
+							fSActivity.discount_shield = UnityBuiltins.parseInt(bargains["arcane_shield"].ToString());
 						}
-						if (dictionary2.Contains("upgrade_weapon"))
+						if (bargains.Contains("upgrade_weapon"))
 						{
-							object obj5 = dictionary2["upgrade_weapon"];
-							if (!(obj5 is LitJson.JsonData))
+							object rawValue = bargains["upgrade_weapon"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj5 = RuntimeServices.Coerce(obj5, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj5;
-							IEnumerator enumerator5 = UnityRuntimeServices.GetEnumerator(jsonData2);
-							while (enumerator5.MoveNext())
+							section = (LitJson.JsonData)rawValue;
+							IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+							while (entries.MoveNext())
 							{
-								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator5.Current;
-								num = jsonData2[keyValuePair.Key].Count;
-								UnityRuntimeServices.Update(enumerator5, keyValuePair);
-								if (num > 0)
+								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
+								valueCount = section[keyValuePair.Key].Count;
+								UnityRuntimeServices.Update(entries, keyValuePair);
+								if (valueCount > 0)
 								{
-									array = new int[]
+									discounts = new int[]
 									{
 										100,
 										100
 									};
-									num2 = 0;
-									while (num2 < num)
+									index = 0;
+									while (index < valueCount)
 									{
-										array[num2] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][num2].ToString());
-										UnityRuntimeServices.Update(enumerator5, keyValuePair);
-										num2++;
+										discounts[index] = UnityBuiltins.parseInt(section[keyValuePair.Key][index].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
+										index++;
 									}
-									int num7 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator5, keyValuePair);
-									if (fSActivity.discount_upgrade_wpn.ContainsKey(num7))
+									int key = UnityBuiltins.parseInt(keyValuePair.Key);
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (fSActivity.discount_upgrade_wpn.ContainsKey(key))
 									{
-										fSActivity.discount_upgrade_wpn[num7] = array;
+										fSActivity.discount_upgrade_wpn[key] = discounts;
 									}
 									else
 									{
-										fSActivity.discount_upgrade_wpn.Add(num7, array);
+										fSActivity.discount_upgrade_wpn.Add(key, discounts);
 									}
 								}
 							}
 						}
-						if (dictionary2.Contains("make_weapon"))
+						if (bargains.Contains("make_weapon"))
 						{
-							object obj6 = dictionary2["make_weapon"];
-							if (!(obj6 is LitJson.JsonData))
+							object rawValue = bargains["make_weapon"];
+							if (!(rawValue is LitJson.JsonData))
 							{
-								obj6 = RuntimeServices.Coerce(obj6, typeof(LitJson.JsonData));
+								rawValue = RuntimeServices.Coerce(rawValue, typeof(LitJson.JsonData));
 							}
-							jsonData2 = (LitJson.JsonData)obj6;
-							IEnumerator enumerator6 = UnityRuntimeServices.GetEnumerator(jsonData2);
-							while (enumerator6.MoveNext())
+							section = (LitJson.JsonData)rawValue;
+							IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+							while (entries.MoveNext())
 							{
-								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator6.Current;
-								num = jsonData2[keyValuePair.Key].Count;
-								UnityRuntimeServices.Update(enumerator6, keyValuePair);
-								if (num > 0)
+								keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
+								valueCount = section[keyValuePair.Key].Count;
+								UnityRuntimeServices.Update(entries, keyValuePair);
+								if (valueCount > 0)
 								{
-									array = new int[]
+									discounts = new int[]
 									{
 										100,
 										100
 									};
-									num2 = 0;
-									while (num2 < num)
+									index = 0;
+									while (index < valueCount)
 									{
-										array[num2] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key][num2].ToString());
-										UnityRuntimeServices.Update(enumerator6, keyValuePair);
-										num2++;
+										discounts[index] = UnityBuiltins.parseInt(section[keyValuePair.Key][index].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
+										index++;
 									}
-									int num8 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator6, keyValuePair);
-									if (fSActivity.discount_craft_wpn.ContainsKey(num8))
+									int key = UnityBuiltins.parseInt(keyValuePair.Key);
+									UnityRuntimeServices.Update(entries, keyValuePair);
+									if (fSActivity.discount_craft_wpn.ContainsKey(key))
 									{
-										fSActivity.discount_craft_wpn[num8] = array;
+										fSActivity.discount_craft_wpn[key] = discounts;
 									}
 									else
 									{
-										fSActivity.discount_craft_wpn.Add(num8, array);
+										fSActivity.discount_craft_wpn.Add(key, discounts);
 									}
 								}
 							}
 						}
 					}
-					int key2 = 0;
-					int key3 = 0;
+					int stageNumber = 0;
+					int stageId = 0;
 					if (dictionary.Contains("power_reduced") && jsonData["data"]["activity"][i]["power_reduced"].GetJsonType() == LitJson.JsonType.Object)
 					{
-						int num9 = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["discount"].ToString());
-						IDictionary dictionary3 = jsonData["data"]["activity"][i]["power_reduced"] as IDictionary;
-						if (dictionary3.Contains("stage"))
+						int strengthDiscount = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["discount"].ToString());
+						IDictionary powerReduced = jsonData["data"]["activity"][i]["power_reduced"] as IDictionary;
+						if (powerReduced.Contains("stage"))
 						{
-							num2 = 0;
-							while (num2 < jsonData["data"]["activity"][i]["power_reduced"]["stage"].Count)
+							index = 0;
+							while (index < jsonData["data"]["activity"][i]["power_reduced"]["stage"].Count)
 							{
-								key2 = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["stage"][num2].ToString());
-								key3 = TableStageSetting.list[key2 - 1].id;
-								if (fSActivity.discount_stage_strength.ContainsKey(key3))
+								stageNumber = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["stage"][index].ToString());
+								stageId = TableStageSetting.list[stageNumber - 1].id;
+								if (fSActivity.discount_stage_strength.ContainsKey(stageId))
 								{
-									fSActivity.discount_stage_strength[key3] = num9;
+									fSActivity.discount_stage_strength[stageId] = strengthDiscount;
 								}
 								else
 								{
-									fSActivity.discount_stage_strength.Add(key3, num9);
+									fSActivity.discount_stage_strength.Add(stageId, strengthDiscount);
 								}
-								num2++;
+								index++;
 							}
 						}
-						if (dictionary3.Contains("master"))
+						if (powerReduced.Contains("master"))
 						{
-							num2 = 0;
-							while (num2 < jsonData["data"]["activity"][i]["power_reduced"]["master"].Count)
+							index = 0;
+							while (index < jsonData["data"]["activity"][i]["power_reduced"]["master"].Count)
 							{
-								key2 = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["master"][num2].ToString());
-								key3 = TableStageSetting.list[key2 - 1].id;
-								if (fSActivity.discount_master_strength.ContainsKey(key3))
+								stageNumber = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["power_reduced"]["master"][index].ToString());
+								stageId = TableStageSetting.list[stageNumber - 1].id;
+								if (fSActivity.discount_master_strength.ContainsKey(stageId))
 								{
-									fSActivity.discount_master_strength[key3] = num9;
+									fSActivity.discount_master_strength[stageId] = strengthDiscount;
 								}
 								else
 								{
-									fSActivity.discount_master_strength.Add(key3, num9);
+									fSActivity.discount_master_strength.Add(stageId, strengthDiscount);
 								}
-								num2++;
+								index++;
 							}
 						}
 					}
 					if (dictionary.Contains("loot_bonus") && jsonData["data"]["activity"][i]["loot_bonus"].GetJsonType() == LitJson.JsonType.Object)
 					{
-						int[] array2 = new int[3];
-						IDictionary dictionary4 = jsonData["data"]["activity"][i]["loot_bonus"] as IDictionary;
-						if (dictionary4.Contains("loot"))
+						int[] bonus = new int[3];
+						IDictionary lootBonus = jsonData["data"]["activity"][i]["loot_bonus"] as IDictionary;
+						if (lootBonus.Contains("loot"))
 						{
-							array2[0] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["loot"].ToString());
+							bonus[0] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["loot"].ToString());
 						}
-						if (dictionary4.Contains("money"))
+						if (lootBonus.Contains("money"))
 						{
-							array2[1] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["money"].ToString());
+							bonus[1] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["money"].ToString());
 						}
-						if (dictionary4.Contains("role_exp"))
+						if (lootBonus.Contains("role_exp"))
 						{
-							array2[2] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["role_exp"].ToString());
+							bonus[2] = UnityBuiltins.parseInt(jsonData["data"]["activity"][i]["loot_bonus"]["role_exp"].ToString());
 						}
-						jsonData2 = jsonData["data"]["activity"][i]["loot_bonus"]["stage"];
-						num2 = 0;
-						while (num2 < jsonData2.Count)
+						section = jsonData["data"]["activity"][i]["loot_bonus"]["stage"];
+						index = 0;
+						while (index < section.Count)
 						{
-							key2 = UnityBuiltins.parseInt(jsonData2[num2].ToString());
-							key3 = TableStageSetting.list[key2 - 1].id;
-							if (fSActivity.bonus_stage.ContainsKey(key3))
+							stageNumber = UnityBuiltins.parseInt(section[index].ToString());
+							stageId = TableStageSetting.list[stageNumber - 1].id;
+							if (fSActivity.bonus_stage.ContainsKey(stageId))
 							{
-								fSActivity.bonus_stage[key3] = array2;
+								fSActivity.bonus_stage[stageId] = bonus;
 							}
 							else
 							{
-								fSActivity.bonus_stage.Add(key3, array2);
+								fSActivity.bonus_stage.Add(stageId, bonus);
 							}
-							num2++;
+							index++;
 						}
 					}
 					if (dictionary.Contains("iap_bonus"))
@@ -1350,43 +1350,43 @@ public class ManagerReceive : MonoBehaviour
 						{
 							if ((jsonData["data"]["activity"][i]["iap_bonus"]["first_time"] as IDictionary).Contains("diamond"))
 							{
-								jsonData2 = jsonData["data"]["activity"][i]["iap_bonus"]["first_time"]["diamond"];
-								IEnumerator enumerator7 = UnityRuntimeServices.GetEnumerator(jsonData2);
-								while (enumerator7.MoveNext())
+								section = jsonData["data"]["activity"][i]["iap_bonus"]["first_time"]["diamond"];
+								IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+								while (entries.MoveNext())
 								{
-									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator7.Current;
+									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
 									key4 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator7, keyValuePair);
+									UnityRuntimeServices.Update(entries, keyValuePair);
 									if (fSActivity.bonus_iap_gem_first.ContainsKey(key4))
 									{
-										fSActivity.bonus_iap_gem_first[key4] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString());
-										UnityRuntimeServices.Update(enumerator7, keyValuePair);
+										fSActivity.bonus_iap_gem_first[key4] = UnityBuiltins.parseInt(section[keyValuePair.Key].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 									else
 									{
-										fSActivity.bonus_iap_gem_first.Add(key4, UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString()));
-										UnityRuntimeServices.Update(enumerator7, keyValuePair);
+										fSActivity.bonus_iap_gem_first.Add(key4, UnityBuiltins.parseInt(section[keyValuePair.Key].ToString()));
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 								}
 							}
 							if ((jsonData["data"]["activity"][i]["iap_bonus"]["first_time"] as IDictionary).Contains("money"))
 							{
-								jsonData2 = jsonData["data"]["activity"][i]["iap_bonus"]["first_time"]["money"];
-								IEnumerator enumerator8 = UnityRuntimeServices.GetEnumerator(jsonData2);
-								while (enumerator8.MoveNext())
+								section = jsonData["data"]["activity"][i]["iap_bonus"]["first_time"]["money"];
+								IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+								while (entries.MoveNext())
 								{
-									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator8.Current;
+									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
 									key4 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator8, keyValuePair);
+									UnityRuntimeServices.Update(entries, keyValuePair);
 									if (fSActivity.bonus_iap_money_first.ContainsKey(key4))
 									{
-										fSActivity.bonus_iap_money_first[key4] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString());
-										UnityRuntimeServices.Update(enumerator8, keyValuePair);
+										fSActivity.bonus_iap_money_first[key4] = UnityBuiltins.parseInt(section[keyValuePair.Key].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 									else
 									{
-										fSActivity.bonus_iap_money_first.Add(key4, UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString()));
-										UnityRuntimeServices.Update(enumerator8, keyValuePair);
+										fSActivity.bonus_iap_money_first.Add(key4, UnityBuiltins.parseInt(section[keyValuePair.Key].ToString()));
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 								}
 							}
@@ -1395,43 +1395,43 @@ public class ManagerReceive : MonoBehaviour
 						{
 							if ((jsonData["data"]["activity"][i]["iap_bonus"]["normal"] as IDictionary).Contains("diamond"))
 							{
-								jsonData2 = jsonData["data"]["activity"][i]["iap_bonus"]["normal"]["diamond"];
-								IEnumerator enumerator9 = UnityRuntimeServices.GetEnumerator(jsonData2);
-								while (enumerator9.MoveNext())
+								section = jsonData["data"]["activity"][i]["iap_bonus"]["normal"]["diamond"];
+								IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+								while (entries.MoveNext())
 								{
-									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator9.Current;
+									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
 									key4 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator9, keyValuePair);
+									UnityRuntimeServices.Update(entries, keyValuePair);
 									if (fSActivity.bonus_iap_gem_normal.ContainsKey(key4))
 									{
-										fSActivity.bonus_iap_gem_normal[key4] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString());
-										UnityRuntimeServices.Update(enumerator9, keyValuePair);
+										fSActivity.bonus_iap_gem_normal[key4] = UnityBuiltins.parseInt(section[keyValuePair.Key].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 									else
 									{
-										fSActivity.bonus_iap_gem_normal.Add(key4, UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString()));
-										UnityRuntimeServices.Update(enumerator9, keyValuePair);
+										fSActivity.bonus_iap_gem_normal.Add(key4, UnityBuiltins.parseInt(section[keyValuePair.Key].ToString()));
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 								}
 							}
 							if ((jsonData["data"]["activity"][i]["iap_bonus"]["normal"] as IDictionary).Contains("money"))
 							{
-								jsonData2 = jsonData["data"]["activity"][i]["iap_bonus"]["normal"]["money"];
-								IEnumerator enumerator10 = UnityRuntimeServices.GetEnumerator(jsonData2);
-								while (enumerator10.MoveNext())
+								section = jsonData["data"]["activity"][i]["iap_bonus"]["normal"]["money"];
+								IEnumerator entries = UnityRuntimeServices.GetEnumerator(section);
+								while (entries.MoveNext())
 								{
-									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)enumerator10.Current;
+									keyValuePair = (KeyValuePair<string, LitJson.JsonData>)entries.Current;
 									key4 = UnityBuiltins.parseInt(keyValuePair.Key);
-									UnityRuntimeServices.Update(enumerator10, keyValuePair);
+									UnityRuntimeServices.Update(entries, keyValuePair);
 									if (fSActivity.bonus_iap_money_normal.ContainsKey(key4))
 									{
-										fSActivity.bonus_iap_money_normal[key4] = UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString());
-										UnityRuntimeServices.Update(enumerator10, keyValuePair);
+										fSActivity.bonus_iap_money_normal[key4] = UnityBuiltins.parseInt(section[keyValuePair.Key].ToString());
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 									else
 									{
-										fSActivity.bonus_iap_money_normal.Add(key4, UnityBuiltins.parseInt(jsonData2[keyValuePair.Key].ToString()));
-										UnityRuntimeServices.Update(enumerator10, keyValuePair);
+										fSActivity.bonus_iap_money_normal.Add(key4, UnityBuiltins.parseInt(section[keyValuePair.Key].ToString()));
+										UnityRuntimeServices.Update(entries, keyValuePair);
 									}
 								}
 							}
