@@ -58,13 +58,13 @@ public class CheckObjectOutCamera : MonoBehaviour
             listClose.Clear();
             openIdx = 0;
             closeIdx = 0;
-            Vector3 rhs = cacheTransform.position + new Vector3(- cameraRangeX, cameraRangeY, 0f);
-            Vector3 rhs2 = cacheTransform.position + new Vector3(cameraRangeX, - cameraRangeY, 0f);
+            Vector3 viewTopLeft = cacheTransform.position + new Vector3(- cameraRangeX, cameraRangeY, 0f);
+            Vector3 viewBottomRight = cacheTransform.position + new Vector3(cameraRangeX, - cameraRangeY, 0f);
             int index;
             for (index = 0; index < listTransform.Count; index++)
             {
                 Vector3 position = listTransform[index].position;
-                if (position.x < rhs.x || position.x > rhs2.x || position.y > rhs.y || position.y < rhs2.y)
+                if (position.x < viewTopLeft.x || position.x > viewBottomRight.x || position.y > viewTopLeft.y || position.y < viewBottomRight.y)
                 {
                     if (listTransform[index].gameObject.activeSelf)
                     {
@@ -82,21 +82,20 @@ public class CheckObjectOutCamera : MonoBehaviour
 
     public virtual void AddTransform(Transform t, int includeLevel)
     {
-        Transform transform;
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(t);
-        while (enumerator.MoveNext())
+        Transform child;
+        IEnumerator childIter = UnityRuntimeServices.GetEnumerator(t);
+        while (childIter.MoveNext())
         {
-            object obj = RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            transform = (Transform)obj;
-            if (includeLevel > 0 && transform.childCount > 0)
+            child = (Transform)RuntimeServices.Coerce(childIter.Current, typeof(Transform));
+            if (includeLevel > 0 && child.childCount > 0)
             {
-                AddTransform(transform, includeLevel - 1);
-                UnityRuntimeServices.Update(enumerator, transform);
+                AddTransform(child, includeLevel - 1);
+                UnityRuntimeServices.Update(childIter, child);
             }
             else
             {
-                listTransform.Add(transform);
-                UnityRuntimeServices.Update(enumerator, transform);
+                listTransform.Add(child);
+                UnityRuntimeServices.Update(childIter, child);
             }
         }
     }

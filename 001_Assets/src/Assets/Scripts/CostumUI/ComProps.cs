@@ -95,19 +95,19 @@ public class ComProps : MonoBehaviour
 
     public static void ReCheckAllDiscount()
     {
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableManual);
-        while (enumerator.MoveNext())
+        IEnumerator manualIter = UnityRuntimeServices.GetEnumerator(tableManual);
+        while (manualIter.MoveNext())
         {
-            DictionaryEntry dictionaryEntry = (DictionaryEntry)enumerator.Current;
-            (dictionaryEntry.Value as ComProps).CheckDiscount();
-            UnityRuntimeServices.Update(enumerator, dictionaryEntry);
+            DictionaryEntry entry = (DictionaryEntry)manualIter.Current;
+            (entry.Value as ComProps).CheckDiscount();
+            UnityRuntimeServices.Update(manualIter, entry);
         }
-        IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(tableAuto);
-        while (enumerator2.MoveNext())
+        IEnumerator autoIter = UnityRuntimeServices.GetEnumerator(tableAuto);
+        while (autoIter.MoveNext())
         {
-            DictionaryEntry dictionaryEntry2 = (DictionaryEntry)enumerator2.Current;
-            (dictionaryEntry2.Value as ComProps).CheckDiscount();
-            UnityRuntimeServices.Update(enumerator2, dictionaryEntry2);
+            DictionaryEntry entry = (DictionaryEntry)autoIter.Current;
+            (entry.Value as ComProps).CheckDiscount();
+            UnityRuntimeServices.Update(autoIter, entry);
         }
     }
 

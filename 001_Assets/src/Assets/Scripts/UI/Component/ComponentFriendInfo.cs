@@ -103,16 +103,16 @@ public class ComponentFriendInfo : MonoBehaviour
 
 	public static void Delete(int id)
 	{
-		var hashtable = new Hashtable();
-		hashtable.Add("friend_id", new int[1]
+		var data = new Hashtable();
+		data.Add("friend_id", new int[1]
 		{
 			id
 		});
-		hashtable.Add("mess_type", 2);
-		var hashtable2 = new Hashtable();
-		hashtable2.Add("token", MemberProfile.token);
-		hashtable2.Add("data", hashtable);
-		ServerCommunicate.CreateCommunicate("DeleteFriend", ServerCommunicate.URL.AskFriend, hashtable2, OnReceiveDeleteFriend);
+		data.Add("mess_type", 2);
+		var request = new Hashtable();
+		request.Add("token", MemberProfile.token);
+		request.Add("data", data);
+		ServerCommunicate.CreateCommunicate("DeleteFriend", ServerCommunicate.URL.AskFriend, request, OnReceiveDeleteFriend);
 		var componentFriendInfo = table[id] as ComponentFriendInfo;
 		if (componentFriendInfo == null)
 		{
@@ -126,11 +126,11 @@ public class ComponentFriendInfo : MonoBehaviour
 		componentFriendInfo = table[preID] as ComponentFriendInfo;
 		if (componentFriendInfo == null)
 		{
-			var enumerator = table.GetEnumerator();
-			while (enumerator.MoveNext())
+			var iter = table.GetEnumerator();
+			while (iter.MoveNext())
 			{
-				var dictionaryEntry = (DictionaryEntry)enumerator.Current;
-				componentFriendInfo = dictionaryEntry.Value as ComponentFriendInfo;
+				var entry = (DictionaryEntry)iter.Current;
+				componentFriendInfo = entry.Value as ComponentFriendInfo;
 				break;
 			}
 		}
@@ -149,11 +149,11 @@ public class ComponentFriendInfo : MonoBehaviour
 
 	public static void Initial()
 	{
-		var enumerator = table.GetEnumerator();
-		while (enumerator.MoveNext())
+		var iter = table.GetEnumerator();
+		while (iter.MoveNext())
 		{
-			var dictionaryEntry = (DictionaryEntry)enumerator.Current;
-			var componentFriendInfo = dictionaryEntry.Value as ComponentFriendInfo;
+			var entry = (DictionaryEntry)iter.Current;
+			var componentFriendInfo = entry.Value as ComponentFriendInfo;
 			if (componentFriendInfo != null)
 				componentFriendInfo.KillSelf();
 		}

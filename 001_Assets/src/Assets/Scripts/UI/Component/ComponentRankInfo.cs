@@ -93,60 +93,60 @@ public class ComponentRankInfo : MonoBehaviour
 	{
 		if (!Mathf.Approximately(cachedTransform.position.y, lastY))
 		{
-			var num = cachedTransform.position.y - lastY;
-			var num2 = 0;
-			var num3 = 0;
-			while (num3 < currentShow.Count)
+			var deltaY = cachedTransform.position.y - lastY;
+			var visibleCount = 0;
+			var index = 0;
+			while (index < currentShow.Count)
 			{
-				if (currentTop.ContainsKey(currentShow[num3]) && (currentTop[currentShow[num3]] as ComponentRankInfo).IsVisible())
-					num2++;
-				num3++;
+				if (currentTop.ContainsKey(currentShow[index]) && (currentTop[currentShow[index]] as ComponentRankInfo).IsVisible())
+					visibleCount++;
+				index++;
 			}
-			if (num2 < maxShowCount)
+			if (visibleCount < maxShowCount)
 			{
-				ResetVisible(num);
+				ResetVisible(deltaY);
 				goCurrentPress.SetActive(true);
 			}
 			else
 			{
-				GameObject gameObject = null;
-				var num4 = -1;
-				if (num > 0)
+				GameObject edgeObject = null;
+				var edgeRank = -1;
+				if (deltaY > 0)
 				{
 					if (currentTop.ContainsKey(currentShow[currentShow.Count - 1] + 1))
 					{
-						num4 = currentShow[currentShow.Count - 1] + 1;
-						if ((currentTop[num4 - 1] as ComponentRankInfo).IsVisible())
+						edgeRank = currentShow[currentShow.Count - 1] + 1;
+						if ((currentTop[edgeRank - 1] as ComponentRankInfo).IsVisible())
 						{
-							(currentTop[num4] as ComponentRankInfo).gameObject.SetActive(true);
-							currentShow.Add(num4);
+							(currentTop[edgeRank] as ComponentRankInfo).gameObject.SetActive(true);
+							currentShow.Add(edgeRank);
 							if (currentShow.Count > maxOpenCount)
 							{
-								gameObject = (currentTop[currentShow[0]] as ComponentRankInfo).gameObject;
-								if (gameObject != goCurrentPress && currentShow[0] > 1)
+								edgeObject = (currentTop[currentShow[0]] as ComponentRankInfo).gameObject;
+								if (edgeObject != goCurrentPress && currentShow[0] > 1)
 								{
-									gameObject.SetActive(false);
+									edgeObject.SetActive(false);
 								}
 								currentShow.RemoveAt(0);
 							}
 						}
 					}
 				}
-				else if (num < 0 && currentTop.ContainsKey(currentShow[0] - 1))
+				else if (deltaY < 0 && currentTop.ContainsKey(currentShow[0] - 1))
 				{
-					var num5 = currentShow[0] - 1;
+					var prevRank = currentShow[0] - 1;
 					if ((currentTop[currentShow[0]] as ComponentRankInfo).IsVisible())
 					{
-						(currentTop[num5] as ComponentRankInfo).gameObject.SetActive(true);
-						currentShow.Add(num5);
+						(currentTop[prevRank] as ComponentRankInfo).gameObject.SetActive(true);
+						currentShow.Add(prevRank);
 						currentShow.Sort();
 						if (currentShow.Count > maxOpenCount)
 						{
-							num4 = currentShow[currentShow.Count - 1];
-							gameObject = (currentTop[num4] as ComponentRankInfo).gameObject;
-							if (gameObject != goCurrentPress && num4 < currentTop.Count)
+							edgeRank = currentShow[currentShow.Count - 1];
+							edgeObject = (currentTop[edgeRank] as ComponentRankInfo).gameObject;
+							if (edgeObject != goCurrentPress && edgeRank < currentTop.Count)
 							{
-								gameObject.SetActive(false);
+								edgeObject.SetActive(false);
 							}
 							currentShow.RemoveAt(currentShow.Count - 1);
 						}
@@ -324,52 +324,52 @@ public class ComponentRankInfo : MonoBehaviour
 
 	public static void SetCurrentVisible()
 	{
-		var num = 0;
-		ComponentRankInfo componentRankInfo = null;
+		var index = 0;
+		ComponentRankInfo info = null;
 		if (currentShow.Count == 0)
 		{
 			maxShowCount = 0;
-			var num2 = (currentTop.Count >= maxOpenCount) ? maxOpenCount : currentTop.Count;
-			num = 0;
-			while (num < num2)
+			var openCount = (currentTop.Count >= maxOpenCount) ? maxOpenCount : currentTop.Count;
+			index = 0;
+			while (index < openCount)
 			{
-				currentShow.Add(minRank + num);
-				componentRankInfo = currentTop[minRank + num] as ComponentRankInfo;
-				componentRankInfo.gameObject.SetActive(true);
-				if (componentRankInfo.IsVisible())
+				currentShow.Add(minRank + index);
+				info = currentTop[minRank + index] as ComponentRankInfo;
+				info.gameObject.SetActive(true);
+				if (info.IsVisible())
 					maxShowCount++;
-				num++;
+				index++;
 			}
-			num = num2;
-			while (num < currentTop.Count - 1)
+			index = openCount;
+			while (index < currentTop.Count - 1)
 			{
-				componentRankInfo = currentTop[minRank + num] as ComponentRankInfo;
-				componentRankInfo.gameObject.SetActive(false);
-				num++;
+				info = currentTop[minRank + index] as ComponentRankInfo;
+				info.gameObject.SetActive(false);
+				index++;
 			}
 			return;
 		}
-		var num3 = currentShow[currentShow.Count - 1];
-		num = 0;
-		while (num < currentShow.Count)
+		var lastRank = currentShow[currentShow.Count - 1];
+		index = 0;
+		while (index < currentShow.Count)
 		{
-			componentRankInfo = currentTop[currentShow[num]] as ComponentRankInfo;
-			componentRankInfo.gameObject.SetActive(true);
-			num++;
+			info = currentTop[currentShow[index]] as ComponentRankInfo;
+			info.gameObject.SetActive(true);
+			index++;
 		}
-		num = minRank + 1;
-		while (num < currentShow[0])
+		index = minRank + 1;
+		while (index < currentShow[0])
 		{
-			componentRankInfo = currentTop[num] as ComponentRankInfo;
-			componentRankInfo.gameObject.SetActive(false);
-			num++;
+			info = currentTop[index] as ComponentRankInfo;
+			info.gameObject.SetActive(false);
+			index++;
 		}
-		num = num3 + 1;
-		while (num < maxRank)
+		index = lastRank + 1;
+		while (index < maxRank)
 		{
-			componentRankInfo = currentTop[num] as ComponentRankInfo;
-			componentRankInfo.gameObject.SetActive(false);
-			num++;
+			info = currentTop[index] as ComponentRankInfo;
+			info.gameObject.SetActive(false);
+			index++;
 		}
 	}
 
@@ -390,73 +390,73 @@ public class ComponentRankInfo : MonoBehaviour
 	public static void ResetVisible(float dis)
 	{
 		currentShow.Clear();
-		var enumerator = currentTop.GetEnumerator();
-		while (enumerator.MoveNext())
+		var showIter = currentTop.GetEnumerator();
+		while (showIter.MoveNext())
 		{
-			var dictionaryEntry = (DictionaryEntry)enumerator.Current;
-			var componentRankInfo = dictionaryEntry.Value as ComponentRankInfo;
-			componentRankInfo.gameObject.SetActive(true);
-			if (componentRankInfo.IsVisible())
-				currentShow.Add(componentRankInfo.rank);
+			var entry = (DictionaryEntry)showIter.Current;
+			var info = entry.Value as ComponentRankInfo;
+			info.gameObject.SetActive(true);
+			if (info.IsVisible())
+				currentShow.Add(info.rank);
 		}
-		var num = 0;
-		var num2 = 0;
+		var firstRank = 0;
+		var lastRank = 0;
 		if (currentShow.Count == 0)
 		{
-			num = ((dis <= 0) ? minRank : maxRank);
-			num2 = num;
+			firstRank = ((dis <= 0) ? minRank : maxRank);
+			lastRank = firstRank;
 		}
 		else
 		{
 			currentShow.Sort();
-			num = currentShow[0];
-			num2 = currentShow[currentShow.Count - 1];
+			firstRank = currentShow[0];
+			lastRank = currentShow[currentShow.Count - 1];
 		}
-		var num3 = ((maxOpenCount >= currentTop.Count) ? currentTop.Count : maxOpenCount) - currentShow.Count;
-		if (num3 <= 0)
+		var freeCount = ((maxOpenCount >= currentTop.Count) ? currentTop.Count : maxOpenCount) - currentShow.Count;
+		if (freeCount <= 0)
 		{
 			return;
 		}
-		var num4 = num3 / 2;
-		var num5 = num3 - num4;
-		var num6 = num4 - (num - 1);
-		var num7 = 0;
-		if (num6 > 0)
+		var addBefore = freeCount / 2;
+		var addAfter = freeCount - addBefore;
+		var overflow = addBefore - (firstRank - 1);
+		var index = 0;
+		if (overflow > 0)
 		{
-			num4 -= num6;
-			num5 = num3 - num4;
+			addBefore -= overflow;
+			addAfter = freeCount - addBefore;
 		}
-		num6 = num2 + num5 - currentTop.Count;
-		if (num6 > 0)
+		overflow = lastRank + addAfter - currentTop.Count;
+		if (overflow > 0)
 		{
-			num5 -= num6;
-			num4 = num3 - num5;
+			addAfter -= overflow;
+			addBefore = freeCount - addAfter;
 		}
-		var num9 = 0;
-		for (num7 = 0; num7 < num4; num7++)
+		var newRank = 0;
+		for (index = 0; index < addBefore; index++)
 		{
-			num9 = num - (num7 + 1);
-			if (num9 > minRank)
-				currentShow.Add(num9);
+			newRank = firstRank - (index + 1);
+			if (newRank > minRank)
+				currentShow.Add(newRank);
 			else
 				break;
 		}
-		for (num7 = 0; num7 < num5; num7++)
+		for (index = 0; index < addAfter; index++)
 		{
-			num9 = num2 + (num7 + 1);
-			if (num9 < maxRank)
-				currentShow.Add(num2 + (num7 + 1));
+			newRank = lastRank + (index + 1);
+			if (newRank < maxRank)
+				currentShow.Add(lastRank + (index + 1));
 			else
 				break;
 		}
 		currentShow.Sort();
-		var enumerator2 = currentTop.GetEnumerator();
-		while (enumerator2.MoveNext())
+		var hideIter = currentTop.GetEnumerator();
+		while (hideIter.MoveNext())
 		{
-			var dictionaryEntry2 = (DictionaryEntry)enumerator2.Current;
-			var componentRankInfo2 = dictionaryEntry2.Value as ComponentRankInfo;
-			if (!currentShow.Contains(componentRankInfo2.rank) && componentRankInfo2.rank != minRank && componentRankInfo2.rank != maxRank)
-				componentRankInfo2.gameObject.SetActive(false);
+			var entry = (DictionaryEntry)hideIter.Current;
+			var info = entry.Value as ComponentRankInfo;
+			if (!currentShow.Contains(info.rank) && info.rank != minRank && info.rank != maxRank)
+				info.gameObject.SetActive(false);
 		}
 	}
 

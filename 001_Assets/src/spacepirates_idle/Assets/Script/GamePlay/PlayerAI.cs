@@ -397,10 +397,10 @@ public class PlayerAI : MonoBehaviour
 		if (itemCpy.Count > 0)
 		{
 			TransferItem itemInfo;
-			IDictionaryEnumerator enumerator = itemCpy.GetEnumerator();
-			while (enumerator.MoveNext())
+			IDictionaryEnumerator itemIter = itemCpy.GetEnumerator();
+			while (itemIter.MoveNext())
 			{
-				DictionaryEntry pair = (DictionaryEntry) enumerator.Current;
+				DictionaryEntry pair = (DictionaryEntry) itemIter.Current;
 				itemInfo = pair.Value as TransferItem;
 				
 				if (itemInfo.isEquip)
@@ -814,15 +814,15 @@ public class PlayerAI : MonoBehaviour
 		changeMat1[0] = new Material(role_render[0].material);
 		changeMat1[1] = new Material(Shader.Find("Mobile/Diffuse"));
 		
-		GameObject obj = Utility.Find_ChildGameObject(gameObject, "roleff_hdm");
-		hurt_render[0] = (Renderer)obj.GetComponentInChildren(typeof(Renderer));
-		obj.SetActive(false);
-		list_hurtObj.Add(obj);
+		GameObject hurtObj = Utility.Find_ChildGameObject(gameObject, "roleff_hdm");
+		hurt_render[0] = (Renderer)hurtObj.GetComponentInChildren(typeof(Renderer));
+		hurtObj.SetActive(false);
+		list_hurtObj.Add(hurtObj);
 
-		obj = Utility.Find_ChildGameObject(gameObject, "roleff_ldm");
-		hurt_render[1] = (Renderer)obj.GetComponentInChildren(typeof(Renderer));
-		obj.SetActive(false);
-		list_hurtObj.Add(obj);
+		hurtObj = Utility.Find_ChildGameObject(gameObject, "roleff_ldm");
+		hurt_render[1] = (Renderer)hurtObj.GetComponentInChildren(typeof(Renderer));
+		hurtObj.SetActive(false);
+		list_hurtObj.Add(hurtObj);
 		
 		changeMat2[0] = new Material(hurt_render[0].material);
 		changeMat2[1] = changeMat1[1];
