@@ -44,12 +44,12 @@ public class PopPanelAlertMessage : BasePopPanel
 		base.OnEnable();
 		go_sale.SetActive(false);
 		isEnabled = true;
-		UITweener[] array = tween_visible;
-		for (int i = 0; i < ((Array)array).Length; i++)
+		UITweener[] tweens = tween_visible;
+		for (int i = 0; i < ((Array)tweens).Length; i++)
 		{
-			UITweener val = array[i];
-			val.Reset();
-			val.Play(true);
+			UITweener tween = tweens[i];
+			tween.Reset();
+			tween.Play(true);
 		}
 	}
 
@@ -170,18 +170,18 @@ public class PopPanelAlertMessage : BasePopPanel
 		SetBase(strSub, strContent, goCall, strCallFunction);
 		if (strBtn != null)
 		{
-			int num = ((Array)strBtn).Length;
-			if (num == 0)
+			int btnCount = ((Array)strBtn).Length;
+			if (btnCount == 0)
 			{
 				labelBtnYes.text = MyTips.GetTip(10001);
 				labelBtnNo.text = MyTips.GetTip(3025);
 			}
-			else if (num == 1)
+			else if (btnCount == 1)
 			{
 				SetBtnSub(labelBtnYes, MyTips.GetTip(10001), strBtn[0]);
 				labelBtnNo.text = MyTips.GetTip(3025);
 			}
-			else if (num == 2)
+			else if (btnCount == 2)
 			{
 				SetBtnSub(labelBtnYes, MyTips.GetTip(10001), strBtn[0]);
 				SetBtnSub(labelBtnNo, MyTips.GetTip(3025), strBtn[1]);
@@ -215,18 +215,18 @@ public class PopPanelAlertMessage : BasePopPanel
 			go_sale.SetActive(true);
 			go_discount_price.SetActive(true);
 		}
-		int num = ((Array)str_btn).Length;
-		if (num == 0)
+		int btnCount = ((Array)str_btn).Length;
+		if (btnCount == 0)
 		{
 			labelBtnPurchaseSub.text = MyTips.GetTip(3024);
 			labelBtnNo.text = MyTips.GetTip(3025);
 		}
-		else if (num == 1)
+		else if (btnCount == 1)
 		{
 			SetBtnSub(labelBtnPurchaseSub, MyTips.GetTip(3024), str_btn[0]);
 			labelBtnNo.text = MyTips.GetTip(3025);
 		}
-		else if (num == 2)
+		else if (btnCount == 2)
 		{
 			SetBtnSub(labelBtnPurchaseSub, MyTips.GetTip(3024), str_btn[0]);
 			SetBtnSub(labelBtnNo, MyTips.GetTip(3025), str_btn[1]);
@@ -243,18 +243,18 @@ public class PopPanelAlertMessage : BasePopPanel
 		SetBase(strSub, strContent, goCall, strCallFunction);
 		labelBtnPurchasePrice.text = strBtnPrice;
 		spriteBtnPurchaseType.spriteName = ((currency != 0) ? "menu_033" : "menu_035");
-		int num = ((Array)strBtn).Length;
-		if (num == 0)
+		int btnCount = ((Array)strBtn).Length;
+		if (btnCount == 0)
 		{
 			labelBtnPurchaseSub.text = MyTips.GetTip(3024);
 			labelBtnNo.text = MyTips.GetTip(3025);
 		}
-		else if (num == 1)
+		else if (btnCount == 1)
 		{
 			SetBtnSub(labelBtnPurchaseSub, MyTips.GetTip(3024), strBtn[0]);
 			labelBtnNo.text = MyTips.GetTip(3025);
 		}
-		else if (num == 2)
+		else if (btnCount == 2)
 		{
 			SetBtnSub(labelBtnPurchaseSub, MyTips.GetTip(3024), strBtn[0]);
 			SetBtnSub(labelBtnNo, MyTips.GetTip(3025), strBtn[1]);
@@ -291,8 +291,8 @@ public class PopPanelAlertMessage : BasePopPanel
 		PopPanelAlertMessage panel = GetPanel(id);
 		if (!panel)
 		{
-			string[] strBtn2 = new string[1] { strBtn };
-			AlertViewPlugin.showAlertView(strSub, strContent, strBtn2, null);
+			string[] btnTexts = new string[1] { strBtn };
+			AlertViewPlugin.showAlertView(strSub, strContent, btnTexts, null);
 			return;
 		}
 		panel.SetConfirm(strSub, strContent, goCall, strCallFunction, strBtn);
@@ -303,8 +303,8 @@ public class PopPanelAlertMessage : BasePopPanel
 		PopPanelAlertMessage panel = GetPanel(0);
 		if (!panel)
 		{
-			string[] strBtn2 = new string[1] { strBtn };
-			AlertViewPlugin.showAlertView(strSub, strContent, strBtn2, AdaptCallback(callback));
+			string[] btnTexts = new string[1] { strBtn };
+			AlertViewPlugin.showAlertView(strSub, strContent, btnTexts, AdaptCallback(callback));
 		}
 		else
 		{
@@ -317,8 +317,8 @@ public class PopPanelAlertMessage : BasePopPanel
 		PopPanelAlertMessage panel = GetPanel(0);
 		if (!panel)
 		{
-			string[] strBtn2 = new string[1] { strBtn };
-			AlertViewPlugin.showAlertView(strSub, strContent, strBtn2, null);
+			string[] btnTexts = new string[1] { strBtn };
+			AlertViewPlugin.showAlertView(strSub, strContent, btnTexts, null);
 		}
 		else
 		{
@@ -358,17 +358,17 @@ public class PopPanelAlertMessage : BasePopPanel
 		PopPanelAlertMessage popPanelAlertMessage = tableAlert[((object) id)] as PopPanelAlertMessage;
 		if (popPanelAlertMessage == null || popPanelAlertMessage.gameObject.activeSelf)
 		{
-			global::System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableAlert);
+			global::System.Collections.IEnumerator entries = UnityRuntimeServices.GetEnumerator(tableAlert);
 			global::System.Collections.DictionaryEntry de;
-			while (enumerator.MoveNext())
+			while (entries.MoveNext())
 			{
-				de = ((global::System.Collections.DictionaryEntry) enumerator.Current);
+				de = ((global::System.Collections.DictionaryEntry) entries.Current);
 				popPanelAlertMessage = (de.Value as PopPanelAlertMessage);
-				UnityRuntimeServices.Update(enumerator, de);
+				UnityRuntimeServices.Update(entries, de);
 				if (!popPanelAlertMessage)
 				{
 					Debug.LogWarning("*PopPanelAlertMessage GetPanel warning - panel [ " + de.Key + " ] is null ");
-					UnityRuntimeServices.Update(enumerator, de);
+					UnityRuntimeServices.Update(entries, de);
 				}
 				else
 				{
@@ -378,10 +378,10 @@ public class PopPanelAlertMessage : BasePopPanel
 					}
 				}
 			}
-			GameObject gameObject = GameAssetLoad.LoadUI("PopPanelAlertMessage", false);
-			if ((bool) gameObject)
+			GameObject panelObject = GameAssetLoad.LoadUI("PopPanelAlertMessage", false);
+			if ((bool) panelObject)
 			{
-				popPanelAlertMessage = ((PopPanelAlertMessage) gameObject.GetComponent(typeof(PopPanelAlertMessage)));
+				popPanelAlertMessage = ((PopPanelAlertMessage) panelObject.GetComponent(typeof(PopPanelAlertMessage)));
 				tableAlert.Add(((object) popPanelAlertMessage.GetID()), popPanelAlertMessage);
 			}
 			else

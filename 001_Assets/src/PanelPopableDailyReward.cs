@@ -26,27 +26,27 @@ public class PopPanelDailyReward : BasePopPanel
 		base.OnEnable();
 		if (list.Count == 0)
 		{
-			int num = GameSaveLoad.LoadDailyReward();
+			int loginDays = GameSaveLoad.LoadDailyReward();
 			labelGet.text = string.Empty;
 			tfDayEffect.gameObject.SetActive(false);
 			for (int i = 0; i < TableDailyAward.list.Count; i++)
 			{
-				GameObject gameObject = GameAssetLoad.LoadUI("ComDailyReward", false);
-				Transform transform = gameObject.transform;
-				Vector3 localScale = transform.localScale;
-				transform.parent = uiTable.transform;
-				transform.localScale = localScale;
-				transform.localPosition = new Vector3(0f, 0f, 0f);
-				ComReward comReward = (ComReward)gameObject.GetComponent(typeof(ComReward));
+				GameObject comObject = GameAssetLoad.LoadUI("ComDailyReward", false);
+				Transform comTransform = comObject.transform;
+				Vector3 localScale = comTransform.localScale;
+				comTransform.parent = uiTable.transform;
+				comTransform.localScale = localScale;
+				comTransform.localPosition = new Vector3(0f, 0f, 0f);
+				ComReward comReward = (ComReward)comObject.GetComponent(typeof(ComReward));
 				comReward.Set(i + 1, TableDailyAward.list[i]);
 				list.Add(comReward);
-				if (num - 1 >= i)
+				if (loginDays - 1 >= i)
 				{
-					if (num - 1 == i)
+					if (loginDays - 1 == i)
 					{
 						tfDayEffect.gameObject.SetActive(true);
 						FollowArea followArea = (FollowArea)tfDayEffect.gameObject.AddComponent(typeof(FollowArea));
-						followArea.follow = transform;
+						followArea.follow = comTransform;
 						followArea.bAngles = false;
 						labelGet.text = comReward.awardContent;
 					}

@@ -21,10 +21,10 @@ public class ManagerLoading : MonoBehaviour
     public virtual void Start()
     {
         UICameraMaskController.maskLayerName = string.Empty;
-        GameObject gameObject = GameAssetLoad.LoadUI("Loading", true);
-        if (gameObject != null)
+        GameObject loadingUI = GameAssetLoad.LoadUI("Loading", true);
+        if (loadingUI != null)
         {
-            content = (ContentLoading)gameObject.GetComponentInChildren(typeof(ContentLoading));
+            content = (ContentLoading)loadingUI.GetComponentInChildren(typeof(ContentLoading));
         }
         if (nextScene.ToLower().Contains("stage"))
         {
@@ -48,21 +48,21 @@ public class ManagerLoading : MonoBehaviour
     {
         if (async == null)
         {
-            string text = EnemyList.PopModelName();
-            if (string.IsNullOrEmpty(text))
+            string modelName = EnemyList.PopModelName();
+            if (string.IsNullOrEmpty(modelName))
             {
-                int num = MemberProfile.useCharacter / 10000;
+                int roleClass = MemberProfile.useCharacter / 10000;
                 GameAssetLoad.UnLoadAtlas("minirole");
                 GameAssetLoad.UnLoadAtlas("icon0");
-                GameAssetLoad.UnLoadAtlas((num != 604) ? "wpm" : "wpb");
-                GameAssetLoad.LoadAtlas((num != 604) ? "wpb" : "wpm");
+                GameAssetLoad.UnLoadAtlas((roleClass != 604) ? "wpm" : "wpb");
+                GameAssetLoad.LoadAtlas((roleClass != 604) ? "wpb" : "wpm");
                 GameAssetLoad.LoadTexture("item048");
                 GameAssetLoad.LoadTexture("gameplay");
                 LoadScene();
             }
             else
             {
-                GameAssetLoad.LoadRolePrefab(RoleCreate.GetRoleAssetName("npc", text));
+                GameAssetLoad.LoadRolePrefab(RoleCreate.GetRoleAssetName("npc", modelName));
             }
         }
         if (async != null)

@@ -160,8 +160,8 @@ public class PopPanelHeroShop : BasePopPanel
 
 	public virtual ComponentCharacterInfoMini CreateComponentMini()
 	{
-		GameObject gameObject = GameAssetLoad.LoadUI("ComponentCharacterMini", false);
-		ComponentCharacterInfoMini componentCharacterInfoMini = (ComponentCharacterInfoMini)gameObject.GetComponent(typeof(ComponentCharacterInfoMini));
+		GameObject miniObject = GameAssetLoad.LoadUI("ComponentCharacterMini", false);
+		ComponentCharacterInfoMini componentCharacterInfoMini = (ComponentCharacterInfoMini)miniObject.GetComponent(typeof(ComponentCharacterInfoMini));
 		componentCharacterInfoMini.dragPanel.draggablePanel = draggablePanel;
 		((Component)componentCharacterInfoMini).transform.parent = uiGrid.transform;
 		((Component)componentCharacterInfoMini).transform.localPosition = Vector3.zero;
@@ -171,13 +171,13 @@ public class PopPanelHeroShop : BasePopPanel
 
 	public virtual void ShowMiniCharacter()
 	{
-		for (int num = 0; num < TableCharacter.list.Count; num++)
+		for (int i = 0; i < TableCharacter.list.Count; i++)
 		{
 			ComponentCharacterInfoMini componentCharacterInfoMini = CreateComponentMini();
-			((UnityEngine.Object)componentCharacterInfoMini).name = RuntimeServices.op_Addition("ComHero#", num.ToString("00"));
-			TableCharacter tableCharacter = TableCharacter.list[num];
+			((UnityEngine.Object)componentCharacterInfoMini).name = RuntimeServices.op_Addition("ComHero#", i.ToString("00"));
+			TableCharacter tableCharacter = TableCharacter.list[i];
 			MyCharacterInfo data = MyCharacterInfo.GetData(tableCharacter.id);
-			int num3 = 0;
+			int state = 0;
 			int lv = 0;
 			float expPercentage = 0f;
 			if (RuntimeServices.EqualityOperator(data, null))
@@ -186,24 +186,24 @@ public class PopPanelHeroShop : BasePopPanel
 				{
 				case 0:
 					MyCharacterInfo.Add(tableCharacter.id, 2, tableCharacter.defaultLv, new int[3], null);
-					num3 = 2;
+					state = 2;
 					break;
 				case 1:
-					num3 = 0;
+					state = 0;
 					break;
 				case 2:
 				case 3:
 				{
 					int lastStage = MemberProfile.GetLastStage();
-					bool flag = lastStage >= tableCharacter.openStage;
-					if (!flag && lastStage == GameConst.maxStage)
+					bool isOpen = lastStage >= tableCharacter.openStage;
+					if (!isOpen && lastStage == GameConst.maxStage)
 					{
-						flag = MemberProfile.GetNextStage(lastStage + 1, true) >= tableCharacter.openStage;
+						isOpen = MemberProfile.GetNextStage(lastStage + 1, true) >= tableCharacter.openStage;
 					}
-					if (flag)
+					if (isOpen)
 					{
 						MyCharacterInfo.Add(tableCharacter.id, 1, tableCharacter.defaultLv, new int[3], null);
-						num3 = 1;
+						state = 1;
 					}
 					break;
 				}
@@ -211,11 +211,11 @@ public class PopPanelHeroShop : BasePopPanel
 			}
 			else
 			{
-				num3 = data.state;
+				state = data.state;
 				lv = data.lv[0];
 				expPercentage = data.expPercentage[0];
 			}
-			componentCharacterInfoMini.Set(tableCharacter.id, lv, expPercentage, num3, tableCharacter.atlasFull, tableCharacter.spriteFull, ((Component)uiGrid).transform);
+			componentCharacterInfoMini.Set(tableCharacter.id, lv, expPercentage, state, tableCharacter.atlasFull, tableCharacter.spriteFull, ((Component)uiGrid).transform);
 		}
 	}
 
@@ -310,9 +310,9 @@ public class PopPanelHeroShop : BasePopPanel
 	public virtual void OnMore(GameObject go)
 	{
 		switchGO[indexSwitch].SetActive(false);
-		int num = indexSwitch + 1;
-		indexSwitch = num;
-		if (num >= switchGO.Length)
+		int next = indexSwitch + 1;
+		indexSwitch = next;
+		if (next >= switchGO.Length)
 		{
 			indexSwitch = 0;
 		}
@@ -354,11 +354,11 @@ public class PopPanelHeroShop : BasePopPanel
 		characterDes = TableCharacterDescription.GetData(com.characterID);
 		labelName.text = characterDes.characterName;
 		labelDesc.text = characterDes.characterDes;
-		bool flag = com.characterID / 10000 == 604;
-		spriteRaceBg.spriteName = ((!flag) ? "menu_043" : "menu_042");
-		spriteRaceIcon.spriteName = ((!flag) ? "RoleClass_Ranger" : "RoleClass_Mage");
-		TableTraitOpen data2 = TableTraitOpen.GetData(com.characterID);
-		uniqueTrait = data2.GetAllUniqueTrait();
+		bool isMage = com.characterID / 10000 == 604;
+		spriteRaceBg.spriteName = ((!isMage) ? "menu_043" : "menu_042");
+		spriteRaceIcon.spriteName = ((!isMage) ? "RoleClass_Ranger" : "RoleClass_Mage");
+		TableTraitOpen traitOpen = TableTraitOpen.GetData(com.characterID);
+		uniqueTrait = traitOpen.GetAllUniqueTrait();
 		for (int i = 0; i < uniqueTrait.Length; i++)
 		{
 			FSTool.SetTraitIcon(uniqueTrait[i], spriteTrait[i]);
@@ -380,19 +380,19 @@ public class PopPanelHeroShop : BasePopPanel
 				price = price * discount / 100;
 				label_btn_sale_gold.text = RuntimeServices.op_Addition(string.Empty, price);
 				go_btn_sale.SetActive(true);
-				UITweener[] components = label_btn_sale_org_gold.cachedTransform.GetComponents<UITweener>();
-				for (int index = 0; index < components.Length; index++)
+				UITweener[] orgTweens = label_btn_sale_org_gold.cachedTransform.GetComponents<UITweener>();
+				for (int index = 0; index < orgTweens.Length; index++)
 				{
-					UITweener uITweener = components[index];
-					uITweener.Reset();
-					uITweener.Play(true);
+					UITweener tween = orgTweens[index];
+					tween.Reset();
+					tween.Play(true);
 				}
-				UITweener[] components2 = label_btn_sale_gold.cachedTransform.GetComponents<UITweener>();
-				for (int index2 = 0; index2 < components2.Length; index2++)
+				UITweener[] saleTweens = label_btn_sale_gold.cachedTransform.GetComponents<UITweener>();
+				for (int index = 0; index < saleTweens.Length; index++)
 				{
-					UITweener uITweener2 = components2[index2];
-					uITweener2.Reset();
-					uITweener2.Play(true);
+					UITweener tween = saleTweens[index];
+					tween.Reset();
+					tween.Play(true);
 				}
 			}
 			else

@@ -46,7 +46,7 @@ public class PopPanelIap : BasePopPanel
 		{
 			ReceiveData.iapList.isReceived = false;
 			Transform parent = ((Component)uiTable).transform;
-			Dictionary<int, int> dictionary = new Dictionary<int, int>();
+			Dictionary<int, int> countByType = new Dictionary<int, int>();
 			for (int i = 0; i < TableIapInfo.list.Count; i++)
 			{
 				TableIapInfo tableIapInfo = TableIapInfo.list[i];
@@ -56,18 +56,18 @@ public class PopPanelIap : BasePopPanel
 					list = new List<ComIap>();
 					tableCom[tableIapInfo.type] = list;
 				}
-				int num = 1;
-				if (dictionary.ContainsKey(tableIapInfo.type))
+				int count = 1;
+				if (countByType.ContainsKey(tableIapInfo.type))
 				{
-					int value = dictionary[tableIapInfo.type] + 1;
-					dictionary[tableIapInfo.type] = value;
-					num = value;
+					int value = countByType[tableIapInfo.type] + 1;
+					countByType[tableIapInfo.type] = value;
+					count = value;
 				}
 				else
 				{
-					dictionary.Add(tableIapInfo.type, 1);
+					countByType.Add(tableIapInfo.type, 1);
 				}
-				if (num - list.Count > 0)
+				if (count - list.Count > 0)
 				{
 					list.Add(CreateCom(parent, tableIapInfo));
 				}
@@ -75,9 +75,9 @@ public class PopPanelIap : BasePopPanel
 		}
 		for (int index = 0; index < tween_visible.Length; index++)
 		{
-			UITweener uITweener = tween_visible[index];
-			uITweener.Reset();
-			uITweener.Play(true);
+			UITweener tween = tween_visible[index];
+			tween.Reset();
+			tween.Play(true);
 		}
 	}
 
@@ -93,16 +93,16 @@ public class PopPanelIap : BasePopPanel
 
 	public virtual void UpdateUI(int type)
 	{
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableCom);
-		while (enumerator.MoveNext())
+		IEnumerator entries = UnityRuntimeServices.GetEnumerator(tableCom);
+		while (entries.MoveNext())
 		{
-			DictionaryEntry dictionaryEntry = (DictionaryEntry)enumerator.Current;
-			List<ComIap> list = dictionaryEntry.Value as List<ComIap>;
-			UnityRuntimeServices.Update(enumerator, dictionaryEntry);
+			DictionaryEntry entry = (DictionaryEntry)entries.Current;
+			List<ComIap> list = entry.Value as List<ComIap>;
+			UnityRuntimeServices.Update(entries, entry);
 			for (int i = 0; i < list.Count; i++)
 			{
-				((Component)list[i]).gameObject.SetActive(RuntimeServices.EqualityOperator(dictionaryEntry.Key, type));
-				UnityRuntimeServices.Update(enumerator, dictionaryEntry);
+				((Component)list[i]).gameObject.SetActive(RuntimeServices.EqualityOperator(entry.Key, type));
+				UnityRuntimeServices.Update(entries, entry);
 			}
 		}
 		uiTable.repositionNow = true;
@@ -110,26 +110,26 @@ public class PopPanelIap : BasePopPanel
 
 	public virtual ComIap CreateCom(Transform parent, TableIapInfo info)
 	{
-		ComIap val = (ComIap)GameAssetLoad.LoadUI("ComIap", false).GetComponent(typeof(ComIap));
-		Transform transform = ((Component)val).transform;
-		transform.parent = parent;
-		transform.localScale = Vector3.one;
-		transform.localPosition = Vector3.zero;
-		val.UpdateInfo(info);
-		((Component)val).gameObject.SetActive(false);
-		UIDragPanelContents uIDragPanelContents = (UIDragPanelContents)((Component)transform).GetComponent(typeof(UIDragPanelContents));
-		uIDragPanelContents.draggablePanel = dp;
-		return val;
+		ComIap com = (ComIap)GameAssetLoad.LoadUI("ComIap", false).GetComponent(typeof(ComIap));
+		Transform comTransform = ((Component)com).transform;
+		comTransform.parent = parent;
+		comTransform.localScale = Vector3.one;
+		comTransform.localPosition = Vector3.zero;
+		com.UpdateInfo(info);
+		((Component)com).gameObject.SetActive(false);
+		UIDragPanelContents dragContents = (UIDragPanelContents)((Component)comTransform).GetComponent(typeof(UIDragPanelContents));
+		dragContents.draggablePanel = dp;
+		return com;
 	}
 
 	public virtual void UpdateInfo()
 	{
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tableCom);
-		while (enumerator.MoveNext())
+		IEnumerator entries = UnityRuntimeServices.GetEnumerator(tableCom);
+		while (entries.MoveNext())
 		{
-			DictionaryEntry dictionaryEntry = (DictionaryEntry)enumerator.Current;
-			List<ComIap> list = dictionaryEntry.Value as List<ComIap>;
-			UnityRuntimeServices.Update(enumerator, dictionaryEntry);
+			DictionaryEntry entry = (DictionaryEntry)entries.Current;
+			List<ComIap> list = entry.Value as List<ComIap>;
+			UnityRuntimeServices.Update(entries, entry);
 			for (int i = 0; i < list.Count; i++)
 			{
 				list[i].ReUpdate();

@@ -44,14 +44,14 @@ public class PopPanelLearnTrait : BasePopPanel
 
 	private ComTrait CreateCom(Transform parent)
 	{
-		GameObject gameObject = GameAssetLoad.LoadUI("ComTrait", false);
-		Transform transform = gameObject.transform;
-		transform.parent = parent;
-		transform.localScale = Vector3.one;
-		transform.localPosition = Vector3.zero;
-		ComTrait componentInChildren = gameObject.GetComponent<ComTrait>();
-		componentInChildren.dpc.draggablePanel = uiDP;
-		return componentInChildren;
+		GameObject comObject = GameAssetLoad.LoadUI("ComTrait", false);
+		Transform comTransform = comObject.transform;
+		comTransform.parent = parent;
+		comTransform.localScale = Vector3.one;
+		comTransform.localPosition = Vector3.zero;
+		ComTrait com = comObject.GetComponent<ComTrait>();
+		com.dpc.draggablePanel = uiDP;
+		return com;
 	}
 
 	public virtual void UpdateUI(int slot, int lv, int trait)
@@ -59,7 +59,7 @@ public class PopPanelLearnTrait : BasePopPanel
 		TableTraitOpen data = TableTraitOpen.GetData(MemberProfile.useCharacter);
 		int commonTraitSlot = data.GetCommonTraitSlot(slot);
 		labelSub.text = RuntimeServices.op_Addition(MyTips.GetTip(5013), commonTraitSlot + 1);
-		int num = 0;
+		int updateMode = 0;
 		if (MemberProfile.useCharacter == mPreCharacter)
 		{
 			if (slot == mPreTraitInfo.index)
@@ -75,14 +75,14 @@ public class PopPanelLearnTrait : BasePopPanel
 			}
 			else if (mPreTraitInfo.trait > 0 && trait > 0 && mPreTraitInfo.lv == lv)
 			{
-				num = 1;
+				updateMode = 1;
 			}
 		}
 		mPreCharacter = MemberProfile.useCharacter;
 		mPreTraitInfo.trait = trait;
 		mPreTraitInfo.index = slot;
 		mPreTraitInfo.lv = lv;
-		switch (num)
+		switch (updateMode)
 		{
 		case 0:
 			UpdateAll(trait, lv);
@@ -105,22 +105,22 @@ public class PopPanelLearnTrait : BasePopPanel
 	{
 		List<int> notLearn = PlayerTrait.GetNotLearn(MemberProfile.useCharacter);
 		int num = notLearn.Count - listCom.Count;
-		int num2;
+		int i;
 		if (trait > 0)
 		{
 			num++;
 		}
 		if (num < 0)
 		{
-			for (num2 = listCom.Count - 1; num2 >= listCom.Count + num; num2--)
+			for (i = listCom.Count - 1; i >= listCom.Count + num; i--)
 			{
-				((Component)listCom[num2]).gameObject.SetActive(false);
+				((Component)listCom[i]).gameObject.SetActive(false);
 			}
 			num = listCom.Count + num;
 		}
 		else if (num > 0)
 		{
-			for (num2 = 0; num2 < num; num2++)
+			for (i = 0; i < num; i++)
 			{
 				listCom.Add(CreateCom(((Component)uiTable).transform));
 			}
@@ -130,13 +130,13 @@ public class PopPanelLearnTrait : BasePopPanel
 		{
 			num = listCom.Count;
 		}
-		int num3 = UpdateLearnTrait(trait, lv);
-		bool notUnlockTrait = num3 == 0;
-		for (num2 = num3; num2 < num; num2++)
+		int learnedCount = UpdateLearnTrait(trait, lv);
+		bool notUnlockTrait = learnedCount == 0;
+		for (i = learnedCount; i < num; i++)
 		{
-			listCom[num2].UpdateUI(notLearn[num2 - num3], lv, notUnlockTrait, false);
-			((UnityEngine.Object)((Component)listCom[num2]).gameObject).name = RuntimeServices.op_Addition("TraitCommon#", num2.ToString("00"));
-			((Component)listCom[num2]).gameObject.SetActive(true);
+			listCom[i].UpdateUI(notLearn[i - learnedCount], lv, notUnlockTrait, false);
+			((UnityEngine.Object)((Component)listCom[i]).gameObject).name = RuntimeServices.op_Addition("TraitCommon#", i.ToString("00"));
+			((Component)listCom[i]).gameObject.SetActive(true);
 		}
 		uiTable.repositionNow = true;
 	}
@@ -168,14 +168,14 @@ public class PopPanelLearnTrait : BasePopPanel
 	{
 		if (MyGameSetting.isOnline)
 		{
-			Hashtable hashtable = new Hashtable();
-			Hashtable hashtable2 = new Hashtable();
-			hashtable.Add("token", MemberProfile.token);
-			hashtable2.Add("role_f_id", MemberProfile.useCharacter);
-			hashtable2.Add("skill_f_id", trait);
-			hashtable2.Add("grid", mPreTraitInfo.index);
-			hashtable.Add("data", hashtable2);
-			ServerCommunicate.CreateCommunicate("TraitLearn", ServerCommunicate.URL.TraitLearn, hashtable, new ServerCommunicate.OnReceive[] { OnReceive });
+			Hashtable request = new Hashtable();
+			Hashtable data = new Hashtable();
+			request.Add("token", MemberProfile.token);
+			data.Add("role_f_id", MemberProfile.useCharacter);
+			data.Add("skill_f_id", trait);
+			data.Add("grid", mPreTraitInfo.index);
+			request.Add("data", data);
+			ServerCommunicate.CreateCommunicate("TraitLearn", ServerCommunicate.URL.TraitLearn, request, new ServerCommunicate.OnReceive[] { OnReceive });
 		}
 	}
 

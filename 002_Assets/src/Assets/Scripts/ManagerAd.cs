@@ -207,20 +207,20 @@ public class ManagerAd : MonoBehaviour
 	}
 	public static void onGetBalance(int amount)
 	{
-		int num = 0;
+		int balance = 0;
 		switch (self.offerwall_type)
 		{
 			case EM_OFFERWALL_TYPE.dianjin:
-				num = amount;
+				balance = amount;
 				break;
 			case EM_OFFERWALL_TYPE.metaps:
-				num = amount/MyGameSetting.ConsumeBasePoint;
+				balance = amount/MyGameSetting.ConsumeBasePoint;
 				break;
 			
 			default:
 				break;
 		}
-		if (num > 0) CallbackGetBalance(num);
+		if (balance > 0) CallbackGetBalance(balance);
 	}
 			
 	public static void Consume(int amount, MyDelegateType.EventTypeNullArgs callbackfun)

@@ -63,17 +63,17 @@ public class GameInitial : MonoBehaviour
             ServerCommunicate.AddException("TimeUp", "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
             ServerCommunicate.AddException("1040", "ReSend", new ServerCommunicate.OnReceive(ManagerReceive.ChangeToken));
             ServerCommunicate.AddException("1059", "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReStartGame));
-            for (int num = 1008; num <= 1012; num++)
+            for (int code = 1008; code <= 1012; code++)
             {
-                ServerCommunicate.AddException(num.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
+                ServerCommunicate.AddException(code.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
             }
-            for (int num = 1018; num <= 1037; num++)
+            for (int code = 1018; code <= 1037; code++)
             {
-                ServerCommunicate.AddException(num.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
+                ServerCommunicate.AddException(code.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
             }
-            for (int num = 1041; num <= 1058; num++)
+            for (int code = 1041; code <= 1058; code++)
             {
-                ServerCommunicate.AddException(num.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
+                ServerCommunicate.AddException(code.ToString(), "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
             }
             ServerCommunicate.AddException("1060", "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
             ServerCommunicate.AddException("1061", "ClearSend", new ServerCommunicate.OnReceive(ManagerReceive.ReLogin));
@@ -221,8 +221,8 @@ public class GameInitial : MonoBehaviour
 	
 	public virtual void InitLoad()
 	{
-		string text = ServerCommunicate.FetchAssetBundleDownLoadPath("patch.xml");
-		if (text.Length <= 1)
+		string patchUrl = ServerCommunicate.FetchAssetBundleDownLoadPath("patch.xml");
+		if (patchUrl.Length <= 1)
 		{
 			OnLobbyUILoadFinished(GameAssetLoad.LoadUI("Lobby", true, true));
 		}
@@ -232,7 +232,7 @@ public class GameInitial : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine_Auto(CheckPatch(text));
+			StartCoroutine_Auto(CheckPatch(patchUrl));
 		}
 	}
 	
@@ -266,13 +266,13 @@ public class GameInitial : MonoBehaviour
 		}
 		else
 		{
-			float v = UnityBuiltins.parseFloat(transformIndex) / transformObject.Length;
-			object value = transformObject[transformIndex];
-			if (!(value is UnityEngine.Object))
+			float progress = UnityBuiltins.parseFloat(transformIndex) / transformObject.Length;
+			object asset = transformObject[transformIndex];
+			if (!(asset is UnityEngine.Object))
 			{
-				value = RuntimeServices.Coerce(value, typeof(UnityEngine.Object));
+				asset = RuntimeServices.Coerce(asset, typeof(UnityEngine.Object));
 			}
-			MyAssetBundle.TransformAssetToByte((UnityEngine.Object)value);
+			MyAssetBundle.TransformAssetToByte((UnityEngine.Object)asset);
 			transformIndex++;
 			string message = string.Format("{0}({1} / {2})", new object[]
 			{
@@ -280,7 +280,7 @@ public class GameInitial : MonoBehaviour
 				transformIndex,
 				transformObject.Length
 			});
-			uiDL.SetProgress(message, v);
+			uiDL.SetProgress(message, progress);
 			StartCoroutine_Auto(WaitOneFrame());
 		}
 	}
@@ -321,10 +321,10 @@ public class GameInitial : MonoBehaviour
 	
 	public virtual void FetchAssetDependFromClient()
 	{
-		string text = GameSaveLoad.LoadAssetDepend();
-		if (text.Length > 0)
+		string assetDepend = GameSaveLoad.LoadAssetDepend();
+		if (assetDepend.Length > 0)
 		{
-			GameAssetLoad.SetAssetDepend(text);
+			GameAssetLoad.SetAssetDepend(assetDepend);
 			OnLobbyUILoadFinished(GameAssetLoad.LoadUI("Lobby", true, true));
 		}
 		else
@@ -364,11 +364,11 @@ public class GameInitial : MonoBehaviour
 		GameAssetLoad.LoadAtlas("loot");
 		GameAssetLoad.LoadAtlas("icontech");
         GameAssetLoad.LoadAtlas("icon0");
-		UIFont uIFont = (UIFont)GameAssetLoad.LoadFont("candara");
-		if (uIFont != null)
+		UIFont font = (UIFont)GameAssetLoad.LoadFont("candara");
+		if (font != null)
 		{
-			string text = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789@#%*/";
-			uIFont.dynamicFont.RequestCharactersInTexture(text, uIFont.dynamicFontSize, uIFont.dynamicFontStyle);
+			string chars = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789@#%*/";
+			font.dynamicFont.RequestCharactersInTexture(chars, font.dynamicFontSize, font.dynamicFontStyle);
 		}
 		if (lastUpdatePack.Length > 0)
 		{
@@ -376,8 +376,8 @@ public class GameInitial : MonoBehaviour
 		}
 		ReadTxt();
 		Component component = null;
-		int num = CacheData.lobbyType;
-		if (num == 0)
+		int lobbyType = CacheData.lobbyType;
+		if (lobbyType == 0)
 		{
 			ManagerLobby.checkVer = false;
 			component = go.GetComponentsInChildren<ManagerLoginMenu>(true)[0];
@@ -385,7 +385,7 @@ public class GameInitial : MonoBehaviour
 		}
 		else
 		{
-			if (num == 1)
+			if (lobbyType == 1)
 			{
 				component = go.GetComponentsInChildren<ManagerLobby>(true)[0];
 				component.gameObject.SetActive(true);

@@ -40,14 +40,14 @@ public class ManagerCharacter : MonoBehaviour
 			content.transform.parent = transform;
 			content.transform.localPosition = Vector3.zero;
 			content.transform.localScale = Vector3.one;
-			UIButtonMessage[] componentsInChildren = content.GetComponentsInChildren<UIButtonMessage>();
-			for (int num = 0; num < componentsInChildren.Length; num = num + 1)
+			UIButtonMessage[] buttons = content.GetComponentsInChildren<UIButtonMessage>();
+			for (int i = 0; i < buttons.Length; i = i + 1)
 			{
-				UIButtonMessage v = componentsInChildren[num];
-				if (v.name.Contains("Back"))
+				UIButtonMessage button = buttons[i];
+				if (button.name.Contains("Back"))
 				{
-					v.target = gameObject;
-					v.functionName = "OnBack";
+					button.target = gameObject;
+					button.functionName = "OnBack";
 					break;
 				}
 			}
@@ -57,14 +57,14 @@ public class ManagerCharacter : MonoBehaviour
 	
 	public virtual ComponentCharacterInfoMini CreateComponentMini()
 	{
-		GameObject gameObject = (GameObject)Resources.Load("Prefab/UI/Component/ComponentCharacterMini", typeof(GameObject));
-		GameObject obj = (GameObject)UnityEngine.Object.Instantiate(gameObject, Vector3.zero, Quaternion.identity);
-		ComponentCharacterInfoMini componentCharacterInfoMini = (ComponentCharacterInfoMini)obj.GetComponent(typeof(ComponentCharacterInfoMini));
+		GameObject prefab = (GameObject)Resources.Load("Prefab/UI/Component/ComponentCharacterMini", typeof(GameObject));
+		GameObject instance = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+		ComponentCharacterInfoMini componentCharacterInfoMini = (ComponentCharacterInfoMini)instance.GetComponent(typeof(ComponentCharacterInfoMini));
 		componentCharacterInfoMini.dragPanel.draggablePanel = draggablePanel;
 		componentCharacterInfoMini.transform.parent = uiTableMini.transform;
 		componentCharacterInfoMini.transform.localPosition = Vector3.zero;
 		componentCharacterInfoMini.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameObject = null;
+		prefab = null;
 		return componentCharacterInfoMini;
 	}
 	
@@ -81,29 +81,29 @@ public class ManagerCharacter : MonoBehaviour
 			componentCharacterInfoMini = CreateComponentMini();
 			TableCharacter tableCharacter = TableCharacter.list[index];
 			MyCharacterInfo myCharacterInfo = MyCharacterInfo.GetData(tableCharacter.id);
-			int num = default(int);
+			int state = default(int);
 			if (RuntimeServices.EqualityOperator(myCharacterInfo, null))
 			{
 				switch (tableCharacter.purchaseType)
 				{
 				case 0:
-					num = 2;
+					state = 2;
 					break;
 				case 1:
-					num = 0;
+					state = 0;
 					break;
 				case 2:
 				case 3:
 					if (MemberProfile.GetLastStage() >= tableCharacter.openStage)
 					{
-						num = 1;
+						state = 1;
 					}
 					break;
 				}
 			}
 			else
 			{
-				num = myCharacterInfo.state;
+				state = myCharacterInfo.state;
 			}
 			hashMini[(object)tableCharacter.id] = (object)componentCharacterInfoMini;
 		}
@@ -113,8 +113,8 @@ public class ManagerCharacter : MonoBehaviour
 	{
 		for (int i = 0; i < backButtonControls.Length; i = i + 1)
 		{
-			GameObject gameObject = backButtonControls[i];
-			gameObject.SetActive(false == gameObject.activeSelf);
+			GameObject control = backButtonControls[i];
+			control.SetActive(false == control.activeSelf);
 		}
 	}
 	
