@@ -216,10 +216,10 @@ public class ContentAdventure : MonoBehaviour
 	{
 		this.transNewStage.gameObject.SetActive(CacheData.isAdvanceStage);
 		if( ComponentStageInfo.activeID > 101006) {
-			ComponentStageInfo obj = ComponentStageInfo.GetCurrent();
-			ComponentStageInfo obj2 = ComponentStageInfo.Get(101001);
-			Vector3 posCurrent = obj.transform.position;
-			Vector3 posFirst = obj2.transform.position;
+			ComponentStageInfo current = ComponentStageInfo.GetCurrent();
+			ComponentStageInfo first = ComponentStageInfo.Get(101001);
+			Vector3 posCurrent = current.transform.position;
+			Vector3 posFirst = first.transform.position;
 			Vector3 offset = Vector3.Scale(posCurrent - posFirst, new Vector3(0, 1, 0));
 			if( this.draggableCamera == null) draggableCamera = (UIDraggableCamera)UICameraMaskController.GetCamera("DragCamera").GetComponent(typeof(UIDraggableCamera));
 			this.draggableCamera.transform.position = draggableCamera.transform.position + offset;

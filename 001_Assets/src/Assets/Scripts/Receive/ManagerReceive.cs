@@ -233,18 +233,18 @@ public class ManagerReceive : MonoBehaviour
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("token", MemberProfile.token);
 		int[] equipForServer = MemberProfile.GetEquipForServer();
-		Hashtable payload = new Hashtable();
+		Hashtable data = new Hashtable();
 		if (!RuntimeServices.EqualityOperator(equipForServer, null))
 		{
-			payload.Add("business_id", equipForServer);
-			payload.Add("type", 1);
+			data.Add("business_id", equipForServer);
+			data.Add("type", 1);
 		}
 		else
 		{
-			payload.Add("business_id", 0);
-			payload.Add("type", 2);
+			data.Add("business_id", 0);
+			data.Add("type", 2);
 		}
-		hashtable.Add("data", payload);
+		hashtable.Add("data", data);
 		ServerCommunicate.CreateCommunicate("EquipProp", ServerCommunicate.URL.EquipProps, hashtable, new ServerCommunicate.OnReceive[]
 		{
 			new ServerCommunicate.OnReceive(ReceiveEquipProp)
@@ -556,12 +556,12 @@ public class ManagerReceive : MonoBehaviour
 						new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveWeaponUpgrade)
 					});
 				}
-				Hashtable payload = new Hashtable();
-				payload.Add("weapon_f_id", WeaponConsume.craft[i]);
-				payload.Add("make_mode", WeaponConsume.craftType[i]);
+				Hashtable data = new Hashtable();
+				data.Add("weapon_f_id", WeaponConsume.craft[i]);
+				data.Add("make_mode", WeaponConsume.craftType[i]);
 				Hashtable request = new Hashtable();
 				request.Add("token", MemberProfile.token);
-				request.Add("data", payload);
+				request.Add("data", data);
 				ServerCommunicate.CreateCommunicate(RuntimeServices.op_Addition("WeaponCraft#", i), ServerCommunicate.URL.WeaponCraft, request, new ServerCommunicate.OnReceive[]
 				{
 					new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveNone)
@@ -920,14 +920,14 @@ public class ManagerReceive : MonoBehaviour
 			return;
 		}
 		Hashtable hashtable = new Hashtable();
-		Hashtable payload = new Hashtable();
-		payload.Add("friend_id", new int[]
+		Hashtable data = new Hashtable();
+		data.Add("friend_id", new int[]
 		{
 			id_friend
 		});
-		payload.Add("mess_type", 1);
+		data.Add("mess_type", 1);
 		hashtable.Add("token", MemberProfile.token);
-		hashtable.Add("data", payload);
+		hashtable.Add("data", data);
 		ServerCommunicate.CreateCommunicate("InviteFriend", ServerCommunicate.URL.AskFriend, hashtable, new ServerCommunicate.OnReceive[]
 		{
 			new ServerCommunicate.OnReceive(ManagerReceive.OnReceiveInviteFriend),

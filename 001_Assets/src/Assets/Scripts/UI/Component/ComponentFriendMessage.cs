@@ -110,28 +110,28 @@ public class ComponentFriendMessage : MonoBehaviour
 
     public virtual void OnClickYes(GameObject go)
     {
-        var hashtable = new Hashtable();
-        var hashtable2 = new Hashtable();
+        var request = new Hashtable();
+        var data = new Hashtable();
         switch (mType)
         {
             default:
                 Debug.Log("*ComponentFriendMessage warning - illegal mess_type, ID : " + mID + ", Type : " + mType);
                 break;
             case 1:
-                hashtable2.Add("message_id", mID);
-                hashtable2.Add("friend_id", mFriendID);
-                hashtable2.Add("mess_type", mType);
-                hashtable2.Add("result", 1);
-                hashtable.Add("token", MemberProfile.token);
-                hashtable.Add("data", hashtable2);
-                ServerCommunicate.CreateCommunicate("AgreeFriendInvite", ServerCommunicate.URL.AgreeFriend, hashtable, OnReceiveFriendMessage);
+                data.Add("message_id", mID);
+                data.Add("friend_id", mFriendID);
+                data.Add("mess_type", mType);
+                data.Add("result", 1);
+                request.Add("token", MemberProfile.token);
+                request.Add("data", data);
+                ServerCommunicate.CreateCommunicate("AgreeFriendInvite", ServerCommunicate.URL.AgreeFriend, request, OnReceiveFriendMessage);
                 break;
             case 3:
-                hashtable2.Add("message_id", mID);
-                hashtable2.Add("mess_type", mType);
-                hashtable.Add("token", MemberProfile.token);
-                hashtable.Add("data", hashtable2);
-                ServerCommunicate.CreateCommunicate("GetStrength", ServerCommunicate.URL.DoTask, hashtable, OnReceiveFriendMessage);
+                data.Add("message_id", mID);
+                data.Add("mess_type", mType);
+                request.Add("token", MemberProfile.token);
+                request.Add("data", data);
+                ServerCommunicate.CreateCommunicate("GetStrength", ServerCommunicate.URL.DoTask, request, OnReceiveFriendMessage);
                 MemberProfile.AddStrength(fetch_stg);
                 UIResourcesInfo.self.RefreshStrength();
                 MemberProfile.PurchaseWithGold(-fetch_gold);
@@ -140,21 +140,21 @@ public class ComponentFriendMessage : MonoBehaviour
             case 4:
                 if (mResult == 0)
                 {
-                    hashtable2.Add("message_id", mID);
-                    hashtable2.Add("friend_id", mFriendID);
-                    hashtable2.Add("mess_type", mType);
-                    hashtable2.Add("result", 1);
-                    hashtable.Add("token", MemberProfile.token);
-                    hashtable.Add("data", hashtable2);
-                    ServerCommunicate.CreateCommunicate("FriendMessage", ServerCommunicate.URL.AgreeFriend, hashtable, OnReceiveFriendMessage);
+                    data.Add("message_id", mID);
+                    data.Add("friend_id", mFriendID);
+                    data.Add("mess_type", mType);
+                    data.Add("result", 1);
+                    request.Add("token", MemberProfile.token);
+                    request.Add("data", data);
+                    ServerCommunicate.CreateCommunicate("FriendMessage", ServerCommunicate.URL.AgreeFriend, request, OnReceiveFriendMessage);
                 }
                 else if (mResult == 1)
                 {
-                    hashtable2.Add("message_id", mID);
-                    hashtable2.Add("mess_type", mType);
-                    hashtable.Add("token", MemberProfile.token);
-                    hashtable.Add("data", hashtable2);
-                    ServerCommunicate.CreateCommunicate("FriendMessage", ServerCommunicate.URL.DoTask, hashtable, OnReceiveFriendMessage);
+                    data.Add("message_id", mID);
+                    data.Add("mess_type", mType);
+                    request.Add("token", MemberProfile.token);
+                    request.Add("data", data);
+                    ServerCommunicate.CreateCommunicate("FriendMessage", ServerCommunicate.URL.DoTask, request, OnReceiveFriendMessage);
                     MemberProfile.AddStrength(fetch_stg);
                     UIResourcesInfo.self.RefreshStrength();
                     MemberProfile.PurchaseWithGold(-fetch_gold);
@@ -176,15 +176,15 @@ public class ComponentFriendMessage : MonoBehaviour
         }
         else
         {
-            var hashtable = new Hashtable();
-            var hashtable2 = new Hashtable();
-            hashtable.Add("token", MemberProfile.token);
-            hashtable2.Add("message_id", mID);
-            hashtable2.Add("friend_id", mFriendID);
-            hashtable2.Add("mess_type", mType);
-            hashtable2.Add("result", 2);
-            hashtable.Add("data", hashtable2);
-            ServerCommunicate.CreateCommunicate("AgreeFriendInvite", ServerCommunicate.URL.AgreeFriend, hashtable, OnReceiveFriendMessage);
+            var request = new Hashtable();
+            var data = new Hashtable();
+            request.Add("token", MemberProfile.token);
+            data.Add("message_id", mID);
+            data.Add("friend_id", mFriendID);
+            data.Add("mess_type", mType);
+            data.Add("result", 2);
+            request.Add("data", data);
+            ServerCommunicate.CreateCommunicate("AgreeFriendInvite", ServerCommunicate.URL.AgreeFriend, request, OnReceiveFriendMessage);
         }
         transform.parent = null;
         table.Remove(mID);
@@ -203,9 +203,9 @@ public class ComponentFriendMessage : MonoBehaviour
                 case 1:
                     if (!rejectFriend)
                     {
-                        var hashtable = new Hashtable();
-                        hashtable.Add("token", MemberProfile.token);
-                        ServerCommunicate.CreateCommunicate("FriendList", ServerCommunicate.URL.FriendList, hashtable, ManagerReceive.ReceiveFriendList, OnReceiveFriendList);
+                        var request = new Hashtable();
+                        request.Add("token", MemberProfile.token);
+                        ServerCommunicate.CreateCommunicate("FriendList", ServerCommunicate.URL.FriendList, request, ManagerReceive.ReceiveFriendList, OnReceiveFriendList);
                     }
                     break;
             }

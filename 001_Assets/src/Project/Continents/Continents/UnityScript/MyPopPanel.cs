@@ -18,8 +18,8 @@ public class MyPopPanel : MonoBehaviour
     public static MyPopPanel CreatePanel(string title, string text, string[] buttons, PanelClickHandle callFun)
     {
         GameObject original = (GameObject)Resources.Load("Tool/PopPanel/MyPopPanel", typeof(GameObject));
-        GameObject obj2 = (GameObject)UnityEngine.Object.Instantiate(original, Vector3.zero, Quaternion.identity);
-        MyPopPanel panel = (MyPopPanel)obj2.GetComponent(typeof(MyPopPanel));
+        GameObject instance = (GameObject)UnityEngine.Object.Instantiate(original, Vector3.zero, Quaternion.identity);
+        MyPopPanel panel = (MyPopPanel)instance.GetComponent(typeof(MyPopPanel));
         if (panel)
         {
             panel.Init(title, text, buttons, callFun);

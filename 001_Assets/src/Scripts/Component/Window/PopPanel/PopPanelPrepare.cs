@@ -540,19 +540,19 @@ public class PopPanelPrepare : BasePopPanel
 		PopPanelLearnTrait.self.UpdateUI(slot, lv, 0);
 
 		int		i	= slot -1;
-		bool	flag	= true;
+		bool	found	= true;
 
 		while ( comTraitSlot[i].GetSlotID() != slot )
 		{
 			i ++;
 			if ( i >= comTraitSlot.Length )
 			{
-				flag	= false;
+				found	= false;
 				break;
 			}
-			flag	= true;
+			found	= true;
 		}
-		if ( flag )
+		if ( found )
 			comTraitSlot[i].PurchaseFinished( lv );
 
 		for ( i ++; true; i ++ )
