@@ -578,9 +578,9 @@ public class PopPanelStage : BasePopPanel
 					}
 				}
 
-				StageLoot.SetTotal(3000, int.Parse(jsonData["data"]["money"].ToString()));
-				StageLoot.SetTotal(3002, int.Parse(jsonData["data"]["role_exp"].ToString()));
-				StageLoot.SetTotal(3001, int.Parse(jsonData["data"]["diamond"].ToString()));
+				StageLoot.SetTotal(StageLoot.GOLD, int.Parse(jsonData["data"]["money"].ToString()));
+				StageLoot.SetTotal(StageLoot.EXP, int.Parse(jsonData["data"]["role_exp"].ToString()));
+				StageLoot.SetTotal(StageLoot.GEM, int.Parse(jsonData["data"]["diamond"].ToString()));
 			}
 			catch(System.Collections.Generic.KeyNotFoundException e)
 			{
