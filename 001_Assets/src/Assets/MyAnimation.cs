@@ -143,8 +143,8 @@ public class MyAnimation : MonoBehaviour {
 	}
 	
 	public virtual void Del_Event(int index, string clip_name, string fun_name, int eventFrame, GameObject callObj){
+		AnimationClip ani_clip = List_Animationinfo[index].animation.GetClip(clip_name);
 		for(int i = 0; i < EventList.Count; i ++){
-			AnimationClip ani_clip = List_Animationinfo[index].animation.GetClip(clip_name);
 			if(fun_name == EventList[i].stringParameter && EventList[i].intParameter == eventFrame && EventList[i].objectReferenceParameter == ani_clip){
 				EventList.RemoveAt(i);
 				break;
