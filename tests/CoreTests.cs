@@ -50,7 +50,7 @@ public class CoreTests
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
-	// Gold, gems, heroes and traits come back from a save; a copy changed by hand is refused: the coded pair of
+	// Gold, gems, heroes, traits and materials come back from a save; a copy changed by hand is refused: the coded pair of
 	// gold no longer matches, the traits' MD5 check no longer matches.
 	[Fact]
 	public void TheSaveKeepsWhatWasSavedAndRefusesATamperedCopy()
@@ -61,10 +61,12 @@ public class CoreTests
 		MemberProfile.gem = 56;
 		MyCharacterInfo.Add(6030001, 2, new int[] { 7, 0, 0 }, new int[] { 30, 0, 0 }, new int[] { 3030151, 0 });
 		PlayerTrait.Restore(6030001, TraitType.common, 1, 7004, 0);
+		MemberProfile.AddMaterial(10100, 3);
 		GameSaveLoad.SaveGold();
 		GameSaveLoad.SaveGem();
 		GameSaveLoad.SaveCharacterInfo();
 		GameSaveLoad.SaveTrait();
+		GameSaveLoad.SaveMaterial();
 		PlayerPrefs.Save();
 
 		Load();
@@ -72,6 +74,7 @@ public class CoreTests
 		Assert.Equal(56, MemberProfile.gem);
 		Assert.Equal(3030151, MyCharacterInfo.GetData(6030001).equipWeapon[0]);
 		Assert.Equal(7004, PlayerTrait.GetTraitUseIndex(6030001, TraitType.common, 1).trait);
+		Assert.Equal(3, MemberProfile.GetMaterialQuantity(10100));
 
 		PlayerPrefs.SetInt("2", 999999);
 		PlayerPrefs.SetString("60", PlayerPrefs.GetString("60").Replace("7004", "7001"));
@@ -90,6 +93,7 @@ public class CoreTests
 		GameSaveLoad.LoadGem();
 		GameSaveLoad.LoadCharacterInfo();
 		GameSaveLoad.LoadTrait();
+		GameSaveLoad.LoadMaterial();
 	}
 
 	// A bundle kept from a pack loads with its dependency, and unloading it lets the dependency go too.

@@ -1348,6 +1348,8 @@ public class GameSaveLoad : MonoBehaviour {
 		load = ServerVerifyTool.Decrypt3DES(load, keyConfigure);
 		JsonData json = JsonMapper.ToObject<JsonData>(load.Replace("\0", string.Empty));
 		IDictionary list = json as IDictionary;
+		foreach(string key in list.Keys)
+			MemberProfile.material[int.Parse(key)] = int.Parse(json[key].ToString());
 	}
 	
 	public static void SaveOption()
