@@ -135,11 +135,13 @@ public class GamePause : GameBase
 	public virtual void OnReceive(string data)
 	{
 		LitJson.JsonData json = LitJson.JsonMapper.ToObject<LitJson.JsonData>(data);
+		ManagerWaitReceive.Hide("Camera");
 		if(json["result"].ToString() == "1")
 		{
-			ManagerWaitReceive.Hide("Camera");
 			NewManagerStage.self.OnGameLeave(null);
 		}
+		else
+			Time.timeScale = 0;
 	}
 	
 	public virtual void OnFinishTween(UITweener tw)
