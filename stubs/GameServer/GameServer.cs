@@ -16,7 +16,7 @@ using Newtonsoft.Json.Linq;
 
 public partial class GameServer
 {
-	// Refusals of this server's own. None is a code the client registers as an exception (GameInital.cs
+	// Refusals of this server's own. None is a code the client registers as an exception (GameInitial.cs
 	// registers 1008-1012, 1018-1037, 1040-1061, 1065, 1066), so the caller's own handler gets them.
 	public const string ShortOfFunds = "1013";  // not enough gold, gems, stamina or materials
 	public const string NoSuchThing = "1014";   // no such member, hero, stage, mission, item, message, award or product
